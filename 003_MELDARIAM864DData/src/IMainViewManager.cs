@@ -1,0 +1,10 @@
+namespace MELDARIA.M864D.Data
+{
+	/// <summary>
+	/// Single access point to the main view model.
+	/// </summary>
+	public interface IMainViewManager
+	{
+		IMainViewModel MainViewModel { get; }
+	}
+}

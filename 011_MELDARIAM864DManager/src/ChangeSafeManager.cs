@@ -1,0 +1,229 @@
+using System;
+
+using MELDARIA.M864D.Data;
+
+namespace MELDARIA.M864D.Manager
+{
+    /// <summary>
+    /// Singleton that decides whether a channel setting is protected from preset-memory recall,
+    /// using the change-safe configuration held in DataStatic.
+    /// </summary>
+    public sealed class ChangeSafeManager
+    {
+        private static ChangeSafeManager _Instance = new ChangeSafeManager();
+        private ChangeSafeManager()
+        {
+        }
+
+        /// <summary>
+        /// ChangeSafeManager.
+        /// </summary>
+        public static ChangeSafeManager Instance
+        {
+            get { return _Instance; }
+        }
+
+        /// <summary>
+        /// ChageSafeが可能か否か
+        /// </summary>
+        public bool IsChangeSafeEnabled
+        {
+            get
+            {
+                // Converts the stored flag with Convert.ToBoolean, so any nonzero numeric value
+                // reads as enabled.
+                return Convert.ToBoolean(DataStatic.Instance.IsChangeSafeEnabled);
+            }
+        }
+
+        /// <summary>
+        /// Get ChangeSafeConfigDataObj.
+        /// </summary>
+        private ChangeSafeConfigDataObj DataObj
+        {
+            get
+            {
+                // Fetched again on every access rather than cached, so a replaced configuration
+                // object is picked up at once.
+                return DataStatic.Instance.GetChangeSafeConfigDataObj();
+            }
+        }
+
+
+
+        /// <summary>
+        /// 対象オブジェクトがChange Safeで保護されているか否かをプリセット番号を指定して取得
+        /// </summary>
+        /// <param name="nTargetPresetNo">対象プリセットメモリ番号1-16。0のときは対象変更中のメモリ番号指定。</param>
+        /// <param name="nChArea">対象ボックスのチャンネルエリア</param>
+        /// <param name="nChNo">対象ボックスのチャンネル番号</param>
+        /// <param name="nBoxNo">対象ボックスのボックス番号</param>
+        /// <returns>Trueは保護あり、Falseは保護なし</returns>
+        public bool IsSafeTargetObj(int nTargetPresetNo, CHAREA nChArea, int nChNo, BOXNO nBoxNo)
+        {
+            //対象メモリ番号が0であれば現在のメモリ番号を取得する
+            if (nTargetPresetNo == 0)
+            {
+                // A preset number of 0 means the memory currently being edited, so it is replaced
+                // before the range test below.
+                nTargetPresetNo = DataStatic.CurrentMemoryNo;
+            }
+
+
+            bool bIsSafe = false;
+            bool isLiberalOrMMR = false;
+            // Presets 1 to 8 use one layer set and presets above 8 use the other; for example
+            // preset 9 selects the liberal or MMR layer set.
+            if (nTargetPresetNo > 8)
+            {
+                isLiberalOrMMR = true;
+            }
+
+            ChangeSafeSet cschangesafeSet = ChangeSafeSet.None;
+
+            // The layer set is taken before the null check below, so a null DataObj would fail on
+            // this line rather than reach the early return.
+            ChangeSafeLayerSetDataObj layerSetDataObj = DataObj.GetLayerSetDataObj(isLiberalOrMMR);
+            if (DataObj == null)
+            {
+                Console.WriteLine("ChangeSafeConfigDataObj == null");
+                return false;
+            }
+
+            // チャンネルエリアとボックス番号で安全設定があるか否か判定する
+            switch (nChArea)
+            {
+                // Only the listed channel-area and box combinations map to a safe set; any other
+                // box leaves the set at None and the method returns false.
+                case CHAREA.Input1:
+                    {
+                        switch (nBoxNo)
+                        {
+                            case BOXNO.MonoInput1_1:
+                            case BOXNO.MonoInput3_3:
+                            case BOXNO.MonoInput3_4:
+                            case BOXNO.StereoInput4_6:
+                            case BOXNO.StereoInput4_7:
+                                {
+                                    bool is1to5ch = false;
+                                    // Channel numbers 5 and up use safe set 2 and lower ones use
+                                    // safe set 1; for example channel 4 uses set 1 and channel 5
+                                    // uses set 2.
+                                    if (nChNo >= 5)
+                                        is1to5ch = true;
+
+                                    if (!is1to5ch)
+                                        cschangesafeSet = ChangeSafeSet.SafeSetNo1;
+                                    else
+                                        cschangesafeSet = ChangeSafeSet.SafeSetNo2;
+                                }
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    }
+                case CHAREA.Input2:
+                    {
+                        switch (nBoxNo)
+                        {
+                            case BOXNO.MonoInput3_3:
+                            case BOXNO.MonoInput3_4:
+                            case BOXNO.MonoInput3_5:
+                            case BOXNO.StereoInput4_6:
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    }
+                case CHAREA.Input3:
+                    {
+                        switch (nBoxNo)
+                        {
+                            case BOXNO.MonoInput7_12:
+                            case BOXNO.MonoInput7_13:
+                            case BOXNO.MonoInput7_15:
+                            case BOXNO.MonoInput7_16:
+
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                                break;
+                            default:
+
+                                break;
+                        }
+                        break;
+                    }
+                case CHAREA.Rec1:
+                    {
+                        switch (nBoxNo)
+                        {
+                            // Two boxes in the same area map to different safe sets, so each box
+                            // needs its own case.
+                            case BOXNO.RecOut6_19:
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                                break;
+                            case BOXNO.RecOut6_17:
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo5;
+                                break;
+                            default:
+
+                                break;
+                        }
+                        break;
+                    }
+                case CHAREA.Mtrx1:
+                    {
+                        switch (nBoxNo)
+                        {
+                            case BOXNO.MatrixOut1_8:
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo4;
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    }
+                case CHAREA.Mtrx2:
+                    {
+                        switch (nBoxNo)
+                        {
+                            case BOXNO.MatrixOut2_9:
+                                cschangesafeSet = ChangeSafeSet.SafeSetNo5;
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    }
+                default:
+                    break;
+            }
+
+
+            // With no safe set mapped, no layer is checked and the result stays false.
+            if (cschangesafeSet != ChangeSafeSet.None)
+            {
+                // One assigned layer that protects the box is enough, so the loop stops at the
+                // first true result.
+                foreach (ChangeSafeLayer layerSetNoTarget in DataConst.ChangeSafeLayerEnumeration())
+                {
+                    bool isAssignedLayer = layerSetDataObj.IsAssignedLayer(nTargetPresetNo, layerSetNoTarget);
+                    if (isAssignedLayer)
+                    {
+                        bool bResult = DataObj.GetSafeSetDataObj(layerSetNoTarget, cschangesafeSet).IsSafe(nBoxNo, nChNo);
+
+                        if (bResult)
+                        {
+                            bIsSafe = true;
+                            break;
+                        }
+                    }
+                }
+            }
+
+            return bIsSafe;
+        }
+    }
+}

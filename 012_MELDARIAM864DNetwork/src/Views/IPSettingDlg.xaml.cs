@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+using Livet;
+using MELDARIA.WPFHelper;
+using MELDARIA.WPFHelper.Models;
+using MELDARIA.WPFHelper.Properties;
+using MELDARIA.M864D.Network.ViewModels;
+using MELDARIA.M864D.Network.Models;
+
+namespace MELDARIA.M864D.Network.Views
+{
+    /// <summary>
+    /// IPSettingDlg.xaml の相互作用ロジック
+    /// </summary>
+    public partial class IPSettingDlg : Window
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public IPSettingDlg()
+        {
+            // Initial focus goes to the host field. The owner and CenterOwner then place the
+            // dialog over the main window and must be set before it is shown.
+            InitializeComponent();
+
+            // 初期フォーカスを設定
+	        HostInput1.Focus();
+            // 親ウィンドウを設定
+            this.Owner = Application.Current.MainWindow;
+            // ダイアログを表示する画面の中心
+            this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+        }
+    }
+}
