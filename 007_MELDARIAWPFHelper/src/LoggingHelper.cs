@@ -32,7 +32,7 @@ namespace MELDARIA.WPFHelper
         /// <summary>
         /// 例外をログに書き込む
         /// </summary>
-        public static void ErrorLog(Exception ex)
+        public static void ErrorLog(this Exception ex)
         {
             if (ex == null)
             {

@@ -1,0 +1,18 @@
+using System;
+
+namespace MELDARIA.UsabilityHelper
+{
+    /// <summary>
+    /// バイト列の表示用編集
+    /// </summary>
+    public static class BinaryEditor
+    {
+        /// <summary>
+        /// 表示用の16進文字列(バイトごとに空白区切り、例 "0A 1B FF")
+        /// </summary>
+        public static string BytesToHexString(byte[] aryData)
+        {
+            return BitConverter.ToString(aryData).Replace("-", " ");
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Small stand-in for the Livet MVVM library with only the members that this program calls.
+using Livet.Messaging;
+
+namespace Livet
+{
+    /// <summary>
+    /// View model base: property change notification plus a messenger that sends messages to its view.
+    /// </summary>
+    public abstract class ViewModel : NotificationObject
+    {
+        private InteractionMessenger _messenger = new InteractionMessenger();
+
+        public InteractionMessenger Messenger
+        {
+            get { return _messenger; }
+            set { _messenger = value; }
+        }
+    }
+}
