@@ -47,9 +47,9 @@ namespace MELDARIA.M864D.Data
         {
             get
             {
-                // A BoxEntity whose BoxType is BoxCategory.None stands for a meter rather than a
+                // A BoxEntity whose BoxType is BoxType.NONE stands for a meter rather than a
                 // box, and the change handler treats the two cases differently.
-                return (this.BoxEntity.BoxType != BoxCategory.None);
+                return (this.BoxEntity.BoxType != BoxType.NONE);
             }
         }
         #endregion

@@ -336,7 +336,7 @@ namespace MELDARIA.M864D.Data
         {
             // Only the Left side and only Bus1 report hold-time changes to the dialog, so that one
             // change is not reported several times.
-            if (this.LR == StereoLR.Left)
+            if (this.LR == StereoLR.ST_L)
             {
                 //ホールドタイムのリンクはL側に任せる
                 var objATODataObj = this.GetSrcDataObj(BusKind.Bus1);

@@ -3,7 +3,6 @@ using MELDARIA.WPFHelper;
 
 namespace MELDARIA.M864D.Data
 {
-    using M864D.LocalizeStrings;
     /// <summary>
     /// チャンネル名・リアルタイムメータ表示用 名称取得クラス。
     /// </summary>

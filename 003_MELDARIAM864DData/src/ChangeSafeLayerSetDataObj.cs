@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 // Add
-using MELDARIA.M864D.Factory;
 using MELDARIA.WPFHelper;
 using MELDARIA.MVVMHelper;
 

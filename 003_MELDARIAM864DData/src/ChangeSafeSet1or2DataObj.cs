@@ -12,7 +12,7 @@ namespace MELDARIA.M864D.Data
         /// </summary>
         /// <param name="nLayer">ChangeSafeLayer</param>
         public ChangeSafeSet1or2DataObj(ChangeSafeLayer nLayer, Boolean bSecondHalf)
-            : base(nLayer, bSecondHalf ? ChangeSafeSet.SecondHalfSet : ChangeSafeSet.FirstHalfSet)
+            : base(nLayer, bSecondHalf ? ChangeSafeSet.Set2 : ChangeSafeSet.Set1)
         {
         }
 

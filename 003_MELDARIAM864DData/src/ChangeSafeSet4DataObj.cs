@@ -112,9 +112,9 @@ namespace MELDARIA.M864D.Data
             // This is the reverse of NotifyUpdateFlags; for example, A=0x01 and B=0x10 give
             // _SAFESET = 0x00001001.
             uint bA = ((byte)FlagA);
-            uint bB = (((byte)FlagB)) << 8;
-            uint bC = (((byte)FlagC)) << 16;
-            uint bD = (((byte)FlagD)) << 24;
+            uint bB = ((uint)((byte)FlagB)) << 8;
+            uint bC = ((uint)((byte)FlagC)) << 16;
+            uint bD = ((uint)((byte)FlagD)) << 24;
 
             this._SAFESET = (bA | bB | bC | bD);
         }

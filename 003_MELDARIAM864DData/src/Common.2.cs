@@ -33,6 +33,7 @@ namespace MELDARIA.M864D.Data
         OK = 2,
         Updating = 3,
         Done = 4,
+        DISCONNECT = 5,  // 未接続
     }
 
     /// <summary>

@@ -13,7 +13,6 @@ using System.Xml.Serialization;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;
-using MELDARIA.M864D.Data.Main;
 
 namespace MELDARIA.M864D.Data
 {

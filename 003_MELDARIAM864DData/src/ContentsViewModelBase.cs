@@ -1,5 +1,5 @@
 extern alias MVVMHelper;
-using MVVMHelper::SWS.MVVMHelper;
+using MVVMHelper::MELDARIA.MVVMHelper;
 
 namespace MELDARIA.M864D.Data
 {

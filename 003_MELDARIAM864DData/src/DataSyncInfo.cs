@@ -102,7 +102,7 @@ namespace MELDARIA.M864D.Data
             {
                 // MinValue means no item; MaxValue means an unavailable (-1) stamp, so the two
                 // stay distinguishable for display.
-                if ((int)SynItem == (int)SyncItem.Void)
+                if ((int)SynItem == (int)SyncItem.MainUnit)
                 {
                     return DateTime.MinValue;
                 }
@@ -123,7 +123,7 @@ namespace MELDARIA.M864D.Data
         {
             get
             {
-                if ((int)SynItem == (int)SyncItem.Void)
+                if ((int)SynItem == (int)SyncItem.MainUnit)
                 {
                     return DateTime.MinValue;
                 }
@@ -183,7 +183,7 @@ namespace MELDARIA.M864D.Data
                 else
                 {
                     //preset00.dat
-                    return String.Format("preset{0:D2}.dat", (int)SynItem - (int)SyncItem.Memory1 + 1);
+                    return String.Format("preset{0:D2}.dat", (int)SynItem - (int)SyncItem.Preset1 + 1);
                 }
             }
         }

@@ -729,7 +729,7 @@ namespace MELDARIA.M864D.Data
         /// <returns></returns>
         private static double RoundFreq(double dFreq, bool bFineStep)
         {
-            return EQFunc.RoundFreq(dFreq, bFineStep ? EQFunc.FREQRESOLUTION.FINE : EQFunc.FREQRESOLUTION.NORMAL);
+            return EQFunc.RoundFreq(dFreq, bFineStep ? EQFunc.FREQRESOLUTION.FR_3CL : EQFunc.FREQRESOLUTION.FR_OCT);
         }
         /// <summary>
         /// 周波数の値のバリデーション
@@ -994,7 +994,7 @@ namespace MELDARIA.M864D.Data
                         case 0:
                             // The type is written without the bypass bit, so these default filters
                             // start switched on.
-                            _FILTERTYPE_BYPASS = (byte)FILTERKIND.LC;
+                            _FILTERTYPE_BYPASS = (byte)FILTERKIND.LoAttBst;
                             _FREQ = (UInt32)800000;
                             break;
                         case 1:
@@ -1003,7 +1003,7 @@ namespace MELDARIA.M864D.Data
                             _FREQ = (UInt32)8000000;
                             break;
                         case 2:
-                            _FILTERTYPE_BYPASS = (byte)FILTERKIND.HC;
+                            _FILTERTYPE_BYPASS = (byte)FILTERKIND.HiAttBst;
                             _FREQ = (UInt32)118000000;
                             break;
                     }

@@ -9,7 +9,6 @@ using MELDARIA.WPFHelper;
 
 namespace MELDARIA.M864D.Data
 {
-    using M864D.LocalizeStrings;
     
     /// <summary>
     /// 外部制御ターゲットデータオブジェクトクラス

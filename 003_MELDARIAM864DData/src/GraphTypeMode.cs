@@ -12,5 +12,6 @@ namespace MELDARIA.M864D.Data
 		FBS,
 		PEQ,
 		ARC,
+		GuideSPL,
 	}
 }

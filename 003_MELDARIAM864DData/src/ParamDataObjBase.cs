@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.ComponentModel;
-using SharedData;
 using MELDARIA.MVVMHelper;
 
 namespace MELDARIA.M864D.Data{

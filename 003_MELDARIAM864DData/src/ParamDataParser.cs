@@ -4,7 +4,6 @@ using System.Text;
 
 
 using MELDARIA.WPFHelper;
-using MELDARIA.M864D.Data.Main;
 
 namespace MELDARIA.M864D.Data
 {

@@ -6,7 +6,6 @@ using MELDARIA.WPFHelper;
 
 namespace MELDARIA.M864D.Data
 {
-    using M864D.LocalizeStrings;
 
     /// <summary>
     /// プライマリ基準設定

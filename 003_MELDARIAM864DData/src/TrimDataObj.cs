@@ -96,10 +96,10 @@ namespace MELDARIA.M864D.Data
                 if (_LINEMODE != Convert.ToByte(value))
                 {
                     _LINEMODE = Convert.ToByte(value);
-                    // In mode In all three sources are switched on; in any other mode only A stays
+                    // In mode MixAll all three sources are switched on; in any other mode only A stays
                     // on. Handlers are detached meanwhile so the Select rule in
                     // SrcData_PropertyChanged does not fire.
-                    if (InputMode == LineMode.In) { SetIsOnWithoutSrcDataChanged(true, true, true); }
+                    if (InputMode == LineMode.MixAll) { SetIsOnWithoutSrcDataChanged(true, true, true); }
                     else { SetIsOnWithoutSrcDataChanged(true, false, false); }
 
                     OnNotifyPropertyChanged("InputMode");

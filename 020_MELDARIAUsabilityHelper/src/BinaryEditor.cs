@@ -14,5 +14,13 @@ namespace MELDARIA.UsabilityHelper
         {
             return BitConverter.ToString(aryData).Replace("-", " ");
         }
+
+        /// <summary>
+        /// BytesToHexString の逆変換 (空白区切りは有っても無くてもよい)
+        /// </summary>
+        public static byte[] HexStringToBytes(string sHex)
+        {
+            return BinaryHelper.FromHexString(sHex.Replace(" ", string.Empty));
+        }
     }
 }

@@ -439,6 +439,10 @@ namespace MELDARIA.M864D.Data.Backup
                 // The timestamp bytes are converted with the machine's native byte order and then
                 // passed through EndianHelper.Change.
                 _lstTimestamp[nAreaIndex] = EndianHelper.Change(BitConverter.ToInt64(aryData, 1));
+                if (aryData.Length >= 1 + sizeof(long) + sizeof(uint))
+                {
+                    _lstCounter[nAreaIndex] = EndianHelper.Change(BitConverter.ToUInt32(aryData, 9));
+                }
             }
         }
 
@@ -455,6 +459,94 @@ namespace MELDARIA.M864D.Data.Backup
         }
 
 		#endregion
+
+		/// <summary>
+		/// 各エリアのカウンタ(SetTimeStampの受信レコードから保持)
+		/// </summary>
+		uint[] _lstCounter = new uint[24];
+
+		public uint GetCounter(int AREA)
+		{
+			return _lstCounter[AREA - 1];
+		}
+
+		/// <summary>
+		/// 送信フラグが立っているものだけ送信データを作成
+		/// </summary>
+		public bool CreateSendEditData(MemoryStream ms, BOXNO nBoxNo)
+		{
+			BinaryWriter bw = new BinaryWriter(ms);
+
+			long lEditParamLen = ParamDataObjBase.GetEditParamLength(nBoxNo);
+			long lLeftSize = ms.Capacity - ms.Position;
+
+			List<IParamData> lstData = GetCurrentDataObjList(nBoxNo);
+			foreach (IParamData objData in from obj in lstData where obj.SendFlag == true select obj)
+			{
+				if (lEditParamLen > lLeftSize)
+				{
+					return false;
+				}
+
+				// CreateSendEditDataで送信フラグが下りる
+				objData.CreateSendEditData(bw);
+				lLeftSize -= lEditParamLen;
+			}
+
+			if (_SendFlagDictionary.ContainsKey(nBoxNo))
+			{
+				_SendFlagDictionary[nBoxNo] = false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// 受信レコード(エリア,チャンネル,オフセット)に一致するパラメータのQueryフラグを立てる
+		/// lstDataがnullなら全パラメータ
+		/// </summary>
+		public void SetQueryFlag(BOXNO nBoxNo, List<byte[]> lstData)
+		{
+			if (lstData == null)
+			{
+				SetAllQueryFlag(nBoxNo);
+				return;
+			}
+
+			List<IParamData> objList = GetCurrentDataObjList(nBoxNo);
+			if (objList == null)
+			{
+				return;
+			}
+			foreach (byte[] aryData in lstData)
+			{
+				if (aryData.Length < 3)
+				{
+					continue;
+				}
+				foreach (IParamData param in objList)
+				{
+					if (param.ChArea == (CHAREA)aryData[0] && param.ChNo == aryData[1] && param.OffSet == aryData[2])
+					{
+						param.QueryRawFlag = true;
+					}
+				}
+			}
+			SetQueryRawFlag(nBoxNo);
+		}
+
+		public void SetAllSendFlag(BOXNO nBoxNo)
+		{
+			List<IParamData> objList = GetCurrentDataObjList(nBoxNo);
+			foreach (IParamData param in objList)
+			{
+				param.SendRawFlag = true;
+			}
+
+			if (_SendFlagDictionary.ContainsKey(nBoxNo))
+			{
+				_SendFlagDictionary[nBoxNo] = true;
+			}
+		}
 
 		#region IStaticData メンバ
 
