@@ -60,13 +60,13 @@ namespace MELDARIA.M864D.ARCCtrl
                 // listed fall through to disabled.
                 switch (this.DataObj.AdjustStatus)
                 {
-                    case ARC_AdjustStatus.EXECUTING_ADJUST:
-                    case ARC_AdjustStatus.UNKNOWN:
+                    case ARC_AdjustStatus.None:
+                    case ARC_AdjustStatus.Init:
                         return false;
-                    case ARC_AdjustStatus.AMEND_UNDER:
-                    case ARC_AdjustStatus.NORMAL:
-                    case ARC_AdjustStatus.MANUAL_AGGRESSIVE:
-                    case ARC_AdjustStatus.MANUAL_MODERATE:
+                    case ARC_AdjustStatus.Manual:
+                    case ARC_AdjustStatus.Default:
+                    case ARC_AdjustStatus.Aggressive:
+                    case ARC_AdjustStatus.Subtle:
                         return true;
                     default:
                         return false;
@@ -202,7 +202,7 @@ namespace MELDARIA.M864D.ARCCtrl
         {
             // Changing the mode means writing AdjustStatus. IsEnableAdjust follows if the data
             // object raises AdjustStatus.
-            this.DataObj.AdjustStatus = ARC_AdjustStatus.MANUAL_MODERATE;
+            this.DataObj.AdjustStatus = ARC_AdjustStatus.Subtle;
         }
 
         /// <summary>
@@ -217,15 +217,15 @@ namespace MELDARIA.M864D.ARCCtrl
             }
 
             // 자동 측정중이거나 에러 상태시 Disable
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.EXECUTING_ADJUST
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.UNKNOWN)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.None
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Init)
             {
                 return false;
             }
 
             // Normal 또는 agressive 인경우만, 변경할 수 있도록 설정
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.NORMAL
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.MANUAL_AGGRESSIVE)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.Default
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Aggressive)
             {
                 return true;
             }
@@ -238,7 +238,7 @@ namespace MELDARIA.M864D.ARCCtrl
         /// </summary>
         private void NormalBtnExecute()
         {
-            this.DataObj.AdjustStatus = ARC_AdjustStatus.NORMAL;
+            this.DataObj.AdjustStatus = ARC_AdjustStatus.Default;
         }
 
         /// <summary>
@@ -253,15 +253,15 @@ namespace MELDARIA.M864D.ARCCtrl
             }
 
             // 자동 측정중이거나 에러 상태시 Disable
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.EXECUTING_ADJUST
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.UNKNOWN)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.None
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Init)
             {
                 return false;
             }
 
             // MANUAL 모드인경우에만 사용가능 (ModerateBtnCanExecute + AggressiveBtnCanExecute)
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.MANUAL_MODERATE
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.MANUAL_AGGRESSIVE)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.Subtle
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Aggressive)
             {
                 return true;
             }
@@ -274,7 +274,7 @@ namespace MELDARIA.M864D.ARCCtrl
         /// </summary>
         private void AggressiveBtnExecute()
         {
-            this.DataObj.AdjustStatus = ARC_AdjustStatus.MANUAL_AGGRESSIVE;
+            this.DataObj.AdjustStatus = ARC_AdjustStatus.Aggressive;
         }
 
         /// <summary>
@@ -289,15 +289,15 @@ namespace MELDARIA.M864D.ARCCtrl
             }
 
             // 자동측정중이거나, UNKNOWN인 경우
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.EXECUTING_ADJUST
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.UNKNOWN)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.None
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Init)
             {
                 return false;
             }
 
             // "NORMAL" or "MANUAL_MODERATE" 인경우에만 설정가능하도록
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.NORMAL
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.MANUAL_MODERATE)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.Default
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Subtle)
             {
                 return true;
             }
@@ -327,9 +327,9 @@ namespace MELDARIA.M864D.ARCCtrl
             }
 
             // 자동측정중이거나, UNKNOWN or NORMAL인 경우
-            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.EXECUTING_ADJUST
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.UNKNOWN
-                || this.DataObj.AdjustStatus == ARC_AdjustStatus.NORMAL)
+            if (this.DataObj.AdjustStatus == ARC_AdjustStatus.None
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Init
+                || this.DataObj.AdjustStatus == ARC_AdjustStatus.Default)
             {
                 return false;
             }

@@ -217,9 +217,9 @@ namespace MELDARIA.M864D.ARCCtrl
         private Boolean CanDefaultAdjustStatus()
         {
             // 자동 측정 중이거나 UNKNOWN 또는 NORMAL 상태이면
-            if (this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.EXECUTING_ADJUST
-                || this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.UNKNOWN
-                || this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.NORMAL)
+            if (this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.None
+                || this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.Init
+                || this.ARCDataObj.AdjustStatus == ARC_AdjustStatus.Default)
             {
                 // This is the same status set that AllDefaultBtnCanExecute rejects, but without
                 // its IsProtected check.

@@ -70,7 +70,7 @@ namespace MELDARIA.M864D.ARCCtrl
                     // Each parameter control is built lazily and bound to the mode data. Freq1 is
                     // the start frequency, Freq2 the stop frequency, and Time the sweep time.
                     _StartFreqViewModel = new ARCParamUpDownMenuCtrlViewModel
-                        (DataObj.ModeDataObj, ARCParamKind.Freq1);
+                        (DataObj.ModeDataObj, ARCParamKind.StartFreq);
                 }
                 return _StartFreqViewModel;
             }
@@ -86,7 +86,7 @@ namespace MELDARIA.M864D.ARCCtrl
                 if (_StopFreqViewModel == null)
                 {
                     _StopFreqViewModel = new ARCParamUpDownMenuCtrlViewModel
-                        (DataObj.ModeDataObj, ARCParamKind.Freq2);
+                        (DataObj.ModeDataObj, ARCParamKind.StopFreq);
                 }
                 return _StopFreqViewModel;
             }
@@ -102,7 +102,7 @@ namespace MELDARIA.M864D.ARCCtrl
                 if (_SweepTimeViewModel == null)
                 {
                     _SweepTimeViewModel = new ARCParamUpDownMenuCtrlViewModel
-                        (DataObj.ModeDataObj, ARCParamKind.Time);
+                        (DataObj.ModeDataObj, ARCParamKind.SweepTime);
                 }
                 return _SweepTimeViewModel;
             }
@@ -243,7 +243,7 @@ namespace MELDARIA.M864D.ARCCtrl
             // The INIT data is reset first, then the status returns to BeforeMeasurement and the
             // level to 0, so the next measurement starts from scratch.
             DataObj.ChnlDataObj.InitializeINITData();   //INITデータ初期化
-            DataObj.AdjustStatus = ARC_AdjustStatus.BeforeMeasurement;          //初期化
+            DataObj.AdjustStatus = ARC_AdjustStatus.Init;          //初期化
             DataObj.AdjustLevel = 0;            //計測時ではゼロで最初から
         }
 
@@ -263,8 +263,8 @@ namespace MELDARIA.M864D.ARCCtrl
 
             // Initialize is enabled only when online, not protected, and the status is neither
             // BeforeMeasurement nor MeasurementComplete.
-            if (isOnline && DataObj.AdjustStatus != ARC_AdjustStatus.BeforeMeasurement
-                && DataObj.AdjustStatus != ARC_AdjustStatus.MeasurementComplete)
+            if (isOnline && DataObj.AdjustStatus != ARC_AdjustStatus.Init
+                && DataObj.AdjustStatus != ARC_AdjustStatus.None)
             {
                 return true;
             }

@@ -93,24 +93,24 @@ namespace MELDARIA.M864D.ARCCtrl
                 // unlisted status therefore yields text starting with " : ".
                 switch (StatusObj.Status)
                 {
-                    case ARC_STATUS.ARC_STATUS_IDLE:            //0
+                    case ARC_STATUS.Idle:            //0
                         return Resources.ARC_MESSAGE_0_IDLE;
-                    case ARC_STATUS.ARC_STATUS_VERIFICATION:    //1
+                    case ARC_STATUS.Verification:    //1
                         return Resources.ARC_MESSAGE_1_VERIFICATION;
-                    case ARC_STATUS.ARC_STATUS_READY:           //2
+                    case ARC_STATUS.Ready:           //2
                         return Resources.ARC_MESSAGE_2_READY;
-                    case ARC_STATUS.ARC_STATUS_EXEC:            //3
+                    case ARC_STATUS.Mesurement_Exec:            //3
                         return Resources.ARC_MESSAGE_3_MEASUREMENT_EXEC;
-                    case ARC_STATUS.ARC_STATUS_STOP:            //4
+                    case ARC_STATUS.Stop:            //4
                         return Resources.ARC_MESSAGE_4_STOP;
-                    case ARC_STATUS.ARC_STATUS_COMPLETE:        //5
+                    case ARC_STATUS.Complete:        //5
                         return Resources.ARC_MESSAGE_5_COMPLETE;
-                    case ARC_STATUS.ARC_STATUS_ERROR:           //6
+                    case ARC_STATUS.Error:           //6
                         msg = Resources.ARC_MESSAGE_6_ERROR;    //後でエラー内容を加えて再表示
                         break;
-                    case ARC_STATUS.ARC_STATUS_RESET:           //7
+                    case ARC_STATUS.Reset:           //7
                         return Resources.ARC_MESSAGE_7_RESET;
-                    case ARC_STATUS.ARC_STATUS_CLEAR:           //8
+                    case ARC_STATUS.Clear:           //8
                         return Resources.ARC_MESSAGE_8_CLEAR;
                     default:
                         break;
@@ -121,16 +121,16 @@ namespace MELDARIA.M864D.ARCCtrl
                 // ".
                 switch (StatusObj.Error)
                 {
-                    case ARC_ERROR.ARC_ERROR_PINK_NOT_ASSIGNED:     //1
+                    case ARC_ERROR.NoAssign:     //1
                         msg += Resources.ARC_MESSAGE_ERROR_NOASSIGN;
                         break;
-                    case ARC_ERROR.ARC_ERROR_NO_PINK_INPUT:         //2
+                    case ARC_ERROR.NoInput:         //2
                         msg += Resources.ARC_MESSAGE_ERROR_NOINPUT;
                         break;
-                    case ARC_ERROR.ARC_ERROR_NOISE_DETECTED:        //3
+                    case ARC_ERROR.Noise:        //3
                         msg += Resources.ARC_MESSAGE_ERROR_NOISE;
                         break;
-                    case ARC_ERROR.ARC_ERROR_NON:                   //0 エラーなし
+                    case ARC_ERROR.None:                   //0 エラーなし
                     default:
                         break;
                 }
@@ -152,27 +152,27 @@ namespace MELDARIA.M864D.ARCCtrl
                 // counter is then added, for example EXEC with a counter of 40 shows 50.
                 switch (StatusObj.Status)
                 {
-                    case ARC_STATUS.ARC_STATUS_IDLE:        //0     (初期状態）
+                    case ARC_STATUS.Idle:        //0     (初期状態）
                         val = 0;
                         break;
-                    case ARC_STATUS.ARC_STATUS_VERIFICATION://1     (声掛け中)    5%
+                    case ARC_STATUS.Verification://1     (声掛け中)    5%
                         val = 5;
                         break;
-                    case ARC_STATUS.ARC_STATUS_READY:       //2     (声掛け結果)  8%
+                    case ARC_STATUS.Ready:       //2     (声掛け結果)  8%
                         val = 8;
                         break;
-                    case ARC_STATUS.ARC_STATUS_EXEC:        //3     (PINK計測中)  10%
+                    case ARC_STATUS.Mesurement_Exec:        //3     (PINK計測中)  10%
                         val = 10;
                         break;
-                    case ARC_STATUS.ARC_STATUS_COMPLETE:    //5     (計測完了)    100%
+                    case ARC_STATUS.Complete:    //5     (計測完了)    100%
                         val = 100;
                         // Reading this property stops the timer, and stopping resets _TimerCounter
                         // to 0 before it is added below. COMPLETE therefore shows exactly 100, and
                         // the default branch shows exactly 0.
                         ARCTimerStop();
                         break;
-                    case ARC_STATUS.ARC_STATUS_ERROR:       //6     (異常終了状態）
-                    case ARC_STATUS.ARC_STATUS_CLEAR:       //8     (結果クリア）
+                    case ARC_STATUS.Error:       //6     (異常終了状態）
+                    case ARC_STATUS.Clear:       //8     (結果クリア）
                     default:
                         val = 0;
                         ARCTimerStop();
@@ -272,7 +272,7 @@ namespace MELDARIA.M864D.ARCCtrl
                 
                 // On COMPLETE, a one-second DispatcherTimer is started so the window closes one
                 // second later.
-                if (e.PropertyName == "Status" && StatusObj.Status == ARC_STATUS.ARC_STATUS_COMPLETE)
+                if (e.PropertyName == "Status" && StatusObj.Status == ARC_STATUS.Complete)
                 {
                     //計測完了wndを1秒後に閉じる
                     _CompleteTimer = new DispatcherTimer(DispatcherPriority.Normal);
@@ -327,14 +327,14 @@ namespace MELDARIA.M864D.ARCCtrl
         private void StartBtnExecute()
         {
             // The start request goes to the unit first, then the progress timer starts.
-            DataDynamic.Instance.ARCExecuteRequest(DataObj.ChNo, (ushort)ARC_EXE.ARC_EXE_START);
+            DataDynamic.Instance.ARCExecuteRequest(DataObj.ChNo, (ushort)ARC_EXECUTECOMMAND.StartARC);
             ARCTimerStart();
         }
 
         private bool StartBtnCanExecute()
         {
             // Start is allowed only from IDLE. Stop is allowed in every other status.
-            if (StatusObj.Status != ARC_STATUS.ARC_STATUS_IDLE)
+            if (StatusObj.Status != ARC_STATUS.Idle)
             {
                 return false;
             }
@@ -347,13 +347,13 @@ namespace MELDARIA.M864D.ARCCtrl
         /// <remarks></remarks>
         private void StopBtnExecute()
         {
-            DataDynamic.Instance.ARCExecuteRequest(DataObj.ChNo, (ushort)ARC_EXE.ARC_EXE_STOP);
+            DataDynamic.Instance.ARCExecuteRequest(DataObj.ChNo, (ushort)ARC_EXECUTECOMMAND.CancelARC);
             ARCTimerStop();
         }
 
         private bool StopBtnCanExecute()
         {
-            if (StatusObj.Status == ARC_STATUS.ARC_STATUS_IDLE)
+            if (StatusObj.Status == ARC_STATUS.Idle)
             {
                 return false;
             }
@@ -363,7 +363,7 @@ namespace MELDARIA.M864D.ARCCtrl
         private void CancelBtnExecute()
         {
             //計測中であれば計測も止める
-            if (StatusObj.Status != ARC_STATUS.ARC_STATUS_IDLE)
+            if (StatusObj.Status != ARC_STATUS.Idle)
             {
                 // If a measurement is running, Cancel stops it before closing.
                 StopBtnExecute();

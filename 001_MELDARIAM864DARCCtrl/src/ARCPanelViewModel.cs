@@ -97,7 +97,7 @@ namespace MELDARIA.M864D.ARCCtrl
             // at its default parameters.
             if (_dlgCanDefaultAdjustStatus())
             {
-                if (DataObj.IsDefaultParameter() == false)
+                if (DataObj.IsDefaultParameter == false)
                 {
                     return true;
                 }

@@ -56,13 +56,13 @@ namespace MELDARIA.M864D.ARCCtrl
                 // SweepTime itself. Any other kind gives an empty header.
                 switch (this.ParamKind)
                 {
-                    case ARCParamKind.ARCParamKind_StartFreq:
+                    case ARCParamKind.StartFreq:
                         sHeaderText = this.ModeDataObj.StartFreqValue.ToString();
                         break;
-                    case ARCParamKind.ARCParamKind_StopFreq:
+                    case ARCParamKind.StopFreq:
                         sHeaderText = ModeDataObj.StopFreqValue.ToString();
                         break;
-                    case ARCParamKind.ARCParamKind_SweepTime:
+                    case ARCParamKind.SweepTime:
                         sHeaderText = ModeDataObj.SweepTime.ToString();
                         break;
                 }
@@ -116,8 +116,8 @@ namespace MELDARIA.M864D.ARCCtrl
 
                 switch (this.ParamKind)
                 {
-                    case ARCParamKind.ARCParamKind_StartFreq:
-                    case ARCParamKind.ARCParamKind_StopFreq:
+                    case ARCParamKind.StartFreq:
+                    case ARCParamKind.StopFreq:
                         // Start and stop share one frequency table. Each item's index is its table
                         // position, and that position is what SetIndex stores.
                         for (int n = 0; n < ARCModeDataObj.ARCFrequencyTable.Length; n++)
@@ -125,7 +125,7 @@ namespace MELDARIA.M864D.ARCCtrl
                             _MenuList.Add(new PopupMenuItemViewModel(n, ARCModeDataObj.ARCFrequencyTable[n].ToString(), MenuSelectCmd, 10));
                         }
                         break;
-                    case ARCParamKind.ARCParamKind_SweepTime:
+                    case ARCParamKind.SweepTime:
                         for (int n = 0; n < ARCModeDataObj.ARCSweepTimeTable.Length; n++)
                         {
                             _MenuList.Add(new PopupMenuItemViewModel(n, ARCModeDataObj.ARCSweepTimeTable[n].ToString(), MenuSelectCmd, 6));
@@ -186,13 +186,13 @@ namespace MELDARIA.M864D.ARCCtrl
 
             switch (this.ParamKind)
             {
-                case ARCParamKind.ARCParamKind_StartFreq:
+                case ARCParamKind.StartFreq:
                     nCurrIndex = ModeDataObj.StartFreq;
                     break;
-                case ARCParamKind.ARCParamKind_StopFreq:
+                case ARCParamKind.StopFreq:
                     nCurrIndex = ModeDataObj.StopFreq;
                     break;
-                case ARCParamKind.ARCParamKind_SweepTime:
+                case ARCParamKind.SweepTime:
                     nCurrIndex = ModeDataObj.SweepTime;
                     break;
             }
@@ -208,13 +208,13 @@ namespace MELDARIA.M864D.ARCCtrl
             // Stores the table index, not the table value. Any other kind is ignored.
             switch (this.ParamKind)
             {
-                case ARCParamKind.ARCParamKind_StartFreq:
+                case ARCParamKind.StartFreq:
                     ModeDataObj.StartFreq = nIndex;
                     break;
-                case ARCParamKind.ARCParamKind_StopFreq:
+                case ARCParamKind.StopFreq:
                     ModeDataObj.StopFreq = nIndex;
                     break;
-                case ARCParamKind.ARCParamKind_SweepTime:
+                case ARCParamKind.SweepTime:
                     ModeDataObj.SweepTime = nIndex;
                     break;
             }

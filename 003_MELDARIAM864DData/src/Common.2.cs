@@ -165,6 +165,10 @@ namespace MELDARIA.M864D.Data
         ARC = 9,        // Auto Room Correction
         ATT = 10,       // アッテネーター
         METER = 11,     // メーター
+        IFLicence,      // ポップアップで画面いっぱいに表示する Box (PopupSubViewModel)
+        IFStatus,
+        DeviceHwDate,
+        DeviceIpAddr,
     }
 
     /// <summary>

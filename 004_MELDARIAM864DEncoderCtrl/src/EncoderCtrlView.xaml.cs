@@ -163,18 +163,18 @@ namespace MELDARIA.M864D.EncoderCtrl
             foreach (Path path in this.m_LEDCanvas.Children)
             {
                 nLEDNum++;
-                lsState = LEDState.UnLit;
+                lsState = LEDState.OFF;
 
                 if (this.IsOn == true)
                 {
                     //ON
                     if (nLEDNum <= this.LEDPos)
                     {
-                        lsState = LEDState.OnGreen;
+                        lsState = LEDState.EnableON;
                     }
                     else
                     {
-                        lsState = LEDState.UnLit;
+                        lsState = LEDState.OFF;
                     }
                 }
                 else
@@ -182,11 +182,11 @@ namespace MELDARIA.M864D.EncoderCtrl
                     //OFF
                     if (nLEDNum <= this.LEDPos)
                     {
-                        lsState = LEDState.OffRed;
+                        lsState = LEDState.DisableON;
                     }
                     else
                     {
-                        lsState = LEDState.UnLit;
+                        lsState = LEDState.OFF;
                     }
                 }
 

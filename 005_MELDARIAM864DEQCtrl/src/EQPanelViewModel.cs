@@ -44,7 +44,7 @@ namespace MELDARIA.M864D.EQCtrl
                 }
                 // With no data the panel reads as a THRU filter, which also keeps the on/off
                 // button disabled.
-                return FILTERKIND.THRU;
+                return FILTERKIND.Thru;
             }
         }
 
@@ -214,7 +214,7 @@ namespace MELDARIA.M864D.EQCtrl
         private bool FilterOnOffBtnCanExecute()
         {
             if (this.ActiveDataObj != null && this.ActiveDataObj.IsEnableEdit
-                && this.ActiveDataObj.FilterKind != FILTERKIND.THRU)
+                && this.ActiveDataObj.FilterKind != FILTERKIND.Thru)
             {
                 return true;
             }

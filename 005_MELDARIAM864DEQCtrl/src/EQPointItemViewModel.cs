@@ -52,7 +52,7 @@ namespace MELDARIA.M864D.EQCtrl
 			// hide it.
 			get {
 				// 2.0.0.0 UHMnJbgZ[_[̓pX\\poX\iQQ@Qӂ̂݁j
-                if (EQDataObj.BoxNo == BOXNO.UHM2)
+                if (EQDataObj.BoxNo == BOXNO.BT_NOUSE)
                 {
 					return true;
 				}
@@ -70,7 +70,7 @@ namespace MELDARIA.M864D.EQCtrl
 			// number and the path are therefore never shown together.
 			get {
 				// 2.2.0.2 UHMnJbgZ[_[̓pX\\poX\iQQ@Qӂ̂݁j
-				if (EQDataObj.BoxNo == BOXNO.UHM2) {
+				if (EQDataObj.BoxNo == BOXNO.BT_NOUSE) {
 					return false;
 				}
 
@@ -117,13 +117,13 @@ namespace MELDARIA.M864D.EQCtrl
 				// The BPF and HPF kinds listed share one brush, the BSF and LPF kinds share
 				// another, and any kind not listed gets Transparent.
 				switch (EQDataObj.FilterKind) {
-					case FILTERKIND.BPF_RLBWC6Q:
-					case FILTERKIND.BPF_RLBWC12Q:
-					case FILTERKIND.HPF_1WBUTTER6:
+					case FILTERKIND.HPF6:
+					case FILTERKIND.HPF12:
+					case FILTERKIND.LoAttBst:
 						return Application.Current.MainWindow.FindResource("Filter_HPF_Brush_Semitransparent") as Brush;
-					case FILTERKIND.BSF_RLBWC24Q:
-					case FILTERKIND.LPF_1WBTR24:
-					case FILTERKIND.LPF_RLBWCQ:
+					case FILTERKIND.LPF6:
+					case FILTERKIND.LPF12:
+					case FILTERKIND.HiAttBst:
 						return Application.Current.MainWindow.FindResource("Filter_LPF_Brush_Semitransparent") as Brush;
 					case FILTERKIND.PEQ:
 						// A PEQ point that is an FBSPointDataObj gets its own brush instead of the

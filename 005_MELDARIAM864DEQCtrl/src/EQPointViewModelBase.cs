@@ -70,7 +70,7 @@ namespace MELDARIA.M864D.EQCtrl
 			get
 			{
 				// NOTUSE points stay collapsed whatever CalcRect last set.
-				if (DataObj.FilterKind == FILTERKIND.NOTUSE)
+				if (DataObj.FilterKind == FILTERKIND.Thru)
 					return Visibility.Collapsed;
 				else
 					return _PointVisible;
@@ -110,9 +110,9 @@ namespace MELDARIA.M864D.EQCtrl
 			{
 				BOXNO nBoxNo = DataObj.BoxNo;
 				// The clear menu appears only for HPEQ and NCS boxes. Every other box hides it.
-				if (nBoxNo == BOXNO.HPEQ || nBoxNo == BOXNO.NCS)
+				if (nBoxNo == BOXNO.BT_FBS || nBoxNo == BOXNO.BT_NOUSE)
 					return Visibility.Visible;
-				if (nBoxNo == BOXNO.MOA || nBoxNo == BOXNO.PEQ)
+				if (nBoxNo == BOXNO.BT_ARC || nBoxNo == BOXNO.BT_PEQ)
 					return Visibility.Collapsed;
 				return Visibility.Collapsed;
 			}

@@ -85,7 +85,7 @@ namespace MELDARIA.M864D.EQCtrl
 		{
 			// Rounding happens before the range tests, so the bands below apply to the rounded
 			// value.
-			dFreq = EQFunc.RoundFreq(dFreq, EQFunc.FREQRESOLUTION.NORMAL);
+			dFreq = EQFunc.RoundFreq(dFreq, EQFunc.FREQRESOLUTION.FR_OCT);
 
 			string strDecimal;
 			// For already rounded values: 63 gives "63.0", 250 gives "250", 2500 gives "2.50k" and
@@ -226,11 +226,11 @@ namespace MELDARIA.M864D.EQCtrl
 					// Bandwidth text is used only when the mode is not Value and the kind allows
 					// octave display. Otherwise Q shows with three decimals, e.g. 0.7071 gives
 					// "0.707".
-					if (nQDispMode != QDispMode.Value && EQDataConst.IsEnableOctaveDisp(objData.FilterKind))
+					if (nQDispMode != QDispMode.QValueDecimal && EQDataConst.IsEnableOctaveDisp(objData.FilterKind))
 					{
 						// QIndex must be a valid index into both bandwidth tables.
 						int nQIndex = objData.QIndex;
-						if (nQDispMode == QDispMode.Fine)
+						if (nQDispMode == QDispMode.OctBandFraction)
 							strQ = EQConst.tbFineBandWidth[nQIndex];
 						else
 							strQ = EQConst.tbFineBandWidthValue[nQIndex];
@@ -265,9 +265,9 @@ namespace MELDARIA.M864D.EQCtrl
 			QDispMode nQDispMode = EQSettings.GetInstance().QDispMode;
 			if (EQDataConst.IsSelectableQ(nFilterKind))
 			{
-				if (nQDispMode != QDispMode.Value && EQDataConst.IsEnableOctaveDisp(nFilterKind))
+				if (nQDispMode != QDispMode.QValueDecimal && EQDataConst.IsEnableOctaveDisp(nFilterKind))
 				{
-					if (nQDispMode == QDispMode.Fine)
+					if (nQDispMode == QDispMode.OctBandFraction)
 						strQ = EQConst.tbFineBandWidth[nQIndex];
 					else
 						strQ = EQConst.tbFineBandWidthValue[nQIndex];
@@ -299,7 +299,7 @@ namespace MELDARIA.M864D.EQCtrl
 				string strFilter;
 
 				// NOTUSE shows IDS_BLANK_LINE, not the IDS_BLANK used by the other texts.
-				if (objData.FilterKind != FILTERKIND.NOTUSE)
+				if (objData.FilterKind != FILTERKIND.Thru)
 				{
 					strFilter = objData.IsFilterOn ? Properties.Resources.IDS_ON : Properties.Resources.IDS_OFF;
 				}

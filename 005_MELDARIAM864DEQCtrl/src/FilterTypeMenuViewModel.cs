@@ -34,24 +34,24 @@ namespace MELDARIA.M864D.EQCtrl
                 // Items are added in menu order; the bool asks for a separator after the item, so
                 // the paired HPF, LPF and shelving entries are grouped and the final item has
                 // none.
-                this.AddItem("_Through", FILTERKIND.FKINDTHROUGH, true);
-                this.AddItem("_PEQ", FILTERKIND.FKINDPEQ, true);
+                this.AddItem("_Through", FILTERKIND.Thru, true);
+                this.AddItem("_PEQ", FILTERKIND.PEQ, true);
 
                 // The underscore in each header marks the access-key letter, so two items should
                 // not share the same underlined letter.
-                this.AddItem("_HPF (6 dB)", FILTERKIND.FKINDHPF1, false);
-                this.AddItem("HP_F (12 dB)", FILTERKIND.FKINDHPF2, true);
+                this.AddItem("_HPF (6 dB)", FILTERKIND.HPF6, false);
+                this.AddItem("HP_F (12 dB)", FILTERKIND.HPF12, true);
                 
-                this.AddItem("LPF (_6 dB)", FILTERKIND.FKINDLPF1, false);
-                this.AddItem("LPF (_12 dB)", FILTERKIND.FKINDLPF2, true);
+                this.AddItem("LPF (_6 dB)", FILTERKIND.LPF6, false);
+                this.AddItem("LPF (_12 dB)", FILTERKIND.LPF12, true);
                 
-                this.AddItem("H_igh Shelving", FILTERKIND.FKINDHSHELV, false);
-                this.AddItem("L_ow Shelving", FILTERKIND.FKINDLSHELV, true);
+                this.AddItem("H_igh Shelving", FILTERKIND.HiAttBst, false);
+                this.AddItem("L_ow Shelving", FILTERKIND.LoAttBst, true);
                 
-                this.AddItem("_All Pass", FILTERKIND.FKINDAPF, false);
-                this.AddItem("_Notch", FILTERKIND.FKINDNOTCH, true);
+                this.AddItem("_All Pass", FILTERKIND.APF, false);
+                this.AddItem("_Notch", FILTERKIND.Notch, true);
 
-                this.AddItem("Horn _EQ", FILTERKIND.FKINDHORNEQ, false);
+                this.AddItem("Horn _EQ", FILTERKIND.HornEQ, false);
 
             }
             catch (Exception ex)

@@ -22,7 +22,7 @@ namespace MELDARIA.M864D.EQCtrl
         private bool _IsDispTable = false;
 
         public GraphMinMaxDataObj()
-            : this(GraphTypeMode.LEVEL_FREQ, true)
+            : this(GraphTypeMode.Amplitude, true)
         {
         }
 
@@ -146,10 +146,10 @@ namespace MELDARIA.M864D.EQCtrl
             {
                 switch(GraphType)
                 {
-                    case GraphTypeMode.RATIO:
-                    case GraphTypeMode.PHASE_COMP:
+                    case GraphTypeMode.FBS:
+                    case GraphTypeMode.ARC:
                         return true;
-                    case GraphTypeMode.PHASE:
+                    case GraphTypeMode.PEQ:
                     default:
                         return false;
                 }
@@ -170,14 +170,14 @@ namespace MELDARIA.M864D.EQCtrl
             {
                 switch (GraphType)
                 {
-                    case GraphTypeMode.LEVEL_FREQ:
-                    case GraphTypeMode.LEVEL_DELAY:
-                    case GraphTypeMode.RATIO:
-                    case GraphTypeMode.PHASE:
-                    case GraphTypeMode.PHASE_COMP:
+                    case GraphTypeMode.Amplitude:
+                    case GraphTypeMode.Tone:
+                    case GraphTypeMode.FBS:
+                    case GraphTypeMode.PEQ:
+                    case GraphTypeMode.ARC:
                         return true;
-                    case GraphTypeMode.PHASE_FREQ:
-                    case GraphTypeMode.LEVEL_COMP:
+                    case GraphTypeMode.Phase:
+                    case GraphTypeMode.GroupDelay:
                     default:
                         return false;
                 }
@@ -189,7 +189,7 @@ namespace MELDARIA.M864D.EQCtrl
         {
             get
             {
-                if (GraphType == GraphTypeMode.RATIO)
+                if (GraphType == GraphTypeMode.FBS)
                     return false;
 
                 return true;
@@ -202,9 +202,9 @@ namespace MELDARIA.M864D.EQCtrl
             {
                 switch (GraphType)
                 {
-                    case GraphTypeMode.LEVEL_FREQ:
-                    case GraphTypeMode.LEVEL_DELAY:
-                    case GraphTypeMode.PHASE:
+                    case GraphTypeMode.Amplitude:
+                    case GraphTypeMode.Tone:
+                    case GraphTypeMode.PEQ:
                         return true;
                     default:
                         return false;
@@ -225,23 +225,23 @@ namespace MELDARIA.M864D.EQCtrl
             // Both arrays are indexed by (int)GraphTypeMode, which assumes the seven modes map to
             // 0..6. A new mode needs a larger array here, plus a matching entry in
             // EQFunc.tbMaxMin.
-            this._aryVert[(int)GraphTypeMode.LEVEL_FREQ] = new Range(-18, 18);          //レベル
-            this._aryVert[(int)GraphTypeMode.PHASE_FREQ] = new Range(-180, 180);        //位相
-            this._aryVert[(int)GraphTypeMode.LEVEL_COMP] = new Range(-10, 60);          // コンプレッサー動作レベル
-            this._aryVert[(int)GraphTypeMode.LEVEL_DELAY] = new Range(-15, 15);         //入力出力遅延
-            this._aryVert[(int)GraphTypeMode.RATIO] = new Range(-24, 6);                // 周波数比
-            this._aryVert[(int)GraphTypeMode.PHASE] = new Range(-18,  18);              // 入力出力位相
-            this._aryVert[(int)GraphTypeMode.PHASE_COMP] = new Range(-24, 6);           // コンプレッサー動作位相
+            this._aryVert[(int)GraphTypeMode.Amplitude] = new Range(-18, 18);          //レベル
+            this._aryVert[(int)GraphTypeMode.Phase] = new Range(-180, 180);        //位相
+            this._aryVert[(int)GraphTypeMode.GroupDelay] = new Range(-10, 60);          // コンプレッサー動作レベル
+            this._aryVert[(int)GraphTypeMode.Tone] = new Range(-15, 15);         //入力出力遅延
+            this._aryVert[(int)GraphTypeMode.FBS] = new Range(-24, 6);                // 周波数比
+            this._aryVert[(int)GraphTypeMode.PEQ] = new Range(-18,  18);              // 入力出力位相
+            this._aryVert[(int)GraphTypeMode.ARC] = new Range(-24, 6);           // コンプレッサー動作位相
 
             //グラフの最大値　利得での目盛間隔
             this._aryStepY = new double[7];
-            this._aryStepY[(int)GraphTypeMode.LEVEL_FREQ] = 3; // レベル
-            this._aryStepY[(int)GraphTypeMode.PHASE_FREQ] = 30; // 位相
-            this._aryStepY[(int)GraphTypeMode.LEVEL_COMP] = 5;          // コンプレッサー動作レベル
-            this._aryStepY[(int)GraphTypeMode.LEVEL_DELAY] = 3;         //入力出力遅延
-            this._aryStepY[(int)GraphTypeMode.RATIO] = 3;                // 周波数比
-            this._aryStepY[(int)GraphTypeMode.PHASE] = 3;               // 入力出力位相
-            this._aryStepY[(int)GraphTypeMode.PHASE_COMP] = 3;           // コンプレッサー動作位相
+            this._aryStepY[(int)GraphTypeMode.Amplitude] = 3; // レベル
+            this._aryStepY[(int)GraphTypeMode.Phase] = 30; // 位相
+            this._aryStepY[(int)GraphTypeMode.GroupDelay] = 5;          // コンプレッサー動作レベル
+            this._aryStepY[(int)GraphTypeMode.Tone] = 3;         //入力出力遅延
+            this._aryStepY[(int)GraphTypeMode.FBS] = 3;                // 周波数比
+            this._aryStepY[(int)GraphTypeMode.PEQ] = 3;               // 入力出力位相
+            this._aryStepY[(int)GraphTypeMode.ARC] = 3;           // コンプレッサー動作位相
 
             //_type値で判断し、_vertとその目盛間隔を設定する初期値に値を入れる
             this._vert = this._aryVert[this.TypeValue];
@@ -260,19 +260,19 @@ namespace MELDARIA.M864D.EQCtrl
             switch (cmd)
             {
                 // 最小周波数を上げる (ライン変更)
-                case XRangeCommand.IncreaseHzMin:
+                case XRangeCommand.INC_FREQ_MIN:
                     dMin = EQFunc.IncFreq(dMin, true, 100);
                     break;
                 // 最小周波数を下げる (ライン変更)
-                case XRangeCommand.DecreaseHzMin:
+                case XRangeCommand.DEC_FREQ_MIN:
                     dMin = EQFunc.DecFreq(dMin, true, 100);
                     break;
                 // 最大周波数を上げる (ライン変更)
-                case XRangeCommand.IncreaseHzMax:
+                case XRangeCommand.INC_FREQ_MAX:
                     dMax = EQFunc.IncFreq(dMax, true, 100);
                     break;
                 // 最大周波数を下げる (ライン変更)
-                case XRangeCommand.DecreaseHzMax:
+                case XRangeCommand.DEC_FREQ_MAX:
                     dMax = EQFunc.DecFreq(dMax, true, 100);
                     break;
             }
@@ -290,7 +290,7 @@ namespace MELDARIA.M864D.EQCtrl
             switch (cmd)
             {
                 // 最大を上げる （ライン変更）
-                case YRangeCommand.IncreaseMax:
+                case YRangeCommand.INC_TOP:
                     dMax = EQFunc.IncGain(dMax, dStep);
                     if (dMax > EQFunc.tbMaxMin[nIndex].dMax)
                     {
@@ -298,7 +298,7 @@ namespace MELDARIA.M864D.EQCtrl
                     }
                     break;
                 // 最大を下げる （ライン変更）
-                case YRangeCommand.DecreaseMax:
+                case YRangeCommand.DEC_TOP:
                     dMax = EQFunc.DecGain(dMax, dStep);
                     // Keeps at least one step between the bounds. With LEVEL_FREQ at -18..-15 and
                     // step 3, DecreaseMax gives -18, which is clamped back to -15.
@@ -308,7 +308,7 @@ namespace MELDARIA.M864D.EQCtrl
                     }
                     break;
                 // 最小を上げる （ライン変更）
-                case YRangeCommand.IncreaseMin:
+                case YRangeCommand.INC_BOTTOM:
                     dMin = EQFunc.IncGain(dMin, dStep);
                     // Mirror of the DecreaseMax rule: the minimum stays at least one step below
                     // the maximum.
@@ -318,7 +318,7 @@ namespace MELDARIA.M864D.EQCtrl
                     }
                     break;
                 // 最小を下げる （ライン変更）
-                case YRangeCommand.DecreaseMin:
+                case YRangeCommand.DEC_BOTTOM:
                     dMin = EQFunc.DecGain(dMin, dStep);
                     if (dMin < EQFunc.tbMaxMin[nIndex].dMin)
                     {
@@ -339,7 +339,7 @@ namespace MELDARIA.M864D.EQCtrl
             switch (cmd)
             {
                 // 増加幅を上げる （ライン変更）
-                case YRangeCommand.IncreaseStep:
+                case YRangeCommand.INC_YSTEP:
                     dStep = EQFunc.IncGain(dStep, 1);
                     // The step may not exceed the visible span. For the default LEVEL_FREQ range
                     // of -18..18 the cap is 36.
@@ -349,7 +349,7 @@ namespace MELDARIA.M864D.EQCtrl
                     }
                     break;
                 // 増加幅を下げる （ライン変更）
-                case YRangeCommand.DecreaseStep:
+                case YRangeCommand.DEC_YSTEP:
                     dStep = EQFunc.DecGain(dStep, 1);
                     if (dStep < EQFunc.tbMaxMin[nIndex].dStepMin)
                     {

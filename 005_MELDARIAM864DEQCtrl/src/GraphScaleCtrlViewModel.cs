@@ -39,6 +39,7 @@ namespace MELDARIA.M864D.EQCtrl
 
         //Property
 
+        private Orientation OrientationMode { get; set; }
         private ScaleMinMaxMode ScaleMode { get; set; }
         private GraphMinMaxDataObj GraphDataObj
         {
@@ -140,50 +141,50 @@ namespace MELDARIA.M864D.EQCtrl
         {
             // These defaults are overwritten in Max and Min mode. Step mode uses only the Y
             // command.
-            XRangeCommand nXCmd = XRangeCommand.IncMin;
-            YRangeCommand nYCmd = YRangeCommand.IncMax;
+            XRangeCommand nXCmd = XRangeCommand.INC_FREQ_MIN;
+            YRangeCommand nYCmd = YRangeCommand.INC_TOP;
             switch (ScaleMode)
             {
-                case ScaleMinMaxMode.Max:
+                case ScaleMinMaxMode.MAX:
                     if (bUp)
                     {
-                        nXCmd = XRangeCommand.IncMax;
-                        nYCmd = YRangeCommand.IncMax;
+                        nXCmd = XRangeCommand.INC_FREQ_MAX;
+                        nYCmd = YRangeCommand.INC_TOP;
                     }
                     else
                     {
-                        nXCmd = XRangeCommand.DecMax;
-                        nYCmd = YRangeCommand.DecMax;
+                        nXCmd = XRangeCommand.DEC_FREQ_MAX;
+                        nYCmd = YRangeCommand.DEC_TOP;
                     }
                     break;
-                case ScaleMinMaxMode.Min:
+                case ScaleMinMaxMode.MIN:
                     if (bUp)
                     {
-                        nXCmd = XRangeCommand.IncMin;
-                        nYCmd = YRangeCommand.IncMin;
+                        nXCmd = XRangeCommand.INC_FREQ_MIN;
+                        nYCmd = YRangeCommand.INC_BOTTOM;
                     }
                     else
                     {
-                        nXCmd = XRangeCommand.DecMin;
-                        nYCmd = YRangeCommand.DecMin;
+                        nXCmd = XRangeCommand.DEC_FREQ_MIN;
+                        nYCmd = YRangeCommand.DEC_BOTTOM;
                     }
                     break;
-                case ScaleMinMaxMode.Step:
+                case ScaleMinMaxMode.STEP:
                 default:
                     if (bUp)
                     {
-                        nYCmd = YRangeCommand.IncStep;
+                        nYCmd = YRangeCommand.INC_YSTEP;
                     }
                     else
                     {
-                        nYCmd = YRangeCommand.DecStep;
+                        nYCmd = YRangeCommand.DEC_YSTEP;
                     }
                     break;
             }
 
             // Step mode always acts on the vertical step, whatever the orientation. Otherwise the
             // orientation picks the X or Y range.
-            if (ScaleMode != ScaleMinMaxMode.Step)
+            if (ScaleMode != ScaleMinMaxMode.STEP)
             {
                 if (OrientationMode == Orientation.Horizontal)
                 {

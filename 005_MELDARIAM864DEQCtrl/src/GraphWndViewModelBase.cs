@@ -82,7 +82,7 @@ namespace MELDARIA.M864D.EQCtrl
                     if (DataObj.IsEnableScale == true)
                     {
                         _XMaxScaleViewModel = new ScaleViewModel(
-                            DataObj, Orientation.Horizontal, ScaleMinMaxMode.Max);
+                            DataObj, Orientation.Horizontal, ScaleMinMaxMode.MAX);
                     }
                 }
                 return _XMaxScaleViewModel;
@@ -98,7 +98,7 @@ namespace MELDARIA.M864D.EQCtrl
                     if (DataObj.IsEnableScale == true)
                     {
                         _XMinScaleViewModel = new ScaleViewModel(
-                            DataObj, Orientation.Horizontal, ScaleMinMaxMode.Min);
+                            DataObj, Orientation.Horizontal, ScaleMinMaxMode.MIN);
                     }
                 }
                 return _XMinScaleViewModel;
@@ -114,7 +114,7 @@ namespace MELDARIA.M864D.EQCtrl
                     _YMaxScaleViewModel == null && DataObj.GraphType == GraphTypeMode.GuideSPL)
                 {
                     _YMaxScaleViewModel = new ScaleViewModel(
-                        DataObj, Orientation.Vertical, ScaleMinMaxMode.Max);
+                        DataObj, Orientation.Vertical, ScaleMinMaxMode.MAX);
                 }
                 return _YMaxScaleViewModel;
             }
@@ -128,7 +128,7 @@ namespace MELDARIA.M864D.EQCtrl
                      _YMinScaleViewModel == null && DataObj.GraphType == GraphTypeMode.GuideSPL)
                 {
                     _YMinScaleViewModel = new ScaleViewModel(
-                        DataObj, Orientation.Vertical, ScaleMinMaxMode.Min);
+                        DataObj, Orientation.Vertical, ScaleMinMaxMode.MIN);
                 }
                 return _YMinScaleViewModel;
             }
@@ -139,7 +139,7 @@ namespace MELDARIA.M864D.EQCtrl
             {
                 if (_YIndViewModel == null)
                 {
-                    _YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.Vertical, DataObj);
+                    _YIndViewModel = new IndicatorViewModel(GraphMinMaxMode.VERTICAL, DataObj);
                 }
                 return _YIndViewModel;
             }
@@ -151,7 +151,7 @@ namespace MELDARIA.M864D.EQCtrl
             {
                 if (_XIndViewModel == null)
                 {
-                    _XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.Horizontal, DataObj);
+                    _XIndViewModel = new IndicatorViewModel(GraphMinMaxMode.HORIZONTAL, DataObj);
                 }
                 return _XIndViewModel;
             }

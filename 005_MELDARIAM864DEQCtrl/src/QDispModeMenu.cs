@@ -27,9 +27,9 @@ namespace MELDARIA.M864D.EQCtrl
 
                 this.FontSize = 11;
 
-                this.AddQItem(Properties.Resources.IDS_QDISP_QVALUEDECIMAL, QDispMode.QDISP_QVALUEDECIMAL);
-                this.AddQItem(Properties.Resources.IDS_QDISP_OCTBANDFRACTION, QDispMode.QDISP_OCTBANDFRACTION);
-                this.AddQItem(Properties.Resources.IDS_QDISP_OCTBANDDECIMAL, QDispMode.QDISP_OCTBANDDECIMAL);
+                this.AddQItem(Properties.Resources.IDS_QDISP_QVALUEDECIMAL, QDispMode.QValueDecimal);
+                this.AddQItem(Properties.Resources.IDS_QDISP_OCTBANDFRACTION, QDispMode.OctBandFraction);
+                this.AddQItem(Properties.Resources.IDS_QDISP_OCTBANDDECIMAL, QDispMode.OctBandDecimal);
             }
             catch (Exception ex)
             { LoggingHelper.ErrorLog(ex); throw ex; }

@@ -280,17 +280,17 @@ namespace MELDARIA.M864D.EQCtrl
                 {
                     // FINE and HP share the fine tables. The display mode only chooses which
                     // labels are shown for the same 0 to 95 index range.
-                    case FILTERKIND.FINE:
-                    case FILTERKIND.HP:
+                    case FILTERKIND.PEQ:
+                    case FILTERKIND.APF:
                         switch (nDispMode)
                         {
-                            case QDispMode.DISP_Q:
+                            case QDispMode.QValueDecimal:
                                 ary = m_aryFineQMenu;
                                 break;
-                            case QDispMode.DISP_OCT_BAND:
+                            case QDispMode.OctBandFraction:
                                 ary = m_aryFineOctBandMenu;
                                 break;
-                            case QDispMode.DISP_OCT_BAND2:
+                            case QDispMode.OctBandDecimal:
                                 ary = m_aryFineOctBand2Menu;
                                 break;
                         }
@@ -298,23 +298,23 @@ namespace MELDARIA.M864D.EQCtrl
 
                     // COARSE and LP always use the single coarse table (indices 0 to 50), whatever
                     // the display mode is.
-                    case FILTERKIND.COARSE:
-                    case FILTERKIND.LP:
+                    case FILTERKIND.HPF12:
+                    case FILTERKIND.LPF12:
                         ary = m_aryCoarseQMenu;
                         break;
 
                     // In the notch tables every entry is marked top, so the notch menu is a flat
                     // list with no submenus.
-                    case FILTERKIND.NOTCH:
+                    case FILTERKIND.Notch:
                         switch (nDispMode)
                         {
-                            case QDispMode.DISP_Q:
+                            case QDispMode.QValueDecimal:
                                 ary = m_aryNotchQMenu;
                                 break;
-                            case QDispMode.DISP_OCT_BAND:
+                            case QDispMode.OctBandFraction:
                                 ary = m_aryNotchOctBandMenu;
                                 break;
-                            case QDispMode.DISP_OCT_BAND2:
+                            case QDispMode.OctBandDecimal:
                                 ary = m_aryNotchOctBand2Menu;
                                 break;
                         }

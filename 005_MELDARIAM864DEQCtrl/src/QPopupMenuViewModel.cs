@@ -398,13 +398,13 @@ namespace MELDARIA.M864D.EQCtrl
 		{
 			get {
 				if (EQDataObj.FilterKind == FILTERKIND.PEQ) {
-					switch (M864DAppSettings.GetInstance().QDispMode)
+					switch (EQSettings.GetInstance().QDispMode)
 					{
-						case QDispMode.QType_1:
+						case QDispMode.QValueDecimal:
 							return _FineQMenuList;
-						case QDispMode.QType_2:
+						case QDispMode.OctBandFraction:
 							return _FineOctBandMenuList;
-						case QDispMode.QType_3:
+						case QDispMode.OctBandDecimal:
 							return _FineOctBand2MenuList;
 					}
 				}

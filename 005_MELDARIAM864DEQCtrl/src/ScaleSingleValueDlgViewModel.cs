@@ -112,22 +112,22 @@ namespace MELDARIA.M864D.EQCtrl
 				// the caption empty.
 				switch (GraphDataObj.GraphType)
 				{
-					case GraphTypeMode.Amp:
+					case GraphTypeMode.Amplitude:
 						strCaption = Properties.Resources.IDS_AMPLITUDE;
 						break;
 					case GraphTypeMode.Phase:
 						strCaption = Properties.Resources.IDS_PHASE;
 						break;
-					case GraphTypeMode.Delay:
+					case GraphTypeMode.GroupDelay:
 						strCaption = Properties.Resources.IDS_GROUPDELAY;
 						break;
-					case GraphTypeMode.Group:
+					case GraphTypeMode.FBS:
 						strCaption = Properties.Resources.IDS_AMPLITUDE;
 						break;
-					case GraphTypeMode.MOA:
+					case GraphTypeMode.PEQ:
 						strCaption = Properties.Resources.IDS_AMPLITUDE;
 						break;
-					case GraphTypeMode.RT60:
+					case GraphTypeMode.ARC:
 						strCaption = Properties.Resources.IDS_AMPLITUDE;
 						break;
 				}

@@ -21,8 +21,8 @@ namespace MELDARIA.M864D.MeterCtrl
                 // The level area comes from the channel kind, so both sides are looked up in the
                 // same area and differ only by the L/R selector.
                 LevelArea area = DataConst.GetRelationLevelArea(base.BoxEntity.ChKind);
-                LevelAreaInfo infoL = LevelAreaInfo.GetLevelAreaInfo(area, base.BoxEntity.Channel, StereoLR.L);
-                LevelAreaInfo infoR = LevelAreaInfo.GetLevelAreaInfo(area, base.BoxEntity.Channel, StereoLR.R);
+                LevelAreaInfo infoL = LevelAreaInfo.GetLevelAreaInfo(area, base.BoxEntity.Channel, StereoLR.ST_L);
+                LevelAreaInfo infoR = LevelAreaInfo.GetLevelAreaInfo(area, base.BoxEntity.Channel, StereoLR.ST_R);
                 _DataObjL = DataDynamic.Instance.GetLevelStatusObj(infoL);
                 _DataObjR = DataDynamic.Instance.GetLevelStatusObj(infoR);
             }

@@ -1,6 +1,7 @@
 using System;
 using MELDARIA.MVVMHelper;
 using MELDARIA.M864D.Data;
+using MELDARIA.WPFHelper;
 
 namespace MELDARIA.M864D.SubViewCtrl
 {
