@@ -28,7 +28,7 @@ namespace MELDARIA.M864D.ConfigCtrl {
             else
             {
                 // ユーザーレベルの判定 
-                if (DataStatic.Instance.IsUserLevelOn() && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.ChangeSafeParameter) > (int)DataDynamic.UserLogonLevel))
+                if (DataStatic.Instance.IsUserLevelOn() && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.ChangeSafe) > DataDynamic.UserLogonLevel))
                 {
                     this.ToolTip = new ToolTip { Content = Data.Properties.Resources.MES_SETTING_DISABLE };
                 }

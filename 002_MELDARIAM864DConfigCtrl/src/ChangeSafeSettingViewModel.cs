@@ -97,7 +97,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 				{
 					// A higher number means more rights: the view is disabled when the level
 					// required for SettingMain exceeds the logged-on level.
-					if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.SettingMain) > DataDynamic.UserLogonLevel)
+					if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.ChangeSafe) > DataDynamic.UserLogonLevel)
 					{
 						return false;
 					}
@@ -181,7 +181,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				if (this._SafeSetViewModel_Layer1 == null)
 				{
-					this._SafeSetViewModel_Layer1 = new SafeSetLayerViewModel(ChangeSafeLayer.CS_Layer_1, DataObj);
+					this._SafeSetViewModel_Layer1 = new SafeSetLayerViewModel(ChangeSafeLayer.Layer1, DataObj);
 				}
 				return _SafeSetViewModel_Layer1;
 			}
@@ -196,7 +196,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				if (this._SafeSetViewModel_Layer2 == null)
 				{
-					this._SafeSetViewModel_Layer2 = new SafeSetLayerViewModel(ChangeSafeLayer.CS_Layer_2, DataObj);
+					this._SafeSetViewModel_Layer2 = new SafeSetLayerViewModel(ChangeSafeLayer.Layer2, DataObj);
 				}
 				return _SafeSetViewModel_Layer2;
 			}
@@ -211,7 +211,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				if (this._SafeSetViewModel_Layer3 == null)
 				{
-					this._SafeSetViewModel_Layer3 = new SafeSetLayerViewModel(ChangeSafeLayer.CS_Layer_3, DataObj);
+					this._SafeSetViewModel_Layer3 = new SafeSetLayerViewModel(ChangeSafeLayer.Layer3, DataObj);
 				}
 				return _SafeSetViewModel_Layer3;
 			}
@@ -226,7 +226,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				if (this._SafeSetViewModel_Layer4 == null)
 				{
-					this._SafeSetViewModel_Layer4 = new SafeSetLayerViewModel(ChangeSafeLayer.CS_Layer_4, DataObj);
+					this._SafeSetViewModel_Layer4 = new SafeSetLayerViewModel(ChangeSafeLayer.Layer4, DataObj);
 				}
 				return _SafeSetViewModel_Layer4;
 			}

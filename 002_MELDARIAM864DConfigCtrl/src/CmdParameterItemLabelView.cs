@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 
-using DataMaster;
+using MELDARIA.M864D.Data;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Media;
 
-using DataMaster;
+using MELDARIA.M864D.Data;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;
@@ -193,16 +193,16 @@ namespace MELDARIA.M864D.ConfigCtrl
             get
             {
                 // These four visibility switches decide which menu buttons a function shows. They
-                // must stay in step with the notifications raised when Function changes. DestCh
-                // and ExtMemory show control, position and selection together.
+                // must stay in step with the notifications raised when Function changes.
+                // IF_ChannelOnOff shows control, position and selection together.
                 switch (this.DataObj.Function)
                 {
-                    case ContactFunction.OutputChKind:
-                    case ContactFunction.OutputCh:
-                    case ContactFunction.SourceCh:
-                    case ContactFunction.Volume:
-                    case ContactFunction.VolumeDownUp:
-                    case ContactFunction.ZoneMicVolume:
+                    case ContactFunction.IF_STLineSourceSelect:
+                    case ContactFunction.IF_PresetMemoryLoad:
+                    case ContactFunction.IF_RemoteCommand:
+                    case ContactFunction.OF_STLineSourceSelect:
+                    case ContactFunction.OF_PresetMemoryLoad:
+                    case ContactFunction.OF_RemoteSwitchedOut:
                         return true;
                     default:
                         return false;
@@ -219,9 +219,9 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 switch (this.DataObj.Function)
                 {
-                    case ContactFunction.DestCh:
-                    case ContactFunction.ExtCh:
-                    case ContactFunction.ExtMemory:
+                    case ContactFunction.IF_ChannelOnOff:
+                    case ContactFunction.OF_Break:
+                    case ContactFunction.OF_Make:
                         return true;
                     default:
                         return false;
@@ -238,10 +238,10 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 switch (this.DataObj.Function)
                 {
-                    case ContactFunction.DestCh:
-                    case ContactFunction.InputCh:
-                    case ContactFunction.Mute:
-                    case ContactFunction.ExtMemory:
+                    case ContactFunction.IF_ChannelOnOff:
+                    case ContactFunction.IF_EXTVolumeUpDown:
+                    case ContactFunction.OF_ChannelOnOff:
+                    case ContactFunction.OF_FaderTally:
                         return true;
                     default:
                         return false;
@@ -258,12 +258,12 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 switch (this.DataObj.Function)
                 {
-                    case ContactFunction.DestCh:
-                    case ContactFunction.InputCh:
-                    case ContactFunction.OutputChKind:
-                    case ContactFunction.Mute:
-                    case ContactFunction.Volume:
-                    case ContactFunction.ExtMemory:
+                    case ContactFunction.IF_ChannelOnOff:
+                    case ContactFunction.IF_EXTVolumeUpDown:
+                    case ContactFunction.IF_STLineSourceSelect:
+                    case ContactFunction.OF_ChannelOnOff:
+                    case ContactFunction.OF_FaderTally:
+                    case ContactFunction.OF_STLineSourceSelect:
                         return true;
                     default:
                         return false;

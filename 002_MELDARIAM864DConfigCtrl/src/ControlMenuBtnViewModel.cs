@@ -81,8 +81,8 @@ namespace MELDARIA.M864D.ConfigCtrl
             int nIndex = 0;
             switch (DataObj.Function)
             {
-                case ContactFunction.MomentaryMake:
-                case ContactFunction.PulseMake:
+                case ContactFunction.OF_Break:
+                case ContactFunction.OF_Make:
                     // Item indexes run 0, 1, 2... in table order, and these indexes are the values
                     // stored into Control.
                     foreach (string strText in ContactDataObj.tbMakePulseAccessText)
@@ -96,7 +96,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                         ++nIndex;
                     }
                     break;
-                case ContactFunction.MomentaryLatch:
+                case ContactFunction.IF_ChannelOnOff:
                     foreach (string strText in ContactDataObj.tbMomentaryLatchAccessText)
                     {
                         MenuItemViewModel itemModel = new MenuItemViewModel(nIndex, strText);
@@ -108,9 +108,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                         ++nIndex;
                     }
                     break;
-                // Monitor and any other function leave the menu empty, and then no item is
-                // checked.
-                case ContactFunction.Monitor:
+                // Any other function leaves the menu empty, and then no item is checked.
                 default:
                     break;
             }

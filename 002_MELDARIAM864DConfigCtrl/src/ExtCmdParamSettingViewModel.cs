@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using MELDARIA.WPFHelper;
 using MELDARIA.MVVMHelper;
 using MELDARIA.M864D.Data;
-using MELDARIA.M864D.PresetData;
+using MELDARIA.M864D.Data;
 
 namespace MELDARIA.M864D.ConfigCtrl
 {

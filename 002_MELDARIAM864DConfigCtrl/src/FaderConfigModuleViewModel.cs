@@ -48,11 +48,11 @@ namespace MELDARIA.M864D.ConfigCtrl
                 if (_ConfigViewModel_FADER == null)
                 {
                     FaderKind kind = FaderKind.FADER;
-                    // MIC_OUTPUT channels use the ST_FADER settings in place of FADER, but they
+                    // RecOutput channels use the RECOUT_VOL settings in place of FADER, but they
                     // share the same slot.
-                    if (ChInfo.ChKind == ChKind.MIC_OUTPUT)
+                    if (ChInfo.ChKind == ChKind.RecOutput)
                     {
-                        kind = FaderKind.ST_FADER;
+                        kind = FaderKind.RECOUT_VOL;
                     }
                     // The view model edits a clone of the fader config, not the stored object.
                     _ConfigViewModel_FADER = new FaderConfigViewModel(DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, kind));
@@ -73,7 +73,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                 {
                     // The view model is created lazily; the first access takes the clone for the
                     // current ChInfo.
-                    _ConfigViewModel_PC = new FaderConfigViewModel(DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind.PC_FADER));
+                    _ConfigViewModel_PC = new FaderConfigViewModel(DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind.PC_VOL));
                 }
 
                 return _ConfigViewModel_PC;
@@ -89,7 +89,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 if (_ConfigViewModel_EXT == null)
                 {
-                    _ConfigViewModel_EXT = new FaderConfigViewModel(DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind.EXT_FADER));
+                    _ConfigViewModel_EXT = new FaderConfigViewModel(DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind.EXT_VOL));
                 }
 
                 return _ConfigViewModel_EXT;
@@ -123,23 +123,18 @@ namespace MELDARIA.M864D.ConfigCtrl
         {
             switch (nFaderKind)
             {
-                // NONE has no fader view model, so the bypass request is ignored.
-                case FaderKind.NONE:
-                    { }
-                    break;
-
                 case FaderKind.FADER:
-                // FADER and ST_FADER share one view model, which matches how ConfigViewModel_FADER
+                // FADER and RECOUT_VOL share one view model, which matches how ConfigViewModel_FADER
                 // picks its kind.
-                case FaderKind.ST_FADER:
+                case FaderKind.RECOUT_VOL:
                     ConfigViewModel_FADER.IsConfigBypass = bBypass;
                     break;
 
-                case FaderKind.PC_FADER:
+                case FaderKind.PC_VOL:
                     ConfigViewModel_PC.IsConfigBypass = bBypass;
                     break;
 
-                case FaderKind.EXT_FADER:
+                case FaderKind.EXT_VOL:
                     ConfigViewModel_EXT.IsConfigBypass = bBypass;
                     break;
             }

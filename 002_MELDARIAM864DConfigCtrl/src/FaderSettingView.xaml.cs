@@ -30,7 +30,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                 tip.Content = MELDARIA.M864D.Data.Properties.Resources.MES_ONLINE_DISABLE;
                 this.ToolTip = tip;
             }
-            else if (DataStatic.Instance.IsUserLevelOn() && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.EditMenu) > DataDynamic.UserLogonLevel))
+            else if (DataStatic.Instance.IsUserLevelOn() && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel))
             {
                 this.m_stackMonoInput.IsEnabled = false;
                 this.m_stackStereoInput.IsEnabled = false;

@@ -47,22 +47,22 @@ namespace MELDARIA.M864D.ConfigCtrl {
             {
                 // One module view model is created per channel of each kind. The shown code never
                 // reassigns these collections, so bindings to the properties stay valid.
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.Mono))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoInput))
                 {
                     _MonoInViewModels.Add(new FaderConfigModuleViewModel(info));
                 }
 
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.Stereo))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.StereoInput))
                 {
                     _StereoInViewModels.Add(new FaderConfigModuleViewModel(info));
                  
                 }
 
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoOUT))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoOutput))
                 {
                     _MonoOutViewModels.Add(new FaderConfigModuleViewModel(info));
                 }
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.RecOut))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.RecOutput))
                 {
                     _RecOutViewModels.Add(new FaderConfigModuleViewModel(info));
                 }
@@ -149,42 +149,42 @@ namespace MELDARIA.M864D.ConfigCtrl {
         /// PCインジケータの描画のための前景色または背景色情報
         /// </summary>
         public Brush PCBrush{
-            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.PC); }
+            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.PC_VOL); }
         }
 
         /// <summary>
         /// PCインジケータに表示する文字列
         /// </summary>
         public string PCText{
-            get { return FaderKind.PC.ToStringExt(); }
+            get { return FaderKind.PC_VOL.ToStringExt(); }
         }
 
         /// <summary>
         /// EXTインジケータの描画のための前景色または背景色情報
         /// </summary>
         public Brush EXTBrush{
-            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.EXT); }
+            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.EXT_VOL); }
         }
 
         /// <summary>
         /// EXTインジケータに表示する文字列
         /// </summary>
         public string EXTText{
-            get { return FaderKind.EXT.ToStringExt(); }
+            get { return FaderKind.EXT_VOL.ToStringExt(); }
         }
 
         /// <summary>
         /// RECインジケータの描画のための前景色または背景色情報
         /// </summary>
         public Brush RECBrush {
-            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.REC); }
+            get { return ColorAttribute.GetFaderKindColorAttribute(FaderKind.RECOUT_VOL); }
         }
 
         /// <summary>
         /// RECインジケータに表示する文字列
         /// </summary>
         public string RECText {
-            get { return FaderKind.REC.ToStringExt(); }
+            get { return FaderKind.RECOUT_VOL.ToStringExt(); }
         }
 
         /// <summary>
@@ -193,21 +193,21 @@ namespace MELDARIA.M864D.ConfigCtrl {
         public FaderInfo MonoInputFADER {
             // This object is used as the All command parameter. AllCommand reads only its ChKind
             // and FaderKind, so channel 0 just picks the mono input group and the fader kind.
-            get { return FaderInfo.GetFaderInfo(ChKind.Mono, 0, FaderKind.FADER); }
+            get { return FaderInfo.GetFaderInfo(ChKind.MonoInput, 0, FaderKind.FADER); }
         }
 
         /// <summary>
         /// Mono input PC
         /// </summary>
         public FaderInfo MonoInputPC {
-            get { return FaderInfo.GetFaderInfo(ChKind.Mono, 0, FaderKind.PC); }
+            get { return FaderInfo.GetFaderInfo(ChKind.MonoInput, 0, FaderKind.PC_VOL); }
         }
 
         /// <summary>
         /// Mono input EXT
         /// </summary>
         public FaderInfo MonoInputEXT {
-            get { return FaderInfo.GetFaderInfo(ChKind.Mono, 0, FaderKind.EXT); }
+            get { return FaderInfo.GetFaderInfo(ChKind.MonoInput, 0, FaderKind.EXT_VOL); }
         }     
         
         /// <summary>
@@ -288,7 +288,7 @@ namespace MELDARIA.M864D.ConfigCtrl {
 
             // ユーザーレベル設定がオンならば、判定
             if (DataStatic.Instance.IsUserLevelOn()
-                && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) >  (int)DataDynamic.UserLogonLevel))
+                && (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) >  DataDynamic.UserLogonLevel))
             {
                 // A security level above the logon level means the logged-on user is too low to
                 // change Config.
@@ -351,16 +351,16 @@ namespace MELDARIA.M864D.ConfigCtrl {
                     // changed.
                     switch (faderInfo.ChKind)
                     {
-                        case ChKind.Mono:
+                        case ChKind.MonoInput:
                             viewModels = _viewModel._MonoInViewModels;
                             break;
-                        case ChKind.Stereo:
+                        case ChKind.StereoInput:
                             viewModels = _viewModel._StereoInViewModels;
                             break;
-                        case ChKind.MonoOUT:
+                        case ChKind.MonoOutput:
                             viewModels = _viewModel._MonoOutViewModels;
                             break;
-                        case ChKind.RecOut:
+                        case ChKind.RecOutput:
                             viewModels = _viewModel._RecOutViewModels;
                             break;
                     }

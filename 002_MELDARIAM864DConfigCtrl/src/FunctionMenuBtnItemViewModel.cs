@@ -47,12 +47,12 @@ namespace MELDARIA.M864D.ConfigCtrl
         {
             get
             {
-                if (Function >= ContactFunction.SoundType0_HighCut)
+                if (Function >= ContactFunction.OF_Break)
                 {
-                    // Functions from SoundType0_HighCut on count again from 0: SoundType0_HighCut
+                    // Output functions from OF_Break on count again from 0: OF_Break
                     // gives 0, and a member one above it gives 1. Earlier functions use their own
                     // value.
-                    return Convert.ToInt32(Function) - (int)ContactFunction.SoundType0_HighCut;
+                    return Convert.ToInt32(Function) - (int)ContactFunction.OF_Break;
                 }
                 return Convert.ToInt32(Function);
             }

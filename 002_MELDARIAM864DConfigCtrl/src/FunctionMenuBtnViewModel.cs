@@ -112,31 +112,31 @@ namespace MELDARIA.M864D.ConfigCtrl
       if (DataObj.IsOutput == false)
       {
         // 入力時
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.EXT_POLARITY_CHANGE));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.PC_VOL_UPDOWN_MODE));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.None));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.IF_ChannelOnOff));
         // 端末9の場合は、"VOL DOWN"選択不可
         bool Enabled = true;
-        // Only ContactNo 8 gets EXT_VOL_UPDOWN_VU as a disabled item; every other item is enabled.
+        // Only ContactNo 8 gets IF_EXTVolumeUpDown as a disabled item; every other item is enabled.
         if (DataObj.ContactNo == 8)
         {
           Enabled = false;
         }
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.EXT_VOL_UPDOWN_VU, Enabled));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.HPF_ON_OFF));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.SCENE_CALL_UP));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.SCENE_CALL_DOWN));        
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.IF_EXTVolumeUpDown, Enabled));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.IF_STLineSourceSelect));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.IF_PresetMemoryLoad));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.IF_RemoteCommand));        
       }
       else
       {
         // 出力時
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH1_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH2_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH3_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH4_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH5_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH6_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH7_ARC_GR));
-        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.CH8_ARC_GR, true));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_Break));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_Make));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_ChannelOnOff));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_STLineSourceSelect));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_PresetMemoryLoad));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_ContactThroughOut));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_RemoteSwitchedOut));
+        _ItemViewModels.Add(new FunctionMenuBtnItemViewModel(ContactFunction.OF_FaderTally, true));
       }
 
       // Commands are attached after both branches, so every item shares MenuBtnSelectCmd.
@@ -154,9 +154,9 @@ namespace MELDARIA.M864D.ConfigCtrl
     public override void SelectExecute(int nParam)
     {
       // Captured before the assignment below, so it tells whether the previous function was
-      // EXT_VOL_UPDOWN_VU.
+      // IF_EXTVolumeUpDown.
       bool Execute = false;
-      if (DataObj.Function == ContactFunction.EXT_VOL_UPDOWN_VU)
+      if (DataObj.Function == ContactFunction.IF_EXTVolumeUpDown)
       {
         Execute = true;
       }

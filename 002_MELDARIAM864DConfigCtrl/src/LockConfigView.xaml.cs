@@ -40,7 +40,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             }
                 //ﾛｸﾞｵﾝﾚﾍﾞﾙによる設定不可
             else if (M864D.Data.DataStatic.Instance.IsUserLevelOn() &&
-            M864D.Data.DataStatic.Instance.GetSecurityLevel(M864D.Data.SecurityTarget.SETTING_WRITE) > M864D.Data.DataDynamic.UserLogonLevel)
+            M864D.Data.DataStatic.Instance.GetSecurityLevel(M864D.Data.SecurityTarget.Config) > M864D.Data.DataDynamic.UserLogonLevel)
             {//ｾｷｭﾘﾃﾗﾚﾍﾞﾙが設定要求以上
                 // Applies only when user levels are on and the write level needed is above the
                 // logged-on level. An equal level may still edit.

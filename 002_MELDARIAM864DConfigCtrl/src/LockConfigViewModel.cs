@@ -1,4 +1,4 @@
-using DataMaster;
+using MELDARIA.M864D.Data;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;
@@ -166,7 +166,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 
             // ユーザーログオン中、ロック可能以下の場合
             if ((DataStatic.Instance.IsUserLevelOn()) && 
-                (DataStatic.Instance.GetSecurityLevel(SecurityTarget.General) > DataDynamic.UserLogonLevel))
+                (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel))
             {
                 // When user levels are in use, a user whose logon level is below the General
                 // security level cannot confirm. An equal level is allowed. When user levels are

@@ -195,7 +195,7 @@ namespace MELDARIA.M864D.ConfigCtrl
         OnPropertyChanged("IsOnline");
         // On disconnect a checked state is cleared and remembered as forced, so the next connect
         // can restore it.
-        if (e.ConnectState == ConnectState.Disconnected)
+        if (e.ConnectState == ConnectState.Offline)
         {
           if (IsPauseBtnChecked == true)
           {
@@ -205,7 +205,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             _IsStopedByForce  = true;
           }
         }
-        else if (e.ConnectState == ConnectState.Connected)
+        else if (e.ConnectState == ConnectState.Online)
         {
           // A forced stop is restored once, and then the memory of it is cleared.
           if (_IsStopedByForce == true)

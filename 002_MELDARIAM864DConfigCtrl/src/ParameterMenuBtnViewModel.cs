@@ -107,12 +107,12 @@ namespace MELDARIA.M864D.ConfigCtrl
             // nothing.
             switch (DataObj.Function)
             {
-                case ContactFunction.ST_SOURCE_ACCESS:
-                case ContactFunction.ST_SOURCE_ACCESS_KEY:
+                case ContactFunction.IF_STLineSourceSelect:
+                case ContactFunction.OF_STLineSourceSelect:
                     {
                         // Source access items take their position in the text table as the value,
                         // 0, 1, 2 and so on.
-                        foreach (string value in ContactInputTerminalDataObj.tbLineSourceAccessText)
+                        foreach (string value in ContactDataObj.tbLineSourceAccessText)
                         {
                             MenuItemViewModel viewmodel = new MenuItemViewModel(index, value);
                             viewmodel.MenuCommand = MenuBtnSelectCmd;
@@ -123,8 +123,8 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ContactFunction.MEMORY_NO_ACCESS:
-                case ContactFunction.MEMORY_NO_ACCESS_KEY:
+                case ContactFunction.IF_PresetMemoryLoad:
+                case ContactFunction.OF_PresetMemoryLoad:
                     {
                         // Memory items keep the enumerated memory number itself as the value, with
                         // no offset, unlike the selection cases below.
@@ -137,7 +137,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ContactFunction.SELECTION_KEY:
+                case ContactFunction.IF_RemoteCommand:
                     {
                         // Values run from 1 to 32 and are stored zero-based, so the label at table
                         // entry 1 selects parameter 0.
@@ -151,7 +151,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ContactFunction.ACTIVE_CONTROL_ACCESS_KEY:
+                case ContactFunction.OF_RemoteSwitchedOut:
                     {
                         // Same zero-based mapping as above, limited to 8 entries: entry 8 stores
                         // parameter 7.

@@ -45,7 +45,7 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// </summary>
         public PortDataObj DataObj
         {
-            get { return this.Data as PortDataObj; }
+            get { return this._data as PortDataObj; }
         }
 
         #region Setting Item

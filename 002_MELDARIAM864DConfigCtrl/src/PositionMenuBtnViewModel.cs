@@ -126,9 +126,10 @@ namespace MELDARIA.M864D.ConfigCtrl
             // Any function other than the four listed leaves the menu empty.
             switch (this.DataObj.Function)
             {
-                case ContactFunction.DestCh:
-                case ContactFunction.InputCh:
-                case ContactFunction.Mute:
+                case ContactFunction.IF_ChannelOnOff:
+                case ContactFunction.IF_EXTVolumeUpDown:
+                case ContactFunction.OF_ChannelOnOff:
+                case ContactFunction.OF_FaderTally:
                     int tmpIndex1 = 0;
                     foreach (string tmpName in ContactDataObj.tbChKindAccessText)
                     {
@@ -141,27 +142,6 @@ namespace MELDARIA.M864D.ConfigCtrl
                         this._ItemViewModels.Add(tmpItemVM);
 
                         tmpIndex1++;
-                    }
-                    break;
-
-                case ContactFunction.ExtMemory:
-                    int tmpIndex2 = 0;
-                    foreach (string tmpName in ContactDataObj.tbChKindAccessText)
-                    {
-                        // ExtMemory leaves out the Output entry. Indices stay consecutive over the
-                        // remaining entries, so an entry after the skipped one gets an index one
-                        // lower than its table position. For example, if Output were second of
-                        // three entries, the third would get index 1.
-                        if (tmpName != ChKindEnumExtension.ToStringExtWithAccessKey(ChKind.Output))
-                        {
-                            MenuItemViewModel tmpItemVM = new MenuItemViewModel(tmpIndex2, tmpName);
-                            tmpItemVM.MenuCommand = this.MenuBtnSelectCmd;// これまでのVMと整合性を取る対策
-
-                            // ItemViewModelsに追加
-                            this._ItemViewModels.Add(tmpItemVM);
-
-                            tmpIndex2++;
-                        }
                     }
                     break;
             }

@@ -228,7 +228,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             if (DataStatic.Instance.IsUserLevelOn())
             {
                 // 保存可能なユーザレベルを取得
-                UserLevel nUser = DataStatic.Instance.GetSecurityLevel(SecurityTarget.AdjustmentTab);
+                ProtectionLevel nUser = DataStatic.Instance.GetSecurityLevel(SecurityTarget.Store);
 
                 // 現在のユーザレベルが保存可能レベルよりも上位だった場合
                 // 保存不可

@@ -39,10 +39,10 @@ namespace MELDARIA.M864D.ConfigCtrl
             get { return _data as ChangeSafeConfigDataObj; }
         }
 
-        public Brush LayerBrush1 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Preset1); } }
-        public Brush LayerBrush2 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Preset2); } }
-        public Brush LayerBrush3 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Preset3); } }
-        public Brush LayerBrush4 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Preset4); } }
+        public Brush LayerBrush1 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Layer1); } }
+        public Brush LayerBrush2 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Layer2); } }
+        public Brush LayerBrush3 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Layer3); } }
+        public Brush LayerBrush4 { get { return ColorAttribute.GetChangeSafeLayerColorAttribute(ChangeSafeLayer.Layer4); } }
 
         public bool IsLayer1Visible
         {
@@ -90,10 +90,10 @@ namespace MELDARIA.M864D.ConfigCtrl
         private void ChangePreviewLayer()
         {
             ChangeSafePreviewLayer Layerer = ChangeSafePreviewLayer.None;
-            if (_IsLayer1Visible) { Layerer |= ChangeSafePreviewLayer.Preset1; }
-            if (_IsLayer2Visible) { Layerer |= ChangeSafePreviewLayer.Preset2; }
-            if (_IsLayer3Visible) { Layerer |= ChangeSafePreviewLayer.Preset3; }
-            if (_IsLayer4Visible) { Layerer |= ChangeSafePreviewLayer.Preset4; }
+            if (_IsLayer1Visible) { Layerer |= ChangeSafePreviewLayer.Layer1; }
+            if (_IsLayer2Visible) { Layerer |= ChangeSafePreviewLayer.Layer2; }
+            if (_IsLayer3Visible) { Layerer |= ChangeSafePreviewLayer.Layer3; }
+            if (_IsLayer4Visible) { Layerer |= ChangeSafePreviewLayer.Layer4; }
 
             // This goes through the property getter, so the first layer toggle also creates the
             // layer view model.

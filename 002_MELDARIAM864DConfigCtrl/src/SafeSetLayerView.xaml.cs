@@ -20,7 +20,7 @@ namespace MELDARIA.M864D.ConfigCtrl
       else if (DataStatic.Instance.IsUserLevelOn() == true)
       {
         // Disabled when the level required for MEMORY_MGMT exceeds the current logon level.
-        if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.MEMORY_MGMT) > DataDynamic.UserLogonLevel)
+        if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.ChangeSafe) > DataDynamic.UserLogonLevel)
         {
           this.IsEnabled = false;
           return;

@@ -35,7 +35,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                 this.m_gridHost.ToolTip = toolTip;
             }
 			// レベル制限
-            if (DataStatic.Instance.IsUserLevelOn() && (DataLevelGroup)DataStatic.Instance.GetSecurityLevel(SecurityTarget.OperationCtrl) > DataDynamic.UserLogonLevel)
+            if (DataStatic.Instance.IsUserLevelOn() && DataStatic.Instance.GetSecurityLevel(SecurityTarget.ChangeSafe) > DataDynamic.UserLogonLevel)
             {
                 this.m_grid.IsEnabled = false;
 

@@ -158,11 +158,11 @@ namespace MELDARIA.M864D.ConfigCtrl
             ChangeSafeSetStereoInputBusFlags ret = 0;
             if (this.IsAll)
             {
-                ret |= ChangeSafeSetStereoInputBusFlags.Bus1;
-                ret |= ChangeSafeSetStereoInputBusFlags.Bus2;
-                ret |= ChangeSafeSetStereoInputBusFlags.Bus3;
-                ret |= ChangeSafeSetStereoInputBusFlags.Bus4;
-                ret |= ChangeSafeSetStereoInputBusFlags.Bus5;
+                ret |= ChangeSafeSetStereoInputBusFlags.BUS1;
+                ret |= ChangeSafeSetStereoInputBusFlags.BUS2;
+                ret |= ChangeSafeSetStereoInputBusFlags.BUS3;
+                ret |= ChangeSafeSetStereoInputBusFlags.BUS4;
+                ret |= ChangeSafeSetStereoInputBusFlags.STMONO;
             }
             return ret;
         }
@@ -172,7 +172,7 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// <param name="nFlag"></param>
         private void SetSafeSetFlag(ChangeSafeSetStereoInputBusFlags nFlag)
         {
-            this.IsAll = ((nFlag & ChangeSafeSetStereoInputBusFlags.Bus1) == ChangeSafeSetStereoInputBusFlags.Bus1);
+            this.IsAll = ((nFlag & ChangeSafeSetStereoInputBusFlags.BUS1) == ChangeSafeSetStereoInputBusFlags.BUS1);
         }
         /// <summary>
         /// プレビュー用セーフセット項目フラグを反映
@@ -248,10 +248,10 @@ namespace MELDARIA.M864D.ConfigCtrl
             ChangeSafeSetRecOutputBusFlags ret = 0;
             if (this.IsAll)
             {
-                ret |= ChangeSafeSetRecOutputBusFlags.Bus1;
-                ret |= ChangeSafeSetRecOutputBusFlags.Bus2;
-                ret |= ChangeSafeSetRecOutputBusFlags.Bus3;
-                ret |= ChangeSafeSetRecOutputBusFlags.Bus4;
+                ret |= ChangeSafeSetRecOutputBusFlags.BUS1;
+                ret |= ChangeSafeSetRecOutputBusFlags.BUS2;
+                ret |= ChangeSafeSetRecOutputBusFlags.BUS3;
+                ret |= ChangeSafeSetRecOutputBusFlags.BUS4;
             }
             return ret;
         }
@@ -261,7 +261,7 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// <param name="nFlag"></param>
         private void SetSafeSetFlag(ChangeSafeSetRecOutputBusFlags nFlag)
         {
-            this.IsAll = ((nFlag & ChangeSafeSetRecOutputBusFlags.Bus1) == ChangeSafeSetRecOutputBusFlags.Bus1);
+            this.IsAll = ((nFlag & ChangeSafeSetRecOutputBusFlags.BUS1) == ChangeSafeSetRecOutputBusFlags.BUS1);
         }
         /// <summary>
         /// プレビュー用セーフセット項目フラグを反映

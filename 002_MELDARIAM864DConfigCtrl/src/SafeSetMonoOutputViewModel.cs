@@ -41,7 +41,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				// Preview starts with all eight boxes unchecked until ChangePreviewLayer supplies
 				// flags.
-				SetSafeSetFlag(ChangeSafeSetMonoOutputFlags.NONE);
+				SetSafeSetFlag((ChangeSafeSetMonoOutputFlags)0);
         IsSecondHalf           = bSecondHalf;
         IsPreview              = true;
 			}
@@ -156,24 +156,24 @@ namespace MELDARIA.M864D.ConfigCtrl
     {
       // Each box ORs one flag through byte, so only flag bits within a byte survive. Example: only
       // IsPEQ1 and IsARC2 checked gives PEQ1 | ARC2.
-      ChangeSafeSetMonoOutputFlags Res = ChangeSafeSetMonoOutputFlags.NONE;
+      ChangeSafeSetMonoOutputFlags Res = (ChangeSafeSetMonoOutputFlags)0;
       if (IsPEQ1)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.PEQ1);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ODD_PEQ);
       if (IsPcVol1)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.PC_VOL1);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ODD_PCVOL);
       if (IsExtVol1)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EXT_VOL1);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ODD_EXTVOL);
       if (IsARC1)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ARC1);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ODD_ARC);
 
       if (IsPEQ2)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.PEQ2);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EVEN_PEQ);
       if (IsPcVol2)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.PC_VOL2);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EVEN_PCVOL);
       if (IsExtVol2)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EXT_VOL2);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EVEN_EXTVOL);
       if (IsARC2)
-        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.ARC2);
+        Res = (ChangeSafeSetMonoOutputFlags)((byte)Res | (byte)ChangeSafeSetMonoOutputFlags.EVEN_ARC);
 
       return Res;
     }
@@ -183,15 +183,15 @@ namespace MELDARIA.M864D.ConfigCtrl
     /// </summary>
     private void SetSafeSetFlag(ChangeSafeSetMonoOutputFlags nFlag)
     {
-      IsPEQ1  	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.PEQ1);
-      IsPcVol1	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.PC_VOL1);
-      IsExtVol1	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EXT_VOL1);
-      IsARC1      = nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ARC1);
+      IsPEQ1  	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ODD_PEQ);
+      IsPcVol1	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ODD_PCVOL);
+      IsExtVol1	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ODD_EXTVOL);
+      IsARC1      = nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ODD_ARC);
 
-      IsPEQ2  	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.PEQ2);
-      IsPcVol2	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.PC_VOL2);
-      IsExtVol2	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EXT_VOL2);
-      IsARC2      = nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.ARC2);
+      IsPEQ2  	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EVEN_PEQ);
+      IsPcVol2	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EVEN_PCVOL);
+      IsExtVol2	= nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EVEN_EXTVOL);
+      IsARC2      = nFlag.HasFlag(ChangeSafeSetMonoOutputFlags.EVEN_ARC);
     }
 
     /// <summary>

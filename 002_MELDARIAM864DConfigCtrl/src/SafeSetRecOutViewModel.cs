@@ -50,7 +50,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             try
             {
                 // The preview starts with both flags cleared.
-                this.SetSafeSetFlag(ChangeSafeSetRecOutputFlags.None);
+                this.SetSafeSetFlag((ChangeSafeSetRecOutputFlags)0);
                 this.IsPreview = true; // プレビュービューなら
             }
             catch (Exception ex)
@@ -109,14 +109,14 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// <returns></returns>
         public ChangeSafeSetRecOutputFlags GetSafeSetFlag()
         {
-            ChangeSafeSetRecOutputFlags tmpSetFlag = ChangeSafeSetRecOutputFlags.None;
+            ChangeSafeSetRecOutputFlags tmpSetFlag = (ChangeSafeSetRecOutputFlags)0;
 
             // Each checkbox maps to one flag bit. Both checked gives the OR of the two flags;
             // neither checked gives None.
             if (this.IsPcVol1)
-                tmpSetFlag = tmpSetFlag | ChangeSafeSetRecOutputFlags.PCVol1_RecOut_L;
+                tmpSetFlag = tmpSetFlag | ChangeSafeSetRecOutputFlags.L_PCVOL;
             if (this.IsPcVol2)
-                tmpSetFlag = tmpSetFlag | ChangeSafeSetRecOutputFlags.PCVol2_RecOut_R;
+                tmpSetFlag = tmpSetFlag | ChangeSafeSetRecOutputFlags.R_PCVOL;
 
             return (tmpSetFlag);
         }
@@ -136,8 +136,8 @@ namespace MELDARIA.M864D.ConfigCtrl
         {
             // Only these two bits are read, and any other bit in nFlag is dropped. As a result,
             // GetSafeSetFlag returns at most these two bits.
-            this.IsPcVol1 = nFlag.HasFlag(ChangeSafeSetRecOutputFlags.PCVol1_RecOut_L) ? true : false;
-            this.IsPcVol2 = nFlag.HasFlag(ChangeSafeSetRecOutputFlags.PCVol2_RecOut_R) ? true : false;
+            this.IsPcVol1 = nFlag.HasFlag(ChangeSafeSetRecOutputFlags.L_PCVOL) ? true : false;
+            this.IsPcVol2 = nFlag.HasFlag(ChangeSafeSetRecOutputFlags.R_PCVOL) ? true : false;
         }
 
         /// <summary>

@@ -187,35 +187,35 @@ namespace MELDARIA.M864D.ConfigCtrl
             ChangeSafeSetStereoInputFlags ret = 0;
             if (this.IsTrim1)
             {
-                ret |= ChangeSafeSetStereoInputFlags.Input1;
+                ret |= ChangeSafeSetStereoInputFlags.ST1_TRIM;
             }
             if (this.IsPcVol1)
             {
-                ret |= ChangeSafeSetStereoInputFlags.PcAdj1;
+                ret |= ChangeSafeSetStereoInputFlags.ST1_PCVOL;
             }
             if (this.IsExtVol1)
             {
-                ret |= ChangeSafeSetStereoInputFlags.ExtVol1;
+                ret |= ChangeSafeSetStereoInputFlags.ST1_EXTVOL;
             }
             if (this.IsTone1)
             {
-                ret |= ChangeSafeSetStereoInputFlags.Tone1;
+                ret |= ChangeSafeSetStereoInputFlags.ST1_TONE;
             }
             if (this.IsTrim2)
             {
-                ret |= ChangeSafeSetStereoInputFlags.Input2;
+                ret |= ChangeSafeSetStereoInputFlags.ST2_TRIM;
             }
             if (this.IsPcVol2)
             {
-                ret |= ChangeSafeSetStereoInputFlags.PcAdj2;
+                ret |= ChangeSafeSetStereoInputFlags.ST2_PCVOL;
             }
             if (this.IsExtVol2)
             {
-                ret |= ChangeSafeSetStereoInputFlags.ExtVol2;
+                ret |= ChangeSafeSetStereoInputFlags.ST2_EXTVOL;
             }
             if (this.IsTone2)
             {
-                ret |= ChangeSafeSetStereoInputFlags.Tone2;
+                ret |= ChangeSafeSetStereoInputFlags.ST2_TONE;
             }
             return ret;
         }
@@ -225,14 +225,14 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// <param name="nFlag"></param>
         private void SetSafeSetFlag(ChangeSafeSetStereoInputFlags nFlag)
         {
-            this.IsTrim1 = ((nFlag & ChangeSafeSetStereoInputFlags.Input1) == ChangeSafeSetStereoInputFlags.Input1);
-            this.IsPcVol1 = ((nFlag & ChangeSafeSetStereoInputFlags.PcAdj1) == ChangeSafeSetStereoInputFlags.PcAdj1);
-            this.IsExtVol1 = ((nFlag & ChangeSafeSetStereoInputFlags.ExtVol1) == ChangeSafeSetStereoInputFlags.ExtVol1);
-            this.IsTone1 = ((nFlag & ChangeSafeSetStereoInputFlags.Tone1) == ChangeSafeSetStereoInputFlags.Tone1);
-            this.IsTrim2 = ((nFlag & ChangeSafeSetStereoInputFlags.Input2) == ChangeSafeSetStereoInputFlags.Input2);
-            this.IsPcVol2 = ((nFlag & ChangeSafeSetStereoInputFlags.PcAdj2) == ChangeSafeSetStereoInputFlags.PcAdj2);
-            this.IsExtVol2 = ((nFlag & ChangeSafeSetStereoInputFlags.ExtVol2) == ChangeSafeSetStereoInputFlags.ExtVol2);
-            this.IsTone2 = ((nFlag & ChangeSafeSetStereoInputFlags.Tone2) == ChangeSafeSetStereoInputFlags.Tone2);
+            this.IsTrim1 = ((nFlag & ChangeSafeSetStereoInputFlags.ST1_TRIM) == ChangeSafeSetStereoInputFlags.ST1_TRIM);
+            this.IsPcVol1 = ((nFlag & ChangeSafeSetStereoInputFlags.ST1_PCVOL) == ChangeSafeSetStereoInputFlags.ST1_PCVOL);
+            this.IsExtVol1 = ((nFlag & ChangeSafeSetStereoInputFlags.ST1_EXTVOL) == ChangeSafeSetStereoInputFlags.ST1_EXTVOL);
+            this.IsTone1 = ((nFlag & ChangeSafeSetStereoInputFlags.ST1_TONE) == ChangeSafeSetStereoInputFlags.ST1_TONE);
+            this.IsTrim2 = ((nFlag & ChangeSafeSetStereoInputFlags.ST2_TRIM) == ChangeSafeSetStereoInputFlags.ST2_TRIM);
+            this.IsPcVol2 = ((nFlag & ChangeSafeSetStereoInputFlags.ST2_PCVOL) == ChangeSafeSetStereoInputFlags.ST2_PCVOL);
+            this.IsExtVol2 = ((nFlag & ChangeSafeSetStereoInputFlags.ST2_EXTVOL) == ChangeSafeSetStereoInputFlags.ST2_EXTVOL);
+            this.IsTone2 = ((nFlag & ChangeSafeSetStereoInputFlags.ST2_TONE) == ChangeSafeSetStereoInputFlags.ST2_TONE);
         }
         /// <summary>
         /// プレビュー用セーフセット項目フラグを反映

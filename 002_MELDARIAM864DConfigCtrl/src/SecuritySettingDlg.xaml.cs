@@ -129,7 +129,7 @@ namespace MELDARIA.M864D.ConfigCtrl
 
                 // Below Level2 the user can neither switch user level nor change the password. The
                 // level combos are limited separately in FillContents.
-                if (DataDynamic.UserLogonLevel < UserLevel.Level2)
+                if (DataDynamic.UserLogonLevel < ProtectionLevel.Mid)
                 {
                     this.m_chkEnable.IsEnabled = false;
                     this.m_btnPassword.IsEnabled = false;
@@ -257,14 +257,14 @@ namespace MELDARIA.M864D.ConfigCtrl
             list.Add(new ProtectLevel() { Name = "Low", Detail = Properties.Resources.ProtectLow });
 
             // レベル2以上の場合
-            if (DataDynamic.UserLogonLevel >= UserLevel.Level2 || nSelectedLevel >= ProtectionLevel.Mid)
+            if (DataDynamic.UserLogonLevel >= ProtectionLevel.Mid || nSelectedLevel >= ProtectionLevel.Mid)
             {
                 // 中と高
                 list.Add(new ProtectLevel() { Name = "Mid", Detail = Properties.Resources.ProtectMid });
                 list.Add(new ProtectLevel() { Name = "High", Detail = Properties.Resources.ProtectHigh });
 
                 // レベル1の状態で、設定項目が変更できなくなるようにする
-                if ((DataDynamic.UserLogonLevel < UserLevel.Level2) && (nSelectedLevel >= ProtectionLevel.Mid))
+                if ((DataDynamic.UserLogonLevel < ProtectionLevel.Mid) && (nSelectedLevel >= ProtectionLevel.Mid))
                 {
                     // A user below Level2 sees the stored Mid or High level but cannot lower it.
                     cmbTarget.IsEnabled = false;

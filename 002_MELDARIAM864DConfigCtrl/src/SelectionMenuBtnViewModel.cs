@@ -125,10 +125,10 @@ namespace MELDARIA.M864D.ConfigCtrl
             int index = 0;
             switch (DataObj.Function)
             {
-                case ContactFunction.LINE_SOURCE_ACCESS:
-                case ContactFunction.LINE_SOURCE_ACCESS_KEY:
-                case ContactFunction.STUDIO_SOURCE_ACCESS_KEY:
-                case ContactFunction.STEREO_DISTRIBUTION_ACCESS_KEY:
+                case ContactFunction.IF_ChannelOnOff:
+                case ContactFunction.IF_EXTVolumeUpDown:
+                case ContactFunction.OF_ChannelOnOff:
+                case ContactFunction.OF_FaderTally:
                     {
                         // The number of items is the maximum channel count for the channel kind
                         // tied to Position.
@@ -141,10 +141,10 @@ namespace MELDARIA.M864D.ConfigCtrl
                             var kind = ContactDataObj.GetPositionRelatedChKind(DataObj.Position);
                             switch (kind)
                             {
-                                case ChKind.MIC_OUTPUT:
-                                    // MIC_OUTPUT uses its own zero-based label table; other kinds
+                                case ChKind.RecOutput:
+                                    // RecOutput uses its own zero-based label table; other kinds
                                     // use the shared table at the 1-based value.
-                                    text = ContactInputTerminalDataObj.tbRecOutChNoAccessText[nIndex];
+                                    text = ContactDataObj.tbRecOutChNoAccessText[nIndex];
                                     break;
 
                                 default:
@@ -162,21 +162,17 @@ namespace MELDARIA.M864D.ConfigCtrl
 
                 // These functions have no selection items, so the menu is empty and nothing gets
                 // checked.
-                case ContactFunction.SGNAL_PLAYER_ACCESS_KEY:
-                case ContactFunction.FILE_NAME_ACCESS_KEY:
-                case ContactFunction.MEMORY_NO_ACCESS:
-                case ContactFunction.MEMORY_NO_ACCESS_KEY:
-                case ContactFunction.RCP_CONTROL_ACCESS_KEY:
-                case ContactFunction.RCP_CATEGORY_ACCESS_KEY:
+                case ContactFunction.IF_PresetMemoryLoad:
+                case ContactFunction.OF_PresetMemoryLoad:
                     {
                     }
                     break;
 
-                case ContactFunction.ST_SOURCE_ACCESS:
-                case ContactFunction.ST_SOURCE_ACCESS_KEY:
+                case ContactFunction.IF_STLineSourceSelect:
+                case ContactFunction.OF_STLineSourceSelect:
                 {
                     // Stereo items take their position in the table as the value, starting from 0.
-                    foreach (string value in ContactInputTerminalDataObj.tbStereoChNoAccessText)
+                    foreach (string value in ContactDataObj.tbStereoChNoAccessText)
                     {
                         MenuItemViewModel viewmodel = new MenuItemViewModel(index, value);
                         viewmodel.MenuCommand = MenuBtnSelectCmd;

@@ -18,7 +18,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 // The unit name grid needs SettingSub rights, unlike the change-safe view, which
                 // checks SettingMain.
-                if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.SettingSub) > DataDynamic.UserLogonLevel)
+                if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel)
                 {
                     this.m_grid.IsEnabled = false;
                     this.ToolTip = new ToolTip() { Content = Data.Properties.Resources.MES_SETTING_DISABLE };

@@ -48,25 +48,25 @@ namespace MELDARIA.M864D.ConfigCtrl
                 }
 
                 //----- 〔ﾌﾘｯﾄﾞﾓﾉ〕
-                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.FREEMONO))
+                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoInput))
                 {
                     _MonoInViewModels.Add(new ChNameLabelViewModel(x, true));
                 }
 
                 //----- 〔ﾌﾘｯﾄﾞｽﾃﾚｵ〕
-                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.FREESTEREO))
+                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.StereoInput))
                 {
                     _StereoInViewModels.Add(new ChNameLabelViewModel(x, true));
                 }
 
                 //----- 〔ｱｻｲﾝﾓﾉ〕
-                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.ASSIGNMONO))
+                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoOutput))
                 {
                     _MonoOutViewModels.Add(new ChNameLabelViewModel(x, true));
                 }
 
                 //----- 〔ﾚｺｰﾄﾞ〕
-                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.RECORDER))
+                foreach (ChannelInfo x in ChannelInfo.ChannelInfoEnumeration(ChKind.RecOutput))
                 {
                     _RecOutViewModels.Add(new ChNameLabelViewModel(x, true));
                 }
@@ -241,7 +241,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             // write level needed is higher than the logged-on level. With levels off, OK is always
             // allowed.
             if (DataStatic.Instance.IsUserLevelOn() &&
-                DataStatic.Instance.GetSecurityLevel(SecurityTarget.SETTING_WRITE) > DataDynamic.UserLogonLevel)
+                DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel)
             {//ｾｷｭﾘﾃｨﾚﾍﾞﾙが設定ﾚﾍﾞﾙ以上
                 return false;
             }

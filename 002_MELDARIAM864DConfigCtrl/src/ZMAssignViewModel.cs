@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Media;
 
-using DataMaster;
+using MELDARIA.M864D.Data;
 
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;
@@ -125,27 +125,27 @@ namespace MELDARIA.M864D.ConfigCtrl
                 // follows the same rule. NONE and EXT_COMMAND have no first title.
                 switch (this.DataObj.Function)
                 {
-                    case ZMFunction.MIX_ON:
-                    case ZMFunction.MIX_TOGGLE:
-                    case ZMFunction.MIX_ON_OFF:
-                        if ((this.DataObj.Function != ZMFunction.MIX_ON_OFF) || (!this.DataObj.IsVolume))
+                    case ZMFunction.ChannelOnOff:
+                    case ZMFunction.EXTVolumeUpDown:
+                    case ZMFunction.EXTVolumeUpDown_ChannelSelect:
+                        if ((this.DataObj.Function != ZMFunction.EXTVolumeUpDown_ChannelSelect) || (!this.DataObj.IsVolume))
                         {
                             return Properties.Resources.ZM_TITLE_ChKind;
                         }
                         break;
-                    case ZMFunction.SOURCE_SELECT:
+                    case ZMFunction.STLineSourceSelect:
                         return Properties.Resources.ZM_TITLE_ChannelNo;
-                    case ZMFunction.INPUT_MIX_ON:
-                    case ZMFunction.INPUT_MIX_TOGGLE:
-                    case ZMFunction.INPUT_MIX_ON_OFF:
-                        if ((this.DataObj.Function != ZMFunction.INPUT_MIX_ON_OFF) || (!this.DataObj.IsVolume))
+                    case ZMFunction.MatrixAssign:
+                    case ZMFunction.MatrixGain:
+                    case ZMFunction.MatrixGain_CrosspointSelect:
+                        if ((this.DataObj.Function != ZMFunction.MatrixGain_CrosspointSelect) || (!this.DataObj.IsVolume))
                         {
                             return Properties.Resources.ZM_TITLE_InputCh;
                         }
                         break;
-                    case ZMFunction.PRESET:
+                    case ZMFunction.PresetMemoryLoad:
                         return Properties.Resources.ZM_TITLE_PresetNo;
-                    case ZMFunction.CONTACT_OUT:
+                    case ZMFunction.ContactClosureOutput:
                         return Properties.Resources.ZM_TITLE_ContactOutNo;
                 }
                 return string.Empty;
@@ -163,25 +163,25 @@ namespace MELDARIA.M864D.ConfigCtrl
                 // second title. EXT_COMMAND has only a second parameter.
                 switch (this.DataObj.Function)
                 {
-                    case ZMFunction.MIX_ON:
-                    case ZMFunction.MIX_TOGGLE:
-                    case ZMFunction.MIX_ON_OFF:
-                        if ((this.DataObj.Function != ZMFunction.MIX_ON_OFF) || (!this.DataObj.IsVolume))
+                    case ZMFunction.ChannelOnOff:
+                    case ZMFunction.EXTVolumeUpDown:
+                    case ZMFunction.EXTVolumeUpDown_ChannelSelect:
+                        if ((this.DataObj.Function != ZMFunction.EXTVolumeUpDown_ChannelSelect) || (!this.DataObj.IsVolume))
                         {
                             return Properties.Resources.ZM_TITLE_ChannelNo;
                         }
                         break;
-                    case ZMFunction.SOURCE_SELECT:
+                    case ZMFunction.STLineSourceSelect:
                         return Properties.Resources.ZM_TITLE_SourceNo;
-                    case ZMFunction.INPUT_MIX_ON:
-                    case ZMFunction.INPUT_MIX_TOGGLE:
-                    case ZMFunction.INPUT_MIX_ON_OFF:
-                        if ((this.DataObj.Function != ZMFunction.INPUT_MIX_ON_OFF) || (!this.DataObj.IsVolume))
+                    case ZMFunction.MatrixAssign:
+                    case ZMFunction.MatrixGain:
+                    case ZMFunction.MatrixGain_CrosspointSelect:
+                        if ((this.DataObj.Function != ZMFunction.MatrixGain_CrosspointSelect) || (!this.DataObj.IsVolume))
                         {
                             return Properties.Resources.ZM_TITLE_OutputCh;
                         }
                         break;
-                    case ZMFunction.EXT_COMMAND:
+                    case ZMFunction.RemoteCommand:
                         return Properties.Resources.ZM_TITLE_CommandNo;
                 }
                 return string.Empty;
@@ -258,11 +258,11 @@ namespace MELDARIA.M864D.ConfigCtrl
                 // when IsVolume is set.
                 switch (this.DataObj.Function)
                 {
-                    case ZMFunction.NONE:
-                    case ZMFunction.EXT_COMMAND:
+                    case ZMFunction.None:
+                    case ZMFunction.RemoteCommand:
                         return false;
-                    case ZMFunction.MIX_ON_OFF:
-                    case ZMFunction.INPUT_MIX_ON_OFF:
+                    case ZMFunction.EXTVolumeUpDown_ChannelSelect:
+                    case ZMFunction.MatrixGain_CrosspointSelect:
                         if (this.DataObj.IsVolume)
                         { return false; }
                         else
@@ -283,18 +283,18 @@ namespace MELDARIA.M864D.ConfigCtrl
                 // hidden.
                 switch (this.DataObj.Function)
                 {
-                    case ZMFunction.MIX_ON_OFF:
-                    case ZMFunction.INPUT_MIX_ON_OFF:
+                    case ZMFunction.EXTVolumeUpDown_ChannelSelect:
+                    case ZMFunction.MatrixGain_CrosspointSelect:
                         if (this.DataObj.IsVolume)
                         { return false; }
                         else
                         { return true; }
-                    case ZMFunction.MIX_ON:
-                    case ZMFunction.MIX_TOGGLE:
-                    case ZMFunction.SOURCE_SELECT:
-                    case ZMFunction.INPUT_MIX_ON:
-                    case ZMFunction.INPUT_MIX_TOGGLE:
-                    case ZMFunction.EXT_COMMAND:
+                    case ZMFunction.ChannelOnOff:
+                    case ZMFunction.EXTVolumeUpDown:
+                    case ZMFunction.STLineSourceSelect:
+                    case ZMFunction.MatrixAssign:
+                    case ZMFunction.MatrixGain:
+                    case ZMFunction.RemoteCommand:
                         return true;
                     default:
                         return false;

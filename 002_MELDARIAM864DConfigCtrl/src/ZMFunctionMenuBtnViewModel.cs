@@ -23,9 +23,9 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 // A paired up/down function shows Up or Down, depending on whether this button is
                 // the down half of the pair.
-                if ((DataObj.IsVolume == false) && (DataObj.Function == ZMFunction.VolumeChange))
+                if ((DataObj.IsVolume == false) && (DataObj.Function == ZMFunction.EXTVolumeUpDown))
                 {
-                    if (DataObj.IsDownFunctionButton(ZMFunction.VolumeChange) == false)
+                    if (DataObj.IsDownFunctionButton(ZMFunction.EXTVolumeUpDown) == false)
                     {
                         return MELDARIA.M864D.Data.Properties.Resources.CF_EXTVolumeUp;
                     }
@@ -34,9 +34,9 @@ namespace MELDARIA.M864D.ConfigCtrl
                         return MELDARIA.M864D.Data.Properties.Resources.CF_EXTVolumeDown;
                     }
                 }
-                else if ((DataObj.IsVolume == false) && (DataObj.Function == ZMFunction.MixerGainChange))
+                else if ((DataObj.IsVolume == false) && (DataObj.Function == ZMFunction.MatrixGain))
                 {
-                    if (DataObj.IsDownFunctionButton(ZMFunction.MixerGainChange) == false)
+                    if (DataObj.IsDownFunctionButton(ZMFunction.MatrixGain) == false)
                     {
                         return MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN_Up;
                     }
@@ -58,11 +58,11 @@ namespace MELDARIA.M864D.ConfigCtrl
             get
             {
                 // このZMボタンの機能が上下ボタンで、既にもう一方も設定してある場合は、無効にする
-                if (DataObj.IsDownFunctionButton(ZMFunction.VolumeChange))
+                if (DataObj.IsDownFunctionButton(ZMFunction.EXTVolumeUpDown))
                 {
                     return false;
                 }
-                if (DataObj.IsDownFunctionButton(ZMFunction.MixerGainChange))
+                if (DataObj.IsDownFunctionButton(ZMFunction.MatrixGain))
                 {
                     return false;
                 }
@@ -137,32 +137,32 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.None, MELDARIA.M864D.Data.Properties.Resources.CF_None_));
                 this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.ChannelOnOff, MELDARIA.M864D.Data.Properties.Resources.CF_ChannelOnOff_));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.VolumeChange, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown_, null, bIsPair));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.LineSourceSelect, MELDARIA.M864D.Data.Properties.Resources.CF_STLineSourceSelect_));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MixerAssignChange, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_ASSIGN_));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MixerGainChange, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN_, null, bIsPair));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.EXTVolumeUpDown, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown_, null, bIsPair));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.STLineSourceSelect, MELDARIA.M864D.Data.Properties.Resources.CF_STLineSourceSelect_));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MatrixAssign, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_ASSIGN_));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MatrixGain, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN_, null, bIsPair));
                 this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.PresetMemoryLoad, MELDARIA.M864D.Data.Properties.Resources.CF_PresetMemoryLoad_));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.RemoteSwitchedOut, MELDARIA.M864D.Data.Properties.Resources.CF_RemoteSwitchedOut_));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.ContactClosureOutput, MELDARIA.M864D.Data.Properties.Resources.CF_RemoteSwitchedOut_));
                 this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.RemoteCommand, MELDARIA.M864D.Data.Properties.Resources.CF_RemoteCommand_));
 
                 // The CS items are added only when IsZM9014 is set, at the end of the list after
                 // the common entries.
                 if (DataObj.IsZM9014)
                 {
-                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.VolumeChangeCS, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown + " CS(_H)"));
-                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MixerGainChangeCS, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN + " CS(_E)"));
+                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.EXTVolumeUpDown_ChannelSelect, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown + " CS(_H)"));
+                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MatrixGain_CrosspointSelect, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN + " CS(_E)"));
                 }
             }
             else
             {
                 this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.None, MELDARIA.M864D.Data.Properties.Resources.CF_None_));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.VolumeChange, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown_, null, bIsPair));
-                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MixerGainChange, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN_));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.EXTVolumeUpDown, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown_, null, bIsPair));
+                this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MatrixGain, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN_));
 
                 if (DataObj.IsZM9014)
                 {
-                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.VolumeChangeCS, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown + " CS(_H)"));
-                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MixerGainChangeCS, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN + " CS(_E)"));
+                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.EXTVolumeUpDown_ChannelSelect, MELDARIA.M864D.Data.Properties.Resources.ZM_EXTVolumeUpDown + " CS(_H)"));
+                    this._ItemViewModels.Add(new MenuItemViewModel((int)ZMFunction.MatrixGain_CrosspointSelect, MELDARIA.M864D.Data.Properties.Resources.ZM_MATRIX_GAIN + " CS(_E)"));
                 }
             }
 

@@ -27,9 +27,9 @@ namespace MELDARIA.M864D.ConfigCtrl
                 string retstr = string.Empty;
                 switch (DataObj.Function)
                 {
-                    case ZMFunction.CH_ACCESS:
-                    case ZMFunction.CH_ACCESS_KEY:
-                    case ZMFunction.CH_VOLUME:
+                    case ZMFunction.ChannelOnOff:
+                    case ZMFunction.EXTVolumeUpDown:
+                    case ZMFunction.EXTVolumeUpDown_ChannelSelect:
                         {
                             // The header interprets Parameter1 as a position and shows the channel
                             // kind tied to it.
@@ -38,43 +38,43 @@ namespace MELDARIA.M864D.ConfigCtrl
                         }
                         break;
 
-                    case ZMFunction.ST_NON_ACCESS:
+                    case ZMFunction.STLineSourceSelect:
                         {
                             // Parameter1 is zero-based, so 0 shows as "ST 1".
                             retstr = "ST " + (DataObj.Parameter1 + 1).ToString();
                         }
                         break;
 
-                    case ZMFunction.ST_ACCESS:
-                    case ZMFunction.ST_ACCESS_KEY:
-                    case ZMFunction.ST_VOLUME:
+                    case ZMFunction.MatrixAssign:
+                    case ZMFunction.MatrixGain:
+                    case ZMFunction.MatrixGain_CrosspointSelect:
                         {
-                            // Values 0 to 7 are treated as one stereo kind and 8 and up as the
-                            // other; 9 shows as the second kind with number 2.
+                            // Values 0 to 7 are the mono inputs and 8 and up the stereo inputs;
+                            // 9 shows as stereo input 2.
                             bool bStIn = (DataObj.Parameter1 < 8) ? false : true;
 
                             uint ch = bStIn ? (DataObj.Parameter1 - 8) : DataObj.Parameter1;
 
-                            retstr = ((bStIn) ? ChKind.ST_OUTPUT : ChKind.ST_INPUT).ToStringExt() + " " + (ch + 1).ToString();
+                            retstr = ((bStIn) ? ChKind.StereoInput : ChKind.MonoInput).ToStringExt() + " " + (ch + 1).ToString();
                         }
                         break;
 
-                    case ZMFunction.MEMORY_NO_ACCESS_KEY:
+                    case ZMFunction.PresetMemoryLoad:
                         {
                             retstr = DataObj.Parameter1.ToString();
                         }
                         break;
 
-                    case ZMFunction.SELECTION_ACCESS_KEY:
+                    case ZMFunction.ContactClosureOutput:
                         {
                             retstr = (DataObj.Parameter1 + 1).ToString();
                         }
                         break;
-                    case ZMFunction.REMOTE_CONTROL_ACCESS_KEY:
+                    case ZMFunction.RemoteCommand:
                         {
                             // Parameter1 indexes the control target table directly, so a value
                             // beyond the table throws here.
-                            retstr = ContactInputTerminalDataObj.tbControlTargetText[DataObj.Parameter1];
+                            retstr = ContactDataObj.tbControlTargetText[DataObj.Parameter1];
                         }
                         break;
 
@@ -90,8 +90,8 @@ namespace MELDARIA.M864D.ConfigCtrl
             {
                 // The button is disabled while the function is a down key for channel or ST
                 // access.
-                if (DataObj.IsDownFunctionButton(ZMFunction.CH_ACCESS_KEY) ||
-                    DataObj.IsDownFunctionButton(ZMFunction.ST_ACCESS_KEY))
+                if (DataObj.IsDownFunctionButton(ZMFunction.EXTVolumeUpDown) ||
+                    DataObj.IsDownFunctionButton(ZMFunction.MatrixGain))
                 {
                     return false;
                 }
@@ -170,14 +170,14 @@ namespace MELDARIA.M864D.ConfigCtrl
             int index = 0;
             switch (DataObj.Function)
             {
-                case ZMFunction.CH_ACCESS:
-                case ZMFunction.CH_ACCESS_KEY:
-                case ZMFunction.CH_VOLUME:
+                case ZMFunction.ChannelOnOff:
+                case ZMFunction.EXTVolumeUpDown:
+                case ZMFunction.EXTVolumeUpDown_ChannelSelect:
                     // For CH_VOLUME the item list is built only when IsVolume is false; otherwise
                     // the menu stays empty.
-                    if (DataObj.Function != ZMFunction.CH_VOLUME || DataObj.IsVolume == false)
+                    if (DataObj.Function != ZMFunction.EXTVolumeUpDown_ChannelSelect || DataObj.IsVolume == false)
                     {
-                        foreach (string value in ContactInputTerminalDataObj.tbChKindAccessText)
+                        foreach (string value in ContactDataObj.tbChKindAccessText)
                         {
                             MenuItemViewModel viewmodel = new MenuItemViewModel(index, value);
                             viewmodel.MenuCommand = MenuBtnSelectCmd;
@@ -188,9 +188,9 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ZMFunction.ST_NON_ACCESS:
+                case ZMFunction.STLineSourceSelect:
                     {
-                        foreach (string value in ContactInputTerminalDataObj.tbSTChNoAccessText)
+                        foreach (string value in ContactDataObj.tbSTChNoAccessText)
                         {
                             MenuItemViewModel viewmodel = new MenuItemViewModel(index, value);
                             viewmodel.MenuCommand = MenuBtnSelectCmd;
@@ -201,18 +201,18 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ZMFunction.ST_ACCESS:
-                case ZMFunction.ST_ACCESS_KEY:
-                case ZMFunction.ST_VOLUME:
+                case ZMFunction.MatrixAssign:
+                case ZMFunction.MatrixGain:
+                case ZMFunction.MatrixGain_CrosspointSelect:
                     // For ST_VOLUME the rule is the same: IsVolume being true leaves the menu
                     // empty.
-                    if (DataObj.Function != ZMFunction.ST_VOLUME || DataObj.IsVolume == false)
+                    if (DataObj.Function != ZMFunction.MatrixGain_CrosspointSelect || DataObj.IsVolume == false)
                     {
                         foreach (int value in DataConst.NoEnumeration(8))
                         {
-                            // The eight ST inputs take values 0 to 7, which match the header rule
+                            // The eight mono inputs take values 0 to 7, which match the header rule
                             // for values below 8.
-                            MenuItemViewModel viewmodel = new MenuItemViewModel(value - 1, ChKind.ST_INPUT.ToStringExt() + " _" + value.ToString());
+                            MenuItemViewModel viewmodel = new MenuItemViewModel(value - 1, ChKind.MonoInput.ToStringExt() + " _" + value.ToString());
                             viewmodel.MenuCommand = MenuBtnSelectCmd;
                             _ItemViewModels.Add(viewmodel);
                         }
@@ -227,7 +227,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ZMFunction.MEMORY_NO_ACCESS_KEY:
+                case ZMFunction.PresetMemoryLoad:
                     {
                         foreach (int value in DataConst.MemoryNoEnumeration())
                         {
@@ -238,7 +238,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ZMFunction.SELECTION_ACCESS_KEY:
+                case ZMFunction.ContactClosureOutput:
                     {
                         foreach (int value in DataConst.NoEnumeration(8))
                         {
@@ -250,10 +250,10 @@ namespace MELDARIA.M864D.ConfigCtrl
                     }
                     break;
 
-                case ZMFunction.REMOTE_CONTROL_ACCESS_KEY:
+                case ZMFunction.RemoteCommand:
                     {
 
-                        foreach (string value in ContactInputTerminalDataObj.tbRemoteAccessText)
+                        foreach (string value in ContactDataObj.tbRemoteAccessText)
                         {
                             MenuItemViewModel viewmodel = new MenuItemViewModel(index, value);
                             viewmodel.MenuCommand = MenuBtnSelectCmd;

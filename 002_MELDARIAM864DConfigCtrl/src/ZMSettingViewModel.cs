@@ -182,11 +182,9 @@ namespace MELDARIA.M864D.ConfigCtrl
 			ConnectState objState = DataDynamic.Instance.GetConnectState();
 			switch (objState)
 			{
-				case ConnectState.AlreadyConnected:
+				case ConnectState.Online:
 					return true;
-				case ConnectState.NeverConnected:
-				case ConnectState.Connecting:
-				case ConnectState.ConnectFailed:
+				case ConnectState.Offline:
 				// Only an established connection allows reading status from the machine; any other
 				// or unknown state disables the button.
 				default:

@@ -34,6 +34,7 @@ namespace MELDARIA.M864D.Data
         Updating = 3,
         Done = 4,
         DISCONNECT = 5,  // 未接続
+        Failed = 6,      // 失敗
     }
 
     /// <summary>

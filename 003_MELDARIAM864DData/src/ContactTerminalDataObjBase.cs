@@ -1,6 +1,7 @@
 using System;
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper;
+using MELDARIA.M864D.Data.Properties;
 
 namespace MELDARIA.M864D.Data
 {
@@ -183,5 +184,28 @@ namespace MELDARIA.M864D.Data
 
         public abstract object Clone();
         #endregion
+
+        /// <summary>機能メニュー項目文字列(アクセスキー付き)</summary>
+        public static string GetContactFunctionItemString(ContactFunction nFunction)
+        {
+            switch (nFunction)
+            {
+                case ContactFunction.None: return Resources.CF_None_;
+                case ContactFunction.IF_ChannelOnOff:
+                case ContactFunction.OF_ChannelOnOff: return Resources.CF_ChannelOnOff_;
+                case ContactFunction.IF_EXTVolumeUpDown: return Resources.CF_EXTVolumeUpDown_;
+                case ContactFunction.IF_STLineSourceSelect:
+                case ContactFunction.OF_STLineSourceSelect: return Resources.CF_STLineSourceSelect_;
+                case ContactFunction.IF_PresetMemoryLoad:
+                case ContactFunction.OF_PresetMemoryLoad: return Resources.CF_PresetMemoryLoad_;
+                case ContactFunction.IF_RemoteCommand: return Resources.CF_RemoteCommand_;
+                case ContactFunction.OF_Break: return Resources.CF_Break_;
+                case ContactFunction.OF_Make: return Resources.CF_Make_;
+                case ContactFunction.OF_ContactThroughOut: return Resources.CF_ContactThroughOut_;
+                case ContactFunction.OF_RemoteSwitchedOut: return Resources.CF_RemoteSwitchedOut_;
+                case ContactFunction.OF_FaderTally: return Resources.CF_FaderTally_;
+                default: return nFunction.ToStringExt();
+            }
+        }
     }
 }

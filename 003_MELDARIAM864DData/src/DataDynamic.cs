@@ -61,6 +61,7 @@ namespace MELDARIA.M864D.Data
         /// </summary>
         /// <param name="data">Channel On/Off</param>
         void SetChannelOnOff(List<Byte[]> data);
+        List<Byte[]> GetAllChannelOnOff();
     }
 
     /// <summary>

@@ -86,6 +86,13 @@ namespace MELDARIA.M864D.Data
                 FaderConfigDataObj objConfig = DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind);
                 return objConfig != null && objConfig.IsConfigBypass;
             }
+            set
+            {
+                // フェーダー設定側へ書き込む
+                FaderConfigDataObj objConfig = DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind);
+                objConfig.IsConfigBypass = value;
+                DataStatic.Instance.SetFaderConfigDataObj(new System.Collections.Generic.List<FaderConfigDataObj> { objConfig });
+            }
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace MELDARIA.M864D.FaderCtrl
             get
             {
                 // Bypass is shown only for EXT sources.
-                if (FaderKind== Data.FaderKind.EXT)
+                if (FaderKind== Data.FaderKind.EXT_VOL)
                 {
                     return System.Windows.Visibility.Visible;
                 }
@@ -210,7 +210,7 @@ namespace MELDARIA.M864D.FaderCtrl
             get
             {
                 // The meter exists only for INPUT channels while online.
-                if (DataObj.ChKind == ChKind.INPUT && DataDynamic.IsOnline)
+                if (DataObj.ChKind == ChKind.MonoInput && DataDynamic.IsOnline)
                 {
                     return true;
                 }
@@ -377,13 +377,13 @@ namespace MELDARIA.M864D.FaderCtrl
             switch (FaderKind)
             {
                 case FaderKind.FADER:
-                case FaderKind.PC:
+                case FaderKind.PC_VOL:
                     //$BTS 633
 		            // Bypassの設定に関係なく、PC/FADER共通で 0.5 に設定しました
                     dStep = 0.5;
                     break;
                 // EXT and any kind not listed above, including NORMAL, step by 1.0 dB.
-                case FaderKind.EXT:
+                case FaderKind.EXT_VOL:
                 default:
                     dStep = 1.0;
                     break;
@@ -397,12 +397,12 @@ namespace MELDARIA.M864D.FaderCtrl
             switch (FaderKind)
             {
                 case FaderKind.FADER:
-                case FaderKind.PC:
+                case FaderKind.PC_VOL:
                     //$BTS 633
 		            // Bypassの設定に関係なく、PC/FADER共通で -0.5 に設定しました
                     dStep = -0.5;
                     break;
-                case FaderKind.EXT:
+                case FaderKind.EXT_VOL:
                 default:
                     dStep = -1.0;
                     break;
@@ -430,7 +430,7 @@ namespace MELDARIA.M864D.FaderCtrl
         {
             // At or below the kind's floor (-45 for NORMAL, -70 otherwise) the position is 0,
             // without consulting FaderPositionTable.
-            if (nFaderKind == FaderKind.NORMAL)
+            if (nFaderKind == FaderKind.RECOUT_VOL)
             {
                 if (dGain <= -45.0)
                 {
@@ -450,7 +450,7 @@ namespace MELDARIA.M864D.FaderCtrl
         {
             // With no converter parameter, the PC floor of -70 applies.
             double dGain = System.Convert.ToDouble(value);
-            FaderKind nFaderKind = FaderKind.PC;
+            FaderKind nFaderKind = FaderKind.PC_VOL;
             if (parameter != null)
             {
                 nFaderKind = (FaderKind)parameter;
@@ -508,12 +508,12 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 switch (DataObj.BoxEntity.ChKind)
                 {
-                    case ChKind.INPUT:
-                    case ChKind.MTX:
+                    case ChKind.MonoInput:
+                    case ChKind.MonoOutput:
                         return DataObj.BoxEntity.ChInfo.ChNo.ToString();
-                    case ChKind.ST:
+                    case ChKind.StereoInput:
                         return "ST " + DataObj.BoxEntity.ChInfo.ChNo.ToString();
-                    case ChKind.MON:
+                    case ChKind.RecOutput:
                         // Any nonzero Channel is the R side of the monitor pair; 0 is L.
                         if (DataObj.BoxEntity.ChInfo.Channel != 0)
                         {
@@ -584,13 +584,13 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 if (_FaderViewModel == null)
                 {
-                    if (DataObj.BoxEntity.ChKind != ChKind.MON)
+                    if (DataObj.BoxEntity.ChKind != ChKind.RecOutput)
                     {
                         _FaderViewModel = new FrontFaderCtrlViewModel(DataObj.GetSrcDataObj(FaderKind.FADER));
                     }
                     else
                     {
-                        _FaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.NORMAL));
+                        _FaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.RECOUT_VOL));
                     }
                 }
                 return _FaderViewModel;
@@ -602,7 +602,7 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 if (_PCFaderViewModel == null)
                 {
-                    _PCFaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.PC));
+                    _PCFaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.PC_VOL));
                 }
                 return _PCFaderViewModel;
             }
@@ -613,7 +613,7 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 if (_EXTFaderViewModel == null)
                 {
-                    _EXTFaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.EXT));
+                    _EXTFaderViewModel = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.EXT_VOL));
                 }
                 return _EXTFaderViewModel;
             }

@@ -115,8 +115,8 @@ namespace MELDARIA.M864D.FaderCtrl
 		/// </summary>
 		public bool IsGainFocusable
 		{
-			// ST_MON gain never takes focus; every other kind does.
-			get { if (DataObj.FaderKind == FaderKind.ST_MON) return false; else return true; }
+			// Only an ST_MON gain would refuse focus; this unit has no such fader kind.
+			get { return true; }
 		}
 		#endregion
 

@@ -46,7 +46,7 @@ namespace MELDARIA.M864D.FaderCtrl
         {
             get
             {
-                if (DataObj.FaderKind == FaderKind.NORMAL)
+                if (DataObj.FaderKind == FaderKind.RECOUT_VOL)
                 {
                     return (-45.0).ToString();
                 }
@@ -160,13 +160,13 @@ namespace MELDARIA.M864D.FaderCtrl
                 {
                     // MON channels use the NORMAL source and a plain FaderKindViewModel, so they
                     // get no front-panel meter. The channel kind is read only on first access.
-                    if (DataObj.BoxEntity.ChKind != ChKind.MON)
+                    if (DataObj.BoxEntity.ChKind != ChKind.RecOutput)
                     {
                         _vmSrc_Fader = new FrontFaderCtrlViewModel(DataObj.GetSrcDataObj(FaderKind.FADER));
                     }
                     else
                     {
-                        _vmSrc_Fader = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.NORMAL));
+                        _vmSrc_Fader = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.RECOUT_VOL));
                     }
                 }
                 return _vmSrc_Fader;
@@ -178,7 +178,7 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 if (_vmSrc_PC == null)
                 {
-                    _vmSrc_PC = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.PC));
+                    _vmSrc_PC = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.PC_VOL));
                 }
                 return _vmSrc_PC;
             }
@@ -189,7 +189,7 @@ namespace MELDARIA.M864D.FaderCtrl
             {
                 if (_vmSrc_EXT == null)
                 {
-                    _vmSrc_EXT = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.EXT));
+                    _vmSrc_EXT = new FaderKindViewModel(DataObj.GetSrcDataObj(FaderKind.EXT_VOL));
                 }
                 return _vmSrc_EXT;
             }

@@ -30,11 +30,11 @@ namespace MELDARIA.M864D.FlowMainView
             {
                 // "as" leaves a property null, rather than throwing, when the delegate returns
                 // null or another box type.
-                this.TrimViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.InTrim) as TrimBoxViewModel;
-                this.MeterViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.InStereoMeter) as StereoMeterBoxViewModel;
-                this.FaderViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.InFader) as FaderBoxViewModel;
-                this.ToneViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.InTone) as ToneBoxViewModel;
-                this.AutoMuteViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.InAutoMute) as AutoMuteBoxViewModel;
+                this.TrimViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.TRIM) as TrimBoxViewModel;
+                this.MeterViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.METER) as StereoMeterBoxViewModel;
+                this.FaderViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.FADER) as FaderBoxViewModel;
+                this.ToneViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.TONE) as ToneBoxViewModel;
+                this.AutoMuteViewModel = dlgGetSPVBoxViewModel(this.ChInfo, BoxType.AUTOMUTE) as AutoMuteBoxViewModel;
             }
             catch (Exception ex) { LoggingHelper.ErrorLog(ex); throw ex; }
         }

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using MELDARIA.M864D.MainWindowComponents.ViewModel;
+using MELDARIA.M864D.MainWindowComponents;
 using MELDARIA.M864D.Data.Properties;
 
 namespace MELDARIA.M864D.MainWindowComponents

@@ -98,14 +98,14 @@ namespace MELDARIA.M864D.MainWindowComponents
 				// オフライン時のオンライン切替表示を避けるため
 				if (DataDynamic.IsOnline == false)
 				{
-					// Only the ONLINE, ROOMTUNING and EMERGENCY views are replaced. Any other view
-					// stays as it is when the unit goes offline.
-					if ((this.ViewKind == MainViewKind.ONLINE)
-						|| (this.ViewKind == MainViewKind.ROOMTUNING)
-						|| (this.ViewKind == MainViewKind.EMERGENCY))
+					// Only the monitor views, which show the unit's live status, are replaced. Any
+					// other view stays as it is when the unit goes offline.
+					if ((this.ViewKind == MainViewKind.LevelMonitor)
+						|| (this.ViewKind == MainViewKind.ContactMonitor)
+						|| (this.ViewKind == MainViewKind.RemoteMonitor))
 					{
 						// Assigned through the setter so both the model and the bindings update.
-						this.ViewKind = MainViewKind.OFFLINE;
+						this.ViewKind = MainViewKind.Flow;
 					}
 				}
 			}

@@ -191,14 +191,14 @@ namespace MELDARIA.M864D.MainWindowComponents
         {
             get
             {
-                // With no target box selected, the level shown falls back to unlock.
+                // With no target box selected, the level shown falls back to None (unprotected).
                 if (TargetDataObj != null)
                 {
                     return TargetDataObj.ProtectionLevel;
                 }
                 else
                 {
-                    return ProtectionLevel.unlock;
+                    return ProtectionLevel.None;
                 }
             }
         }

@@ -7,7 +7,7 @@ using MELDARIA.WPFHelper;
 using MELDARIA.M864D.Data;
 
 // 目印
-using Convert = MELDARIA.M864D.Data.Convert;
+using Convert = System.Convert;
 using System.Windows.Media;
 namespace MELDARIA.M864D.MainWindowComponents
 {

@@ -7,7 +7,7 @@ using MELDARIA.WPFHelper;
 using MELDARIA.M864D.Data;
 
 // 目印
-using Convert = MELDARIA.M864D.Data.Convert;
+using Convert = System.Convert;
 using System.Windows.Media;
 namespace MELDARIA.M864D.MainWindowComponents
 {
@@ -56,47 +56,43 @@ namespace MELDARIA.M864D.MainWindowComponents
 		{
 			get
 			{
-				// ONLINE shows gray, CONNECT shows green, and DISCONNECT or any unlisted value
-				// shows red.
+				// Online shows green, and Offline or any unlisted value shows red.
 				if (this.StatusTarget.CompareTo("ConnectStatus") == 0)
 				{
 					switch (this.DataObj.ConnectStatus)
 					{
-						case ConnectState.ONLINE:
+						case ConnectState.Online:
 							// FindResource throws when the key is missing, and it needs
 							// Application.Current.MainWindow to be set.
-							return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
-						case ConnectState.CONNECT:
 							return Application.Current.MainWindow.FindResource("LED_Green") as Brush;
-						case ConnectState.DISCONNECT:
+						case ConnectState.Offline:
 						default:
 							return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
 					}
 				}
-				// An unsure or unlisted fan state shows gray rather than red.
+				// An unlisted fan state shows gray rather than red.
 				if (this.StatusTarget.CompareTo("FanStatus") == 0)
 				{
 					switch (this.DataObj.FanStatus)
 					{
-						case FanState.NORMAL:
+						case FanState.Normal:
 							return Application.Current.MainWindow.FindResource("LED_Green") as Brush;
-						case FanState.ERROR:
+						case FanState.Error:
 							return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
-						case FanState.UNSURE:
 						default:
 							return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
 					}
 				}
-				// ZM TX shows green, RX shows red, and NONE or any unlisted value shows gray.
+				// ZM Normal shows green, Error shows red, and NoUse or any unlisted value shows gray.
 				if (this.StatusTarget.CompareTo("ZMStatus") == 0)
 				{
 					switch (this.DataObj.ZMStatus)
 					{
-						case ZMState.TX:
+						case ZMState.Normal:
 							return Application.Current.MainWindow.FindResource("LED_Green") as Brush;
-						case ZMState.RX:
+						case ZMState.Error:
 							return Application.Current.MainWindow.FindResource("LED_Red") as Brush;
-						case ZMState.NONE:
+						case ZMState.NoUse:
 						default:
 							return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
 					}
@@ -105,9 +101,9 @@ namespace MELDARIA.M864D.MainWindowComponents
 				{
 					switch (this.DataObj.ExternalRemoteStatus)
 					{
-						case ExternalRemoteState.ON:
+						case ExternalRemoteState.REMOTE:
 							return Application.Current.MainWindow.FindResource("LED_Green") as Brush;
-						case ExternalRemoteState.OFF:
+						case ExternalRemoteState.UNREMOTE:
 						default:
 							return Application.Current.MainWindow.FindResource("Free_Gray_Stop_Brush") as Brush;
 					}

@@ -218,10 +218,10 @@ namespace MELDARIA.M864D.MainWindowComponents
 				// Any level other than SUPERVISOR or NORMAL shows empty text.
 				switch (DataDynamic.UserLogonLevel)
 				{
-					case ProtectionLevel.SUPERVISOR:
+					case ProtectionLevel.High:
 						s = MELDARIA.M864D.Data.Properties.Resources.Logon_Administrator;
 						break;
-					case  ProtectionLevel.NORMAL:
+					case  ProtectionLevel.Low:
 						s = MELDARIA.M864D.Data.Properties.Resources.Logon_Operator;
 						break;
 				}
@@ -236,12 +236,11 @@ namespace MELDARIA.M864D.MainWindowComponents
 				ConnectState state = DataDynamic.Instance.GetConnectState();
 				switch (state)
 				{
-					case ConnectState.CONNECT:
-						// Status items are hidden only while CONNECT. ONLINE, DISCONNECT and any
-						// other value leave them visible.
+					case ConnectState.Online:
+						// Status items are hidden only while online. Offline and any other value
+						// leave them visible.
 						return Visibility.Hidden;
-					case ConnectState.ONLINE:
-					case ConnectState.DISCONNECT:
+					case ConnectState.Offline:
 					default:
 						return Visibility.Visible;
 				}
@@ -252,8 +251,8 @@ namespace MELDARIA.M864D.MainWindowComponents
 			get
 			{
 				ConnectState state = DataDynamic.Instance.GetConnectState();
-				// Lock and local buttons are enabled only in CONNECT.
-				if (state == ConnectState.CONNECT)
+				// Lock and local buttons are enabled only while online.
+				if (state == ConnectState.Online)
 				{
 					return true;
 				}
@@ -268,7 +267,7 @@ namespace MELDARIA.M864D.MainWindowComponents
 				// Name editing is disabled only when user levels are on and the NAME security
 				// level is greater than the logon level.
 				if (     (DataStatic.Instance.IsUserLevelOn() == true) 
-					&& (DataStatic.Instance.GetSecurityLevel(SecurityTarget.NAME) > DataDynamic.UserLogonLevel))
+					&& (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel))
 				{
 					return false;
 				}

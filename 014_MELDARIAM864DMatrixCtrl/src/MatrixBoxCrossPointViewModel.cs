@@ -191,7 +191,7 @@ namespace MELDARIA.M864D.MatrixCtrl
                         return _FlashBrush;
                     }
 
-                    return ColorAttribute.GetChKindColorAttribute(ChKind.Input);
+                    return ColorAttribute.GetChKindColorAttribute(ChKind.MonoInput);
                 }
                 else
                 {

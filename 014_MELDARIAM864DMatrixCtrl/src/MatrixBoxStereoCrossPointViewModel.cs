@@ -91,8 +91,8 @@ namespace MELDARIA.M864D.MatrixCtrl
                 {
                     // In stereo mode Bus1 shows only the L dot and Bus2 only the R dot. This is
                     // checked before IsOn, so the hidden side stays transparent even when on.
-                    if ((DataObj.ItemEntity.BusKind == BusKind.Bus1 && LR == StereoLR.R) ||
-                        (DataObj.ItemEntity.BusKind == BusKind.Bus2 && LR == StereoLR.L))
+                    if ((DataObj.ItemEntity.BusKind == BusKind.Bus1 && LR == StereoLR.ST_R) ||
+                        (DataObj.ItemEntity.BusKind == BusKind.Bus2 && LR == StereoLR.ST_L))
                     {
                         return System.Windows.Media.Brushes.Transparent;
                     }
@@ -112,7 +112,7 @@ namespace MELDARIA.M864D.MatrixCtrl
                         }
                         return _FlashBrush;
                     }
-                    return ColorAttribute.GetChKindColorAttribute(ChKind.Stereo);
+                    return ColorAttribute.GetChKindColorAttribute(ChKind.StereoInput);
                 }
                 return System.Windows.Media.Brushes.Transparent;
             }

@@ -82,13 +82,13 @@ namespace MELDARIA.M864D.MatrixCtrl
             {
                 switch (DataObj.ItemEntity.InfoRow.ChKind)
                 {
-                    case ChKind.Input:
+                    case ChKind.MonoInput:
                         return DataObj.ItemEntity.InfoRow.ChNo;
-                    case ChKind.Stereo:
+                    case ChKind.StereoInput:
                         // ChNo 1 gives 8 + 1 + 0 = 9, and ChNo 2 gives 8 + 2 + 2 = 12.
                         int offset = (DataObj.ItemEntity.InfoRow.ChNo - 1) * 2;
                         return 8 + DataObj.ItemEntity.InfoRow.ChNo + offset;
-                    case ChKind.Rec:
+                    case ChKind.RecOutput:
                         return 16 + DataObj.ItemEntity.InfoRow.ChNo;
                     default:
                         return 0;

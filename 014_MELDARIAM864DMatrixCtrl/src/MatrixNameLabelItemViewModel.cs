@@ -40,12 +40,12 @@ namespace MELDARIA.M864D.MatrixCtrl
             {
                 // Output labels sit in row 0 across the columns and Rec labels in column 6. Input
                 // and Stereo labels fall to column 0.
-                if (this.ChInfo.ChKind == ChKind.Output)
+                if (this.ChInfo.ChKind == ChKind.MonoOutput)
                 {
                     // ViewModel#0 is a space cell
                     return this.ChInfo.ChNo + 1;
                 }
-                else if (this.ChInfo.ChKind == ChKind.Rec)
+                else if (this.ChInfo.ChKind == ChKind.RecOutput)
                 {
                     return 6;
                 }
@@ -62,14 +62,14 @@ namespace MELDARIA.M864D.MatrixCtrl
             {
                 switch (this.ChInfo.ChKind)
                 {
-                    case ChKind.Input:
+                    case ChKind.MonoInput:
                         return ChInfo.ChNo;
-                    case ChKind.Stereo:
+                    case ChKind.StereoInput:
                         // Stereo labels start after row 8. With ChNo 1 and Channel 1 the row is 8
                         // + 1 + 2 = 11.
                         int offset = ChInfo.Channel * 2;
                         return 8 + ChInfo.ChNo + offset;
-                    case ChKind.Rec:
+                    case ChKind.RecOutput:
                         return 12 + ChInfo.ChNo + 1;
                     default:
                         return 0;
@@ -90,7 +90,7 @@ namespace MELDARIA.M864D.MatrixCtrl
             get
             {
                 // A stereo label covers two grid rows.
-                if (ChInfo.ChKind == ChKind.Stereo)
+                if (ChInfo.ChKind == ChKind.StereoInput)
                 {
                     return 2;
                 }

@@ -46,31 +46,31 @@ namespace MELDARIA.M864D.MonitorView {
         /// </summary>
         public string InfoText {
             // The function name comes first, then extra fields that depend on the function. For
-            // example, Force with position "P" and selection "S" gives "Force (P S)". Functions
+            // example, IF_ChannelOnOff with position "P" and selection "S" gives "<function> (P S)". Functions
             // not listed below show the name alone.
             get {
                 string strInfo = string.Empty;
                 strInfo += DataObj.FunctionText;
                 switch (DataObj.Function) {
-                    case ContactFunction.FirePower:     // 火災･電源(DIN 火災･商用電源断)
-                    case ContactFunction.Force:             // 強制(DIN 強制)
-                    case ContactFunction.InterMain:       // 放送中･主副切替
-                    case ContactFunction.Demo:             //デモ(DIN)
+                    case ContactFunction.IF_ChannelOnOff:
+                    case ContactFunction.IF_EXTVolumeUpDown:
+                    case ContactFunction.OF_ChannelOnOff:
+                    case ContactFunction.OF_FaderTally:
                         strInfo += string.Format(" ({0} {1})", DataObj.PositionText, DataObj.SelectionText);
                         break;
-                    case ContactFunction.AlignedPower:      // 定電力(DIN)
-                    case ContactFunction.DIN:                  // DIN(DIN)
+                    case ContactFunction.IF_STLineSourceSelect:
+                    case ContactFunction.OF_STLineSourceSelect:
                         strInfo += string.Format(" ({0} {1})", DataObj.SelectionText, DataObj.ParameterText);
                         break;
-                    case ContactFunction.MasterPower:       // マスタパワー(DIN)
-                    case ContactFunction.MasterGainControl: // マスターゲインコントロール(キー)
-                    case ContactFunction.EmphasisVolume:    // 強調ボリューム(キー)
+                    case ContactFunction.IF_PresetMemoryLoad:
+                    case ContactFunction.IF_RemoteCommand:
+                    case ContactFunction.OF_PresetMemoryLoad:
+                    case ContactFunction.OF_ContactThroughOut:
+                    case ContactFunction.OF_RemoteSwitchedOut:
                         strInfo += string.Format(" {0}", DataObj.ParameterText);
                         break;
-                    case ContactFunction.Mode:// モード(DIN)
-                        strInfo += string.Format(" {0} {1}", DataObj.PositionText, DataObj.ParameterText);
-                        break;
-                    case ContactFunction.OutputControl: // 出力制御(DIN)
+                    case ContactFunction.OF_Break:
+                    case ContactFunction.OF_Make:
                         strInfo += string.Format(" {0}", DataObj.ControlText);
                         break;
                     default:

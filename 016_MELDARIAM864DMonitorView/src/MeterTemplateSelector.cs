@@ -8,8 +8,8 @@ namespace MELDARIA.M864D.MonitorView {
     /// </summary>
     public class MeterTemplateSelector : DataTemplateSelector {
         /// <summary>
-        /// MIC and EX share one bar meter template, AUTO_MIC uses the second one, and ST_CHIME uses
-        /// the stereo one. Every other kind, and any other item, gets null. The three keys must be
+        /// Mono inputs and rec outputs share one bar meter template, mono outputs use the second one,
+        /// and stereo inputs use the stereo one. Every other kind, and any other item, gets null. The three keys must be
         /// found from the container, or FindResource throws.
         /// </summary>
         public override DataTemplate SelectTemplate(object item, DependencyObject container) {
@@ -21,12 +21,12 @@ namespace MELDARIA.M864D.MonitorView {
             MeterBoxViewModelBase vmBase = item as MeterBoxViewModelBase;
             if (vmBase != null) {
                 switch (vmBase.BoxEntity.ChKind) {
-                    case ChKind.MIC:			// マイク
-                    case ChKind.EX:				// EX
+                    case ChKind.MonoInput:
+                    case ChKind.RecOutput:
                         return frmElement.FindResource("OperationBarMeter_DataTemplate") as DataTemplate;
-                    case ChKind.AUTO_MIC:					// オートマイク
+                    case ChKind.MonoOutput:
                         return frmElement.FindResource("OperationBarMeter_DataTemplate2") as DataTemplate;
-                    case ChKind.ST_CHIME:                   // ステレオチャイム
+                    case ChKind.StereoInput:
                         return frmElement.FindResource("OperationStereoBarMeter_DataTemplate") as DataTemplate;
                     default:
                         return null;

@@ -22,7 +22,7 @@ namespace MELDARIA.M864D.MonitorView {
         /// </summary>
         public bool IsBorderVisible {
             get {
-                if (DataObj.RMType == ZMType.NONE) {
+                if (DataObj.RMType == ZMType.None) {
                     return false;
                 } else {
                     return true;

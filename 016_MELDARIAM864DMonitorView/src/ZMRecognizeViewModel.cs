@@ -73,7 +73,7 @@ namespace MELDARIA.M864D.MonitorView {
             get {
                 // The border is hidden only for an empty slot that also reports empty. A mismatch,
                 // or any configured model, gets a grey border.
-                if(IsRecognizedOK && ZMType==ZMType.NONE) {
+                if(IsRecognizedOK && ZMType==ZMType.None) {
                     return Brushes.Transparent;
                 }
                 return Brushes.DarkGray;

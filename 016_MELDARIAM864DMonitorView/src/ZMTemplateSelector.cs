@@ -21,19 +21,19 @@ namespace MELDARIA.M864D.MonitorView {
             if(nViewModel ==null) {
                 return null;
             }
-            if(nViewModel.DataObj.RMType==ZMType.NONE) {
+            if(nViewModel.DataObj.RMType==ZMType.None) {
                 return element.FindResource("ZMNoneDataTemplate") as DataTemplate;
             }
-            if(nViewModel.DataObj.RMType==ZMType.M9011) {
+            if(nViewModel.DataObj.RMType==ZMType.ZM9011) {
                 return element.FindResource("ZM9011DataTemplate") as DataTemplate;
             }
-            if(nViewModel.DataObj.RMType==ZMType.M9012) {
+            if(nViewModel.DataObj.RMType==ZMType.ZM9012) {
                 return element.FindResource("ZM9012DataTemplate") as DataTemplate;
             }
-            if(nViewModel.DataObj.RMType==ZMType.M9013) {
+            if(nViewModel.DataObj.RMType==ZMType.ZM9013) {
                 return element.FindResource("ZM9013DataTemplate") as DataTemplate;
             }
-            if(nViewModel.DataObj.RMType==ZMType.M9014) {
+            if(nViewModel.DataObj.RMType==ZMType.ZM9014) {
                 return element.FindResource("ZM9014DataTemplate") as DataTemplate;
             }
 

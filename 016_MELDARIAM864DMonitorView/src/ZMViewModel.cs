@@ -58,9 +58,9 @@ namespace MELDARIA.M864D.MonitorView {
         public bool IsButton1Visible {
             get {
                 switch (DataObj.RMType) {
-                    case ZMType.M9011:
-                    case ZMType.M9013:
-                    case ZMType.M9014:
+                    case ZMType.ZM9011:
+                    case ZMType.ZM9013:
+                    case ZMType.ZM9014:
                         return true;
                     default:
                         return false;
@@ -70,7 +70,7 @@ namespace MELDARIA.M864D.MonitorView {
         public bool IsButton2Visible {
             get {
                 ZMType nType = DataObj.RMType;
-                if (nType == ZMType.M9013) {
+                if (nType == ZMType.ZM9013) {
                     return true;
                 }
                 return false;
@@ -79,8 +79,8 @@ namespace MELDARIA.M864D.MonitorView {
         public bool IsVolumeVisible {
             get {
                 switch (DataObj.RMType) {
-                    case ZMType.M9012:
-                    case ZMType.M9014:
+                    case ZMType.ZM9012:
+                    case ZMType.ZM9014:
                         return true;
                     default:
                         return false;

@@ -48,5 +48,21 @@ namespace M864D.Tests
             Assert.Equal(5, lstArgs[0].HoldTime);
             Assert.Equal(-30, lstArgs[0].ReductionLevel);
         }
+
+        [Fact]
+        public void FBSClearRequestIsRaisedForTheChannelAndItsStatusQueryNamesIt()
+        {
+            // FBSChnlDataObj.ClearAllDynamicFilter (online) hands its channel number to this request;
+            // TcpNetworkManager sends the clear command from the event.
+            List<int> lstCHNO = new List<int>();
+            DataDynamic.Instance.FBSClearRequested += (s, e) => lstCHNO.Add(e.CHNO);
+
+            DataDynamic.Instance.FBSClearRequest(3);
+
+            Assert.Equal(new[] { 3 }, lstCHNO);
+            Assert.Equal(new byte[] { 0x01, 3, 0x00 }, DataDynamic.FBSClearData.GetFBSClearStatus(3)[0]);
+            // Only channels 1 to 8 (the mono inputs that have FBS) hold a clear status.
+            Assert.Empty(DataDynamic.FBSClearData.GetFBSClearStatus(9));
+        }
     }
 }

@@ -103,7 +103,7 @@ namespace MELDARIA.M864D.Data
             get
             {
                 // 通信ログで送受信の表示
-                if (DataObj.EventKind == LogEventKind.Communication)
+                if (DataObj.EventKind == LogEventKind.ExtControlProtocol)
                 {
                     // Substring throws when the text is shorter than 4 characters, so shorter text
                     // falls through to null.
@@ -132,10 +132,10 @@ namespace MELDARIA.M864D.Data
             get
             {
                 // システムイベントの場合
-                if (DataObj.EventKind == LogEventKind.SystemEvent)
+                if (DataObj.EventKind == LogEventKind.System)
                 {
                     // 起動イベントの場合
-                    if (ContentsText == LogSystemEvent.SystemStartup.ToStringExt())
+                    if (ContentsText == LogSystemEvent.System_Startup.ToStringExt())
                         return true;
                 }
                 return false;
