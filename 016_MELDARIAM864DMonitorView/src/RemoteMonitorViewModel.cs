@@ -31,12 +31,35 @@ namespace MELDARIA.M864D.MonitorView {
         /// </summary>
         public RemoteMonitorViewModel() {
             try {
-                foreach (int nIDNo in DataConst.ZMIDNoEnumeration()) {
-                    _ZMMonitorViewModels.Add(new ZMMonitorViewModel(DataStatic.Instance.GetZMDataObjClone(nIDNo)));
-                }
+                InitControls();
             } catch (Exception ex) {
                 LoggingHelper.ErrorLog(ex);
                 throw ex;
+            }
+        }
+        #endregion
+
+        #region イベントハンドラ
+        /// <summary>
+        /// 本体からのデータ受信完了：受信した自動マイク設定で作り直す
+        /// </summary>
+        public void onNotifyDownloadDataComplete(object sender, EventArgs e) {
+            try {
+                InitControls();
+            } catch (Exception ex) {
+                LoggingHelper.ErrorLog(ex);
+            }
+        }
+        #endregion
+
+        #region プライベートメソッド
+        /// <summary>
+        /// 自動マイクID毎のモニタビューモデルを作成する
+        /// </summary>
+        private void InitControls() {
+            _ZMMonitorViewModels.Clear();
+            foreach (int nIDNo in DataConst.ZMIDNoEnumeration()) {
+                _ZMMonitorViewModels.Add(new ZMMonitorViewModel(DataStatic.Instance.GetZMDataObjClone(nIDNo)));
             }
         }
         #endregion

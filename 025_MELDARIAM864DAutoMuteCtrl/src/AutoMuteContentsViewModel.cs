@@ -12,7 +12,7 @@ namespace MELDARIA.M864D.AutoMuteCtrl
 	/// （Enable・リダクション量・ホールドタイム）を編集する。
 	/// L/R、Bus1/Bus2のリンクはデータ側のイベントで行われる
 	/// </summary>
-	public class AutoMuteContentsViewModel : SPViewModelBase, IContentsViewModel, ISubViewModel
+	public partial class AutoMuteContentsViewModel : SPViewModelBase, IContentsViewModel, ISubViewModel
 	{
 		#region コンストラクタ
 		public AutoMuteContentsViewModel(AutoMuteDataObj objData, MatrixDataObj objMatrixData)
