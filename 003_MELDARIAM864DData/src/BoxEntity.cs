@@ -39,6 +39,7 @@ namespace MELDARIA.M864D.Data
             // and matrix passes below add further keys.
             addBoxInfo(ChKind.MonoInput);
             addBoxInfo(ChKind.StereoInput);
+            addBoxInfo(ChKind.Matrix);
             addBoxInfo(ChKind.MonoOutput);
             addBoxInfo(ChKind.RecOutput);
 

@@ -95,15 +95,15 @@ namespace MELDARIA.M864D.Manager
             {
                 // Only the listed channel-area and box combinations map to a safe set; any other
                 // box leaves the set at None and the method returns false.
-                case CHAREA.Input1:
+                case CHAREA.MONO_INPUT:
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MonoInput1_1:
-                            case BOXNO.MonoInput3_3:
-                            case BOXNO.MonoInput3_4:
-                            case BOXNO.StereoInput4_6:
-                            case BOXNO.StereoInput4_7:
+                            case BOXNO.BT_GAIN:
+                            case BOXNO.BT_IN_PCVOL:
+                            case BOXNO.BT_IN_EXTVOL:
+                            case BOXNO.BT_TONE:
+                            case BOXNO.BT_FBS:
                                 {
                                     bool is1to5ch = false;
                                     // Channel numbers 5 and up use safe set 2 and lower ones use
@@ -113,9 +113,9 @@ namespace MELDARIA.M864D.Manager
                                         is1to5ch = true;
 
                                     if (!is1to5ch)
-                                        cschangesafeSet = ChangeSafeSet.SafeSetNo1;
+                                        cschangesafeSet = ChangeSafeSet.Set1;
                                     else
-                                        cschangesafeSet = ChangeSafeSet.SafeSetNo2;
+                                        cschangesafeSet = ChangeSafeSet.Set2;
                                 }
                                 break;
                             default:
@@ -123,31 +123,31 @@ namespace MELDARIA.M864D.Manager
                         }
                         break;
                     }
-                case CHAREA.Input2:
+                case CHAREA.ST_INPUT:
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MonoInput3_3:
-                            case BOXNO.MonoInput3_4:
-                            case BOXNO.MonoInput3_5:
-                            case BOXNO.StereoInput4_6:
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                            case BOXNO.BT_IN_PCVOL:
+                            case BOXNO.BT_IN_EXTVOL:
+                            case BOXNO.BT_TRIM:
+                            case BOXNO.BT_TONE:
+                                cschangesafeSet = ChangeSafeSet.Set3;
                                 break;
                             default:
                                 break;
                         }
                         break;
                     }
-                case CHAREA.Input3:
+                case CHAREA.OUTPUT:
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MonoInput7_12:
-                            case BOXNO.MonoInput7_13:
-                            case BOXNO.MonoInput7_15:
-                            case BOXNO.MonoInput7_16:
+                            case BOXNO.BT_PEQ:
+                            case BOXNO.BT_ARC:
+                            case BOXNO.BT_OUT_PCVOL:
+                            case BOXNO.BT_OUT_EXTVOL:
 
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                                cschangesafeSet = ChangeSafeSet.Set3;
                                 break;
                             default:
 
@@ -155,17 +155,17 @@ namespace MELDARIA.M864D.Manager
                         }
                         break;
                     }
-                case CHAREA.Rec1:
+                case CHAREA.RECOUT:
                     {
                         switch (nBoxNo)
                         {
                             // Two boxes in the same area map to different safe sets, so each box
                             // needs its own case.
-                            case BOXNO.RecOut6_19:
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo3;
+                            case BOXNO.BT_RECOUT_PCVOL:
+                                cschangesafeSet = ChangeSafeSet.Set3;
                                 break;
-                            case BOXNO.RecOut6_17:
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo5;
+                            case BOXNO.BT_RECOUT_ASSIGN:
+                                cschangesafeSet = ChangeSafeSet.Set5;
                                 break;
                             default:
 
@@ -173,24 +173,24 @@ namespace MELDARIA.M864D.Manager
                         }
                         break;
                     }
-                case CHAREA.Mtrx1:
+                case CHAREA.MO_MATRIX_AUTOMUTE:
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MatrixOut1_8:
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo4;
+                            case BOXNO.BT_MATRIX_MONO:
+                                cschangesafeSet = ChangeSafeSet.Set4;
                                 break;
                             default:
                                 break;
                         }
                         break;
                     }
-                case CHAREA.Mtrx2:
+                case CHAREA.ST_MATRIX_AUTOMUTE:
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MatrixOut2_9:
-                                cschangesafeSet = ChangeSafeSet.SafeSetNo5;
+                            case BOXNO.BT_MATRIX_ST:
+                                cschangesafeSet = ChangeSafeSet.Set5;
                                 break;
                             default:
                                 break;

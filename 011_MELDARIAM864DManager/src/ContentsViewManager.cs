@@ -6,6 +6,7 @@ using System.Windows.Controls.Primitives;
 using System.Collections.ObjectModel;
 using MELDARIA.WPFHelper;
 using MELDARIA.M864D.Data;
+using MELDARIA.M864D.Contents;
 using MELDARIA.M864D.UsabilityHelper;
 using MELDARIA.M864D.FlowMainView;
 using MELDARIA.M864D.EQCtrl;

@@ -5,7 +5,7 @@ using System.Windows.Threading;
 
 namespace MELDARIA.M864D.Manager
 {
-    public abstract class DataCommManagerBase
+    public abstract partial class DataCommManagerBase
     {
         /// <summary>
         /// The receive queue holds eight maximum-size packets: 1024 * 8 = 8192 bytes.

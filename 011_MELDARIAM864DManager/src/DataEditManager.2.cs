@@ -10,7 +10,7 @@ using MELDARIA.WPFHelper;
 
 namespace MELDARIA.M864D.Manager
 {
-    public class DataEditManager : DataCommManagerBase
+    public partial class DataEditManager : DataCommManagerBase
     {
         public event EventHandler<NotifyDataEditEventArgs> NotifyPrepareDisconnectCompleteEvent;
         private TcpNetworkManager _parent = null;
@@ -219,7 +219,7 @@ namespace MELDARIA.M864D.Manager
                         // Single throws unless exactly one item is PROCESSING. The empty catch
                         // then drops the data with no error report, and the sequence waits for a
                         // timeout.
-                        syncInfo = DataDynamic.Instance.SyncDataList.Single(item => item.Status == CONNECTSTATUS.PROCESSING);
+                        syncInfo = DataDynamic.Instance.SyncDataList.Single(item => item.Status == CONNECTSTATUS.Updating);
                         if (syncInfo != null)
                         {
                             syncInfo.SetDataToBuffer(data);
@@ -257,7 +257,7 @@ namespace MELDARIA.M864D.Manager
                         DataSyncInfo syncInfo;
                         // This is the same flow as the live sync receive, but it fills the backup
                         // copy rather than the live data.
-                        syncInfo = BackupData.SyncDataList.Single(item => item.Status == CONNECTSTATUS.PROCESSING);
+                        syncInfo = BackupData.SyncDataList.Single(item => item.Status == CONNECTSTATUS.Updating);
                         if (syncInfo != null)
                         {
                             syncInfo.SetDataToBuffer(data);
@@ -563,7 +563,7 @@ namespace MELDARIA.M864D.Manager
                     retVal = 1;
                     break;
                 case DataEditCommand.QueryGain:
-                    targetData.CreateQueryEditData(ms, BOXNO.GAIN);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_GAIN);
                     if (ms.Length > 0)
                     {
                         // Query entries are 3 bytes each, so 12 bytes gives a count of 4.
@@ -571,23 +571,23 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryTrim:
-                    targetData.CreateQueryEditData(ms, BOXNO.TRIM);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_TRIM);
                     if (ms.Length > 0)
                     {
                         retVal = (int)(ms.Length / 3);
                     }
                     break;
                 case DataEditCommand.QueryVolume:
-                    targetData.CreateQueryEditData(ms, BOXNO.VOLUME);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_RANK1);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_RANK2);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_IN_FADER);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_IN_PCVOL);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_IN_EXTVOL);
                     // FADER_FBS is queried here but is not sent in UpdateVolume.
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_FBS);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_SUBMIX);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_SUBMIX2);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_GRPSUB);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_GRPMST);
-                    targetData.CreateQueryEditData(ms, BOXNO.FADER_GRPMST2);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_OUT_FADER);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_OUT_PCVOL);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_OUT_EXTVOL);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_RECOUT_FRONTVOL);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_RECOUT_PCVOL);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_RECOUT_EXTVOL);
 
                     if (ms.Length > 0)
                     {
@@ -595,8 +595,8 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryFilter:
-                    targetData.CreateQueryEditData(ms, BOXNO.FILTER);
-                    targetData.CreateQueryEditData(ms, BOXNO.FILTER_SUBMIX);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_TONE);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_PEQ);
 
                     if (ms.Length > 0)
                     {
@@ -604,7 +604,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryFBS:
-                    targetData.CreateQueryEditData(ms, BOXNO.FBS);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_FBS);
 
                     if (ms.Length > 0)
                     {
@@ -618,12 +618,12 @@ namespace MELDARIA.M864D.Manager
                     if (this._SeqType != SEQUENCETYPE.BACKUP_CURRENT)
                     {
                         M864DDocument.GetDocument().Unit.CreateARCModeQueryEditData(ms, this._SeqType != SEQUENCETYPE.SYNCHRONIZECURRENT);
-                        if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT) { DataParam.Instance.SetQueryRawFlag(BOXNO.ARC); }
+                        if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT) { DataParam.Instance.SetQueryRawFlag(BOXNO.BT_ARC); }
                     }
                     else
                     {
                         this.BackupData.CreateARCModeQueryEditData(ms, false);
-                        this.BackupData.SetQueryRawFlag(BOXNO.ARC);
+                        this.BackupData.SetQueryRawFlag(BOXNO.BT_ARC);
                     }
                     if (ms.Length > 0)
                     {
@@ -631,7 +631,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryMatrixMono:
-                    targetData.CreateQueryEditData(ms, BOXNO.MATRIX_MONO);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_MATRIX_MONO);
 
                     if (ms.Length > 0)
                     {
@@ -639,7 +639,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryMatrixStereo:
-                    targetData.CreateQueryEditData(ms, BOXNO.MATRIX_STEREO);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_MATRIX_ST);
 
                     if (ms.Length > 0)
                     {
@@ -647,7 +647,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryAutomuteMono:
-                    targetData.CreateQueryEditData(ms, BOXNO.AUTOMUTE_MONO);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_AUTOMUTE_MONO);
 
                     if (ms.Length > 0)
                     {
@@ -655,7 +655,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryAutomuteStereo:
-                    targetData.CreateQueryEditData(ms, BOXNO.AUTOMUTE_STEREO);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_AUTOMUTE_ST);
 
                     if (ms.Length > 0)
                     {
@@ -663,7 +663,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryRecOut:
-                    targetData.CreateQueryEditData(ms, BOXNO.RECOUT);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_RECOUT_ASSIGN);
 
                     if (ms.Length > 0)
                     {
@@ -671,7 +671,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryAtt:
-                    targetData.CreateQueryEditData(ms, BOXNO.ATT);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_ATT);
 
                     if (ms.Length > 0)
                     {
@@ -679,7 +679,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.QueryARCFilter:
-                    targetData.CreateQueryEditData(ms, BOXNO.ARCFILTER);
+                    targetData.CreateQueryEditData(ms, BOXNO.BT_ARC);
 
                     if (ms.Length > 0)
                     {
@@ -687,59 +687,59 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case DataEditCommand.UpdateGain:
-                    targetData.CreateSendEditData(ms, BOXNO.GAIN);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_GAIN);
 
                     if (ms.Length > 0)
                     {
                         // The count is the body length divided by the per-box entry size from
                         // M864DUnit. A partial entry is dropped by the integer division.
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.GAIN));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_GAIN));
                     }
                     break;
                 case DataEditCommand.UpdateTrim:
-                    targetData.CreateSendEditData(ms, BOXNO.TRIM);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_TRIM);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.TRIM));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_TRIM));
                     }
                     break;
                 case DataEditCommand.UpdateVolume:
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_RANK1);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_RANK2);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_SUBMIX);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_SUBMIX2);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_GRPSUB);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_GRPMST);
-                    targetData.CreateSendEditData(ms, BOXNO.FADER_GRPMST2);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_IN_PCVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_IN_EXTVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_OUT_PCVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_OUT_EXTVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_RECOUT_FRONTVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_RECOUT_PCVOL);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_RECOUT_EXTVOL);
 
                     if (ms.Length > 0)
                     {
                         // All seven fader boxes are divided by the VOLUME entry size, which
                         // assumes they share one entry length.
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.VOLUME));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_IN_FADER));
                     }
                     break;
                 case DataEditCommand.UpdateFilter:
-                    targetData.CreateSendEditData(ms, BOXNO.FILTER);
-                    targetData.CreateSendEditData(ms, BOXNO.FILTER_SUBMIX);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_TONE);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_PEQ);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.FILTER));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_TONE));
                     }
                     break;
                 case DataEditCommand.UpdateFBS:
-                    targetData.CreateSendEditData(ms, BOXNO.FBS);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_FBS);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.FBS));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_FBS));
                     }
                     break;
                 case DataEditCommand.UpdateARCMode:
                     M864DDocument.GetDocument().Unit.CreateARCModeSendEditData(ms, this._SeqType != SEQUENCETYPE.SYNCHRONIZECURRENT);
-                    if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT) { DataParam.Instance.SetSendRawFlag(BOXNO.ARC); }
+                    if (this._SeqType == SEQUENCETYPE.SYNCHRONIZECURRENT) { DataParam.Instance.SetSendRawFlag(BOXNO.BT_ARC); }
 
                     if (ms.Length > 0)
                     {
@@ -749,58 +749,58 @@ namespace MELDARIA.M864D.Manager
                     Console.WriteLine("DataEditCommand.UpdateARCMode length={0}", ms.Length);
                     break;
                 case DataEditCommand.UpdateMatrixMono:
-                    targetData.CreateSendEditData(ms, BOXNO.MATRIX_MONO);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_MATRIX_MONO);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.MATRIX_MONO));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_MATRIX_MONO));
                     }
                     break;
                 case DataEditCommand.UpdateMatrixStereo:
-                    targetData.CreateSendEditData(ms, BOXNO.MATRIX_STEREO);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_MATRIX_ST);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.MATRIX_STEREO));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_MATRIX_ST));
                     }
                     break;
                 case DataEditCommand.UpdateAutomuteMono:
-                    targetData.CreateSendEditData(ms, BOXNO.AUTOMUTE_MONO);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_AUTOMUTE_MONO);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.AUTOMUTE_MONO));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_AUTOMUTE_MONO));
                     }
                     break;
                 case DataEditCommand.UpdateAutomuteStereo:
-                    targetData.CreateSendEditData(ms, BOXNO.AUTOMUTE_STEREO);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_AUTOMUTE_ST);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.AUTOMUTE_STEREO));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_AUTOMUTE_ST));
                     }
                     break;
                 case DataEditCommand.UpdateRecOut:
-                    targetData.CreateSendEditData(ms, BOXNO.RECOUT);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_RECOUT_ASSIGN);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.RECOUT));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_RECOUT_ASSIGN));
                     }
                     break;
                 case DataEditCommand.UpdateAtt:
-                    targetData.CreateSendEditData(ms, BOXNO.ATT);
+                    targetData.CreateSendEditData(ms, BOXNO.BT_ATT);
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.ATT));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_ATT));
                     }
                     break;
                 case DataEditCommand.UpdateARCFilter:
                     {
                         // A false return means more ARC filter data remains. The command is queued
                         // again, so the rest goes out in later frames.
-                        bool ret = targetData.CreateSendEditData(ms, BOXNO.ARCFILTER);
+                        bool ret = targetData.CreateSendEditData(ms, BOXNO.BT_ARC);
                         if (!ret)
                         {
                             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.UpdateARCFilter));
@@ -810,7 +810,7 @@ namespace MELDARIA.M864D.Manager
 
                     if (ms.Length > 0)
                     {
-                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.ARCFILTER));
+                        retVal = (int)(ms.Length / M864DUnit.GetEditParamLength(BOXNO.BT_ARC));
                     }
                     break;
                 case DataEditCommand.QueryUnitName:
@@ -833,26 +833,26 @@ namespace MELDARIA.M864D.Manager
 
                 case DataEditCommand.UpdateUnitName:
                     {
-                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.NAME);
+                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.UNITNAME);
                         // Send flags are reset before the bytes go out. A failed send therefore
                         // does not leave the item marked for resending.
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UNITBASE);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.UnitName);
                         array.ForEach(item => bw.Write(item));
                         retVal = array.Count;
                     }
                     break;
                 case DataEditCommand.UpdateControlPortNo:
                     {
-                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.PORTNO);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PORTNO);
+                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.CTRLPORTNO);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.ControlPortNo);
                         array.ForEach(item => bw.Write(item));
                         retVal = array.Count;
                     }
                     break;
                 case DataEditCommand.UpdatePrimaryReference:
                     {
-                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.CLOCK);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.CLOCK);
+                        List<byte[]> array = DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.PRIMARY_REFERENCE);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PrimaryReference);
                         array.ForEach(item => bw.Write(item));
                         retVal = array.Count;
                     }
@@ -861,7 +861,7 @@ namespace MELDARIA.M864D.Manager
                     {
                         byte target = (byte)reqData.Parameter[0];
                         List<byte[]> array = DataStatic.ChannelNameData.GetChannelName(target);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.CHANNELNAME);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.ChannelName);
                         array.ForEach(item => bw.Write(item));
                         retVal = array.Count;
                     }
@@ -870,7 +870,7 @@ namespace MELDARIA.M864D.Manager
                     {
                         byte target = (byte)reqData.Parameter[0];
                         List<byte[]> array = DataStatic.PresetInfoData.GetPresetInfo(target);
-                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PRESETINFO);
+                        DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.PresetInfo);
                         array.ForEach(item => bw.Write(item));
                         retVal = array.Count;
                     }
@@ -883,7 +883,7 @@ namespace MELDARIA.M864D.Manager
                         for (byte target2 = 1; target2 <= 8; target2++)
                         {
                             List<byte[]> array = DataStatic.ContactClosureData.GetContactClosure(target1, target2);
-                            DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.CONTACTCLOSURE);
+                            DataStatic.Instance.ResetSendFlagMaster(DataStaticMaster.ContactClosure);
                             array.ForEach(item => bw.Write(item));
                         }
                     }
@@ -906,18 +906,18 @@ namespace MELDARIA.M864D.Manager
                     {
                         // Exactly one item must be PROCESSING, or Single throws and the sequence
                         // reports an error through the outer catch.
-                        syncinfo = this.BackupData.SyncDataList.Single(item => item.Status == CONNECTSTATUS.PROCESSING);
+                        syncinfo = this.BackupData.SyncDataList.Single(item => item.Status == CONNECTSTATUS.Updating);
                     }
                     else
                     {
-                        syncinfo = DataDynamic.Instance.SyncDataList.Single(item => item.Status == CONNECTSTATUS.PROCESSING);
+                        syncinfo = DataDynamic.Instance.SyncDataList.Single(item => item.Status == CONNECTSTATUS.Updating);
                     }
                     ms.WriteByte((System.Byte)syncinfo.SynItem);
                     retVal = 1;
                     break;
                 case DataEditCommand.NotifyStoreDataSendComplete:
                     {
-                        DataSyncInfo syncitem = DataDynamic.Instance.SyncDataList.Single(item => item.Status == CONNECTSTATUS.PROCESSING);
+                        DataSyncInfo syncitem = ((this._SeqType == SEQUENCETYPE.BACKUP_FTP) ? this.BackupData.SyncDataList : DataDynamic.Instance.SyncDataList).Single(item => item.Status == CONNECTSTATUS.Updating);
                         ms.WriteByte((System.Byte)syncitem.SynItem);
                         // The local date is sent as big-endian UTC file time, 8 bytes, after the
                         // item byte.
@@ -946,49 +946,49 @@ namespace MELDARIA.M864D.Manager
                         // the reply parser and NotifyError see a concrete command.
                         switch (box_no)
                         {
-                            case BOXNO.GAIN:
+                            case BOXNO.BT_GAIN:
                                 reqData.Command = DataEditCommand.QueryGain;
                                 break;
-                            case BOXNO.TRIM:
+                            case BOXNO.BT_TRIM:
                                 reqData.Command = DataEditCommand.QueryTrim;
                                 break;
-                            case BOXNO.VOLUME:
-                            case BOXNO.FADER_RANK1:
-                            case BOXNO.FADER_RANK2:
-                            case BOXNO.FADER_FBS:
-                            case BOXNO.FADER_SUBMIX:
-                            case BOXNO.FADER_SUBMIX2:
-                            case BOXNO.FADER_GRPSUB:
-                            case BOXNO.FADER_GRPMST:
-                            case BOXNO.FADER_GRPMST2:
+                            case BOXNO.BT_IN_FADER:
+                            case BOXNO.BT_IN_PCVOL:
+                            case BOXNO.BT_IN_EXTVOL:
+                            case BOXNO.BT_OUT_FADER:
+                            case BOXNO.BT_OUT_PCVOL:
+                            case BOXNO.BT_OUT_EXTVOL:
+                            case BOXNO.BT_RECOUT_FRONTVOL:
+                            case BOXNO.BT_RECOUT_PCVOL:
+                            case BOXNO.BT_RECOUT_EXTVOL:
                                 reqData.Command = DataEditCommand.QueryVolume;
                                 break;
-                            case BOXNO.FILTER:
-                            case BOXNO.FILTER_SUBMIX:
+                            case BOXNO.BT_TONE:
+                            case BOXNO.BT_PEQ:
                                 reqData.Command = DataEditCommand.QueryFilter;
                                 break;
-                            case BOXNO.FBS:
+                            case BOXNO.BT_FBS:
                                 reqData.Command = DataEditCommand.QueryFBS;
                                 break;
-                            case BOXNO.MATRIX_MONO:
+                            case BOXNO.BT_MATRIX_MONO:
                                 reqData.Command = DataEditCommand.QueryMatrixMono;
                                 break;
-                            case BOXNO.MATRIX_STEREO:
+                            case BOXNO.BT_MATRIX_ST:
                                 reqData.Command = DataEditCommand.QueryMatrixStereo;
                                 break;
-                            case BOXNO.AUTOMUTE_MONO:
+                            case BOXNO.BT_AUTOMUTE_MONO:
                                 reqData.Command = DataEditCommand.QueryAutomuteMono;
                                 break;
-                            case BOXNO.AUTOMUTE_STEREO:
+                            case BOXNO.BT_AUTOMUTE_ST:
                                 reqData.Command = DataEditCommand.QueryAutomuteStereo;
                                 break;
-                            case BOXNO.RECOUT:
+                            case BOXNO.BT_RECOUT_ASSIGN:
                                 reqData.Command = DataEditCommand.QueryRecOut;
                                 break;
-                            case BOXNO.ATT:
+                            case BOXNO.BT_ATT:
                                 reqData.Command = DataEditCommand.QueryAtt;
                                 break;
-                            case BOXNO.ARCFILTER:
+                            case BOXNO.BT_ARC:
                                 reqData.Command = DataEditCommand.QueryARCFilter;
                                 break;
                         }
@@ -1013,49 +1013,49 @@ namespace MELDARIA.M864D.Manager
                         }
                         switch (box_no)
                         {
-                            case BOXNO.GAIN:
+                            case BOXNO.BT_GAIN:
                                 reqData.Command = DataEditCommand.UpdateGain;
                                 break;
-                            case BOXNO.TRIM:
+                            case BOXNO.BT_TRIM:
                                 reqData.Command = DataEditCommand.UpdateTrim;
                                 break;
-                            case BOXNO.VOLUME:
-                            case BOXNO.FADER_RANK1:
-                            case BOXNO.FADER_RANK2:
-                            case BOXNO.FADER_FBS:
-                            case BOXNO.FADER_SUBMIX:
-                            case BOXNO.FADER_SUBMIX2:
-                            case BOXNO.FADER_GRPSUB:
-                            case BOXNO.FADER_GRPMST:
-                            case BOXNO.FADER_GRPMST2:
+                            case BOXNO.BT_IN_FADER:
+                            case BOXNO.BT_IN_PCVOL:
+                            case BOXNO.BT_IN_EXTVOL:
+                            case BOXNO.BT_OUT_FADER:
+                            case BOXNO.BT_OUT_PCVOL:
+                            case BOXNO.BT_OUT_EXTVOL:
+                            case BOXNO.BT_RECOUT_FRONTVOL:
+                            case BOXNO.BT_RECOUT_PCVOL:
+                            case BOXNO.BT_RECOUT_EXTVOL:
                                 reqData.Command = DataEditCommand.UpdateVolume;
                                 break;
-                            case BOXNO.FILTER:
-                            case BOXNO.FILTER_SUBMIX:
+                            case BOXNO.BT_TONE:
+                            case BOXNO.BT_PEQ:
                                 reqData.Command = DataEditCommand.UpdateFilter;
                                 break;
-                            case BOXNO.ARCFILTER:
+                            case BOXNO.BT_ARC:
                                 reqData.Command = DataEditCommand.UpdateARCFilter;
                                 break;
-                            case BOXNO.FBS:
+                            case BOXNO.BT_FBS:
                                 reqData.Command = DataEditCommand.UpdateFBS;
                                 break;
-                            case BOXNO.MATRIX_MONO:
+                            case BOXNO.BT_MATRIX_MONO:
                                 reqData.Command = DataEditCommand.UpdateMatrixMono;
                                 break;
-                            case BOXNO.MATRIX_STEREO:
+                            case BOXNO.BT_MATRIX_ST:
                                 reqData.Command = DataEditCommand.UpdateMatrixStereo;
                                 break;
-                            case BOXNO.AUTOMUTE_MONO:
+                            case BOXNO.BT_AUTOMUTE_MONO:
                                 reqData.Command = DataEditCommand.UpdateAutomuteMono;
                                 break;
-                            case BOXNO.AUTOMUTE_STEREO:
+                            case BOXNO.BT_AUTOMUTE_ST:
                                 reqData.Command = DataEditCommand.UpdateAutomuteStereo;
                                 break;
-                            case BOXNO.RECOUT:
+                            case BOXNO.BT_RECOUT_ASSIGN:
                                 reqData.Command = DataEditCommand.UpdateRecOut;
                                 break;
-                            case BOXNO.ATT:
+                            case BOXNO.BT_ATT:
                                 reqData.Command = DataEditCommand.UpdateAtt;
                                 break;
                         }
@@ -1199,9 +1199,9 @@ namespace MELDARIA.M864D.Manager
                 case SEQUENCETYPE.SYNCHRONIZE:
                     // PROCESSING items are marked SUCCESS even on failure, so a later Single
                     // lookup does not find them.
-                    foreach (var item in DataDynamic.Instance.SyncDataList.Where(item => item.Status == CONNECTSTATUS.PROCESSING))
+                    foreach (var item in DataDynamic.Instance.SyncDataList.Where(item => item.Status == CONNECTSTATUS.Updating))
                     {
-                        item.Status = CONNECTSTATUS.SUCCESS;
+                        item.Status = CONNECTSTATUS.Done;
                     }
                     _parent.OnSynchronizeComplete(this, -1, DIRECTION.NONE);
                     break;
@@ -1327,7 +1327,7 @@ namespace MELDARIA.M864D.Manager
             foreach (var item in DataDynamic.Instance.SyncDataList)
             {
                 item.Direction = DIRECTION.NONE;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Status = CONNECTSTATUS.Checking;
             }
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
             DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, (Action)OnRequestSendorQuery);
@@ -1344,7 +1344,7 @@ namespace MELDARIA.M864D.Manager
         public void SynchronizeRecive(DataSyncInfo syncItem)
         {
             SeqType = SEQUENCETYPE.SYNCHRONIZE;
-            syncItem.Status = CONNECTSTATUS.PROCESSING;
+            syncItem.Status = CONNECTSTATUS.Updating;
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryStoreDataReadyForRecieve));
             DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, (Action)OnRequestSendorQuery);
         }
@@ -1386,7 +1386,7 @@ namespace MELDARIA.M864D.Manager
             if (Connected && this._CtlUpdateState.Add(box_no))
             {
                 // For ARC, the mode request is queued ahead of the generic box request.
-                if (box_no == BOXNO.ARC)
+                if (box_no == BOXNO.BT_ARC)
                 {
                     this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.UpdateDataParamARCMode, box_no));
                 }
@@ -1398,7 +1398,7 @@ namespace MELDARIA.M864D.Manager
         {
             if (Connected && this._CtlQueryState.Add(box_no))
             {
-                if (box_no == BOXNO.ARC)
+                if (box_no == BOXNO.BT_ARC)
                 {
                     this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryDataParamARCMode, box_no));
                 }
@@ -1734,7 +1734,7 @@ namespace MELDARIA.M864D.Manager
         public void BackupFTPItemRecive(DataSyncInfo syncItem)
         {
             SeqType = SEQUENCETYPE.BACKUP_FTP;
-            syncItem.Status = CONNECTSTATUS.PROCESSING;
+            syncItem.Status = CONNECTSTATUS.Updating;
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryStoreDataReadyForRecieve));
             DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, (Action)OnRequestSendorQuery);
         }
@@ -1743,8 +1743,8 @@ namespace MELDARIA.M864D.Manager
             SeqType = SEQUENCETYPE.BACKUP_FTP;
             foreach (var item in this.BackupData.SyncDataList)
             {
-                item.Direction = DIRECTION.SEND;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Direction = DIRECTION.PCtoUNIT;
+                item.Status = CONNECTSTATUS.Checking;
             }
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
             DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, (Action)OnRequestSendorQuery);
@@ -1763,8 +1763,8 @@ namespace MELDARIA.M864D.Manager
             SeqType = SEQUENCETYPE.BACKUP_FTP;
             foreach (var item in this.BackupData.SyncDataList)
             {
-                item.Direction = DIRECTION.RECIEVE;
-                item.Status = CONNECTSTATUS.NONE;
+                item.Direction = DIRECTION.UNITtoPC;
+                item.Status = CONNECTSTATUS.Checking;
             }
             this._requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryEditStatus));
             DispatcherForGUI.BeginInvoke(DispatcherPriority.Normal, (Action)OnRequestSendorQuery);
@@ -1774,13 +1774,13 @@ namespace MELDARIA.M864D.Manager
         /// </summary>
         public DataSyncInfo GetNextBackupDataSyncInfo()
         {
-            return this.BackupData.SyncDataList.Where(item => item.SynItem != SyncItem.NONE).Where(item => item.Status == CONNECTSTATUS.SUCCESS).FirstOrDefault();
+            return this.BackupData.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit).Where(item => item.Status == CONNECTSTATUS.Done).FirstOrDefault();
         }
         public void CheckBackupMainUnitStatus()
         {
             // The NONE entry acts as an overall status. It is SUCCESS when any real item
             // succeeded, and Single requires exactly one NONE entry.
-            this.BackupData.SyncDataList.Single(item => item.SynItem == SyncItem.NONE).Status = (this.BackupData.SyncDataList.Where(item => item.SynItem != SyncItem.NONE).Any(item => item.Status == CONNECTSTATUS.SUCCESS)) ? CONNECTSTATUS.SUCCESS : CONNECTSTATUS.FAILURE;
+            this.BackupData.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status = (this.BackupData.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit).Any(item => item.Status == CONNECTSTATUS.Done)) ? CONNECTSTATUS.Done : CONNECTSTATUS.Failed;
         }
 
         public BackupDataTemp BackupData
@@ -1827,52 +1827,52 @@ namespace MELDARIA.M864D.Manager
             switch (command)
             {
                 case DataEditCommand.QueryVolume:
-                    yield return BOXNO.VOLUME;
-                    yield return BOXNO.FADER_RANK1;
-                    yield return BOXNO.FADER_RANK2;
-                    yield return BOXNO.FADER_FBS;
-                    yield return BOXNO.FADER_SUBMIX;
-                    yield return BOXNO.FADER_SUBMIX2;
-                    yield return BOXNO.FADER_GRPSUB;
-                    yield return BOXNO.FADER_GRPMST;
-                    yield return BOXNO.FADER_GRPMST2;
+                    yield return BOXNO.BT_IN_FADER;
+                    yield return BOXNO.BT_IN_PCVOL;
+                    yield return BOXNO.BT_IN_EXTVOL;
+                    yield return BOXNO.BT_OUT_FADER;
+                    yield return BOXNO.BT_OUT_PCVOL;
+                    yield return BOXNO.BT_OUT_EXTVOL;
+                    yield return BOXNO.BT_RECOUT_FRONTVOL;
+                    yield return BOXNO.BT_RECOUT_PCVOL;
+                    yield return BOXNO.BT_RECOUT_EXTVOL;
                     break;
                 case DataEditCommand.QueryFilter:
-                    yield return BOXNO.FILTER;
-                    yield return BOXNO.FILTER_SUBMIX;
+                    yield return BOXNO.BT_TONE;
+                    yield return BOXNO.BT_PEQ;
                     break;
                 case DataEditCommand.QueryTrim:
-                    yield return BOXNO.TRIM;
+                    yield return BOXNO.BT_TRIM;
                     break;
                 case DataEditCommand.QueryGain:
-                    yield return BOXNO.GAIN;
+                    yield return BOXNO.BT_GAIN;
                     break;
                 case DataEditCommand.QueryFBS:
-                    yield return BOXNO.FBS;
+                    yield return BOXNO.BT_FBS;
                     break;
                 case DataEditCommand.QueryMatrixMono:
-                    yield return BOXNO.MATRIX_MONO;
+                    yield return BOXNO.BT_MATRIX_MONO;
                     break;
                 case DataEditCommand.QueryMatrixStereo:
-                    yield return BOXNO.MATRIX_STEREO;
+                    yield return BOXNO.BT_MATRIX_ST;
                     break;
                 case DataEditCommand.QueryAutomuteMono:
-                    yield return BOXNO.AUTOMUTE_MONO;
+                    yield return BOXNO.BT_AUTOMUTE_MONO;
                     break;
                 case DataEditCommand.QueryAutomuteStereo:
-                    yield return BOXNO.AUTOMUTE_STEREO;
+                    yield return BOXNO.BT_AUTOMUTE_ST;
                     break;
                 case DataEditCommand.QueryRecOut:
-                    yield return BOXNO.RECOUT;
+                    yield return BOXNO.BT_RECOUT_ASSIGN;
                     break;
                 case DataEditCommand.QueryAtt:
-                    yield return BOXNO.ATT;
+                    yield return BOXNO.BT_ATT;
                     break;
                 case DataEditCommand.QueryARCFilter:
-                    yield return BOXNO.ARCFILTER;
+                    yield return BOXNO.BT_ARC;
                     break;
             }
-            yield return BOXNO.NONE;
+            yield return BOXNO.BT_NOUSE;
         }
     }
 }

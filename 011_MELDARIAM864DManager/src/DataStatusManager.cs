@@ -149,7 +149,7 @@ namespace MELDARIA.M864D.Manager
                             {
                                 // Only the first byte is used as the preset number; false is
                                 // passed to ChangeMemory.
-                                M864DDocument.GetDocument().ChangeMemory(bin[0], false);
+                                M864DDocument.GetDocument().ChangeMemory(bin[0], false, false, false);
                             }
                         }
                         break;
@@ -170,13 +170,13 @@ namespace MELDARIA.M864D.Manager
                         Action<List<byte[]>, DataStatusMaster> action = DataDynamic.Instance.ApplyStatusDataAsync;
                         // Socket callbacks may run off the UI thread, so the data update is
                         // marshalled to the main window's dispatcher.
-                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.FBSClear);
+                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.NotifyFBSClear);
                         break;
                     }
                 case DataStatusCommand.NotifyARCExecuted:
                     {
                         Action<List<byte[]>, DataStatusMaster> action = DataDynamic.Instance.ApplyStatusDataAsync;
-                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.ARCExecuted);
+                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.NotifyARCExecuted);
                         break;
                     }
                 case DataStatusCommand.LevelStatus:
@@ -237,43 +237,44 @@ namespace MELDARIA.M864D.Manager
                 case DataStatusCommand.FrontPanelDetachStatus:
                     {
                         Action<List<byte[]>, DataStatusMaster> action = DataDynamic.Instance.ApplyStatusDataAsync;
-                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.FrontPanelDetachStatus);
+                        System.Windows.Application.Current.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action, lstData, DataStatusMaster.FrontPanelDetach);
                         break;
                     }
                 case DataStatusCommand.ChangeGain:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.GainCtrl, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_GAIN, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeTrim:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.TrimCtrl, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_TRIM, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeVolume:
                     {
                         // A volume change can affect any of these fader and volume boxes, so all
                         // of them are flagged for a re-query.
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.FaderCtrlIn, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.FaderCtrlPRE, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.FaderCtrlPOST, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.StreoVolume, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.MonoVolume, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.MonitorSpVolume, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.PhonesAVolume, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.PhonesBVolume, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_FADER, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_PCVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_IN_EXTVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_OUT_FADER, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_OUT_PCVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_OUT_EXTVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_RECOUT_FRONTVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_RECOUT_PCVOL, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_RECOUT_EXTVOL, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeFilter:
                     {
                         // Filter changes flag both the filter and PEQ boxes.
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.Filter, lstData);
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.PEQ, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_TONE, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_PEQ, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeFBS:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.FBS, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_FBS, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeARCMode:
@@ -283,27 +284,27 @@ namespace MELDARIA.M864D.Manager
                     }
                 case DataStatusCommand.ChangeMatrixMono:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.MatrixMono, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_MATRIX_MONO, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeMatrixStereo:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.MatrixStereo, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_MATRIX_ST, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeAutomuteMono:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.AutoMuteMono, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_AUTOMUTE_MONO, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeAutomuteStereo:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.AutoMuteStreo, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_AUTOMUTE_ST, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeRecOut:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.RecOut, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_RECOUT_ASSIGN, lstData);
                         break;
                     }
                 case DataStatusCommand.ChangeChannelOnOff:
@@ -314,14 +315,12 @@ namespace MELDARIA.M864D.Manager
                     }
                 case DataStatusCommand.ChangeATT:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.AttCtrl, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_ATT, lstData);
                         break;
                     }
-                // Both ARC filter and ARC channel changes re-query the same ARC box.
                 case DataStatusCommand.ChangeARCFilter:
-                case DataStatusCommand.ChangeARCChannel:
                     {
-                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.ARC, lstData);
+                        M864DDocument.GetDocument().Unit.SetQueryFlag(BOXNO.BT_ARC, lstData);
                         break;
                     }
             }

@@ -77,15 +77,15 @@ namespace MELDARIA.M864D.Manager
                         EditEndResult result = EditEndResult.Cancel;
                         if (btn == this.m_btnNoCare)
                         {
-                            result = EditEndResult.NoCare;
+                            result = EditEndResult.Nocare;
                         }
                         else if (btn == this.m_btnStore)
                         {
-                            result = EditEndResult.StoreDataEdit;
+                            result = EditEndResult.Store;
                         }
                         else if (btn == this.m_btnTrash)
                         {
-                            result = EditEndResult.TrashDataEdit;
+                            result = EditEndResult.Trash;
                         }
                         this.ResultEditEnd = result;
                         // Setting DialogResult already closes a modal dialog; the Close call

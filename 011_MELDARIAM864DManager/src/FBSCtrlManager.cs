@@ -28,7 +28,7 @@ namespace MELDARIA.M864D.Manager
         {
             try
             {
-                _objGraphMinMax = new EQCtrl.GraphMinMaxDataObj(GraphTypeMode.FBScontrol, true);
+                _objGraphMinMax = new EQCtrl.GraphMinMaxDataObj(GraphTypeMode.FBS, true);
                 _objGraphLineInfo = new EQCtrl.GraphLineInfoDataObj(objData.BoxEntity.Channel);
             }
             catch (Exception ex)

@@ -672,7 +672,7 @@ namespace MELDARIA.M864D.Manager
                 // the application otherwise.
                 if (!SendData(UPDTTYPE.UPDT_LORDER))
                 {
-                    SendData((UpdateTarget == UPDT_TARGET.BEFORE_CONVERT) ? UPDTTYPE.UPDT_BOOTLOADER : UPDTTYPE.UPDT_APPLICATION);
+                    SendData((UpdateTarget == UPDT_TARGET.BEFORE_CONVERT) ? UPDTTYPE.UPDT_CONVERTER : UPDTTYPE.UPDT_FIRMWARE);
 
                 }
             }

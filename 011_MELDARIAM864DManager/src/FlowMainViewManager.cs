@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 
 using MELDARIA.M864D.Data;
+using MELDARIA.M864D.Contents;
 using MELDARIA.M864D.FlowMainView;
 using MELDARIA.WPFHelper;
 
@@ -63,7 +64,7 @@ namespace MELDARIA.M864D.Manager
                             {
                                 // Each module is keyed by the channel's InGain box entity,
                                 // whatever the channel kind.
-                                BoxEntity be = BoxEntity.GetBoxEntity(chInfo.ChKind, chInfo.Channel, BoxType.InGain);
+                                BoxEntity be = BoxEntity.GetBoxEntity(chInfo.ChKind, chInfo.Channel, BoxType.GAIN);
 
                                 FlowModuleViewModelBase fmvModel = null;
                                 // Kinds not listed here leave fmvModel null, and null is still
@@ -91,7 +92,7 @@ namespace MELDARIA.M864D.Manager
                             // Matrix ボックスラベル追加
                             List<BoxLabelViewModel> boxLabelViewModels = new List<BoxLabelViewModel>();
 
-                            BoxLabelViewModel blvModel = new BoxLabelViewModel(BoxType.Matrix);
+                            BoxLabelViewModel blvModel = new BoxLabelViewModel(BoxType.MATRIX);
                             boxLabelViewModels.Add(blvModel);
                             this._MainViewModel.AddBoxLabelModuleViewModel(kind,
                                 new BoxLabelModuleViewModel(boxLabelViewModels));

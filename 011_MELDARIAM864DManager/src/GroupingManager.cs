@@ -112,7 +112,7 @@ namespace MELDARIA.M864D.Manager
                         }
                     }
                 }
-                else if (objGroupingData.BoxEntity.BoxType == BoxType.Fader)
+                else if (objGroupingData.BoxEntity.BoxType == BoxType.FADER)
                 {
                     // Only fader objects of the fader-kind type can be grouped. Any other object
                     // under BoxType.Fader is ignored.
@@ -164,7 +164,7 @@ namespace MELDARIA.M864D.Manager
                     }
                 }
             }
-            else if (objGroupingData.BoxEntity.BoxType == BoxType.Fader)
+            else if (objGroupingData.BoxEntity.BoxType == BoxType.FADER)
             {
                 FaderKindDataObj fdrObj = objGroupingData as FaderKindDataObj;
                 if (fdrObj != null)
@@ -204,7 +204,7 @@ namespace MELDARIA.M864D.Manager
                     }
                 }
             }
-            else if (objGroupingData.BoxEntity.BoxType == BoxType.Fader)
+            else if (objGroupingData.BoxEntity.BoxType == BoxType.FADER)
             {
                 FaderKindDataObj fdrObj = objGroupingData as FaderKindDataObj;
                 if (fdrObj != null)

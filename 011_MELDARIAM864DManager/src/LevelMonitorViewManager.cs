@@ -18,7 +18,7 @@ namespace MELDARIA.M864D.Manager
                     // When assSPV is null no view model is built and MainViewModel stays null.
                     // Each meter box is fetched from assSPV on demand by the info passed in, and
                     // is null if it is not a MeterBoxViewModelBase.
-                    _MainViewModel = new LevelMonitorViewModel(nInfo => assSPV.GetSPVBoxViewModel(nInfo, BoxType.Meter) as MeterBoxViewModelBase);
+                    _MainViewModel = new LevelMonitorViewModel(nInfo => assSPV.GetSPVBoxViewModel(nInfo, BoxType.METER) as MeterBoxViewModelBase);
                 }
             }
             catch (Exception ex)

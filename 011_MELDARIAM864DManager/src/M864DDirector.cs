@@ -78,7 +78,7 @@ namespace MELDARIA.M864D.Manager
             MainWndViewModel.AttachMainViews(Func);
 
             // 起動時のViewKindは固定
-            DataDynamic.Instance.MainViewKindStatusObj.ViewKind = MainViewKind.Monitor;
+            DataDynamic.Instance.MainViewKindStatusObj.ViewKind = MainViewKind.Flow;
         }
 
         public void NotifyUnitViewSetupChanged()

@@ -65,7 +65,7 @@ namespace MELDARIA.M864D.Manager
                 this._MainWindow.Title = string.Format("{0} - " + Resources.PRODUCT_NAME, this.FileTitle);
 
                 //ユーザーレベルの初期化
-                DataDynamic.UserLogonLevel = ProtectionLevel.Level02;
+                DataDynamic.UserLogonLevel = ProtectionLevel.Mid;
 
                 //データ変化イベントの設定
                 DataParam.CurrentDataChanged += new EventHandler<NotifyChangePresetMemoryEventArgs>(this.DataParam_CurrentDataChanged);
@@ -317,7 +317,7 @@ namespace MELDARIA.M864D.Manager
 			// With no pending edits there is nothing to ask, whether online or not.
 			if( DataParam.Instance.IsEditing == false )
 			{
-                return EditEndResult.NoChanged;
+                return EditEndResult.Nocare;
 			}
  
 			bool bPermittedToChangeSilently = false;
@@ -327,7 +327,7 @@ namespace MELDARIA.M864D.Manager
                 ProtectionLevel nUserLevel = DataDynamic.UserLogonLevel;
                 // A lower or equal logon level against the MainWindow security level allows a
                 // silent discard, but only when user levels are on.
-                if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.MainWindow) >= nUserLevel)
+                if (DataStatic.Instance.GetSecurityLevel(SecurityTarget.Store) >= nUserLevel)
                 {
                     bPermittedToChangeSilently = true;
                 }
@@ -342,16 +342,16 @@ namespace MELDARIA.M864D.Manager
 
 					switch( bResult )
 					{
-						case EditEndResult.Stored:
+						case EditEndResult.Store:
                             // ------------------------------------------------------------
                             // 現在のメモリーに上書き保存
                             this.StoreToMemory( DataStatic.CurrentMemoryNo, false );
-							return EditEndResult.Stored;
+							return EditEndResult.Store;
 
-						case EditEndResult.NoChanged:
-							return EditEndResult.NoChanged;
+						case EditEndResult.Nocare:
+							return EditEndResult.Nocare;
 
-						case EditEndResult.NotStored:
+						case EditEndResult.Trash:
 							// ---------------------------------------------------
 							// 変更を破棄して、終了
 							if ( ! this.ChangeMemory( DataStatic.CurrentMemoryNo, false, false, true ) )
@@ -361,7 +361,7 @@ namespace MELDARIA.M864D.Manager
 								break;
 							}
 							// else through to return
-							return EditEndResult.NotStored;
+							return EditEndResult.Trash;
 					}
 				}
 			}
@@ -378,13 +378,13 @@ namespace MELDARIA.M864D.Manager
 						case MessageBoxResult.Yes:
                             //（現在のメモリに）上書き保存
 							this.StoreToMemory( DataStatic.CurrentMemoryNo, false );
-							return EditEndResult.Stored;
+							return EditEndResult.Store;
 						case MessageBoxResult.No:
 							if( ! this.ChangeMemory( DataStatic.CurrentMemoryNo, false, false, true ) )
 							{
 								break;
 							}
-							return EditEndResult.NotStored;
+							return EditEndResult.Trash;
 					}
 				}
 				else
@@ -393,11 +393,11 @@ namespace MELDARIA.M864D.Manager
 					// so the discard prompt still appears.
 					if ( this.ChangeMemory( DataStatic.CurrentMemoryNo, true, false, true ) )
 					{
-						return EditEndResult.NotStored;
+						return EditEndResult.Trash;
 					}
 				}
 			}
-			return EditEndResult.Failed;
+			return EditEndResult.Cancel;
 		}
 
 
@@ -486,13 +486,13 @@ namespace MELDARIA.M864D.Manager
 				// ---------- effective if (pending close connect)
 				switch( this.QueryEditEnd() )
 				{
-				case EditEndResult.Stored:
+				case EditEndResult.Store:
 					// break;  // through
-				case EditEndResult.NotStored:
+				case EditEndResult.Trash:
                     // ここで切断待ちへ
 					this.PrepareToPendingEndConnect( dlgPostAction, withoutConfirm );
 					return;
-				case EditEndResult.Failed:
+				case EditEndResult.Cancel:
 					return;
 				default:
 					break;		// through
@@ -518,7 +518,7 @@ namespace MELDARIA.M864D.Manager
 			DataStatic.DeleteStatic();
 
 			// Dynamic オブジェクトの消去と= new DataDynamic();の効果は同じ
-			DataDynamic.UserLogonLevel = ProtectionLevel.Level02;
+			DataDynamic.UserLogonLevel = ProtectionLevel.Mid;
 
             //自動ガベージコレクション
 			GC.Collect();
@@ -540,19 +540,19 @@ namespace MELDARIA.M864D.Manager
             this.Unit = new M864DUnit();
 
             //（Unit生成には、データアレイを確保する必要があるので、以下はそのあと）
-            if (nPurpose == UnitCreatePurpose.FileLoad)
+            if (nPurpose == UnitCreatePurpose.New)
             {
                 DataStatic.Instance.WriteToDataArray();
             }
 
             switch (nPurpose)
             {
-                case UnitCreatePurpose.FileLoad:
+                case UnitCreatePurpose.New:
                     DataParam.Instance.RefreshTimeStamp();
                     break;
-                case UnitCreatePurpose.Connect:
+                case UnitCreatePurpose.Open:
                     break;
-                case UnitCreatePurpose.FileLoadByConnect:
+                case UnitCreatePurpose.BulkReceive:
                     // This condition is called during downloading of setting data from device.
                     // But timestamp has been already set.
                     break;
@@ -562,11 +562,11 @@ namespace MELDARIA.M864D.Manager
             M864DDirector.Instance.SetupUnitView();
             
             // 進捗ダイアログを表示
-            if (nPurpose == UnitCreatePurpose.FileLoad)
+            if (nPurpose == UnitCreatePurpose.New)
             {
                 this.ShowWaitForFinishDlg(Resources.MES_CREATINGUNIT);
             }
-            else if (nPurpose == UnitCreatePurpose.FileLoadByConnect)
+            else if (nPurpose == UnitCreatePurpose.BulkReceive)
             {
                 this.ShowWaitForFinishDlg(Resources.MES_PREPARATION);
             }
@@ -819,7 +819,7 @@ namespace MELDARIA.M864D.Manager
             {
                 // The unit must exist before the background load calls Unit.FileLoad, so it is
                 // created first on the UI thread.
-                this.CreateUnit(UnitCreatePurpose.Connect);
+                this.CreateUnit(UnitCreatePurpose.Open);
 
                 // ------ ここだけが直接呼び出し --------
                 Action<string> filesave = new Action<string>(this.FileLoadAsync);
@@ -832,7 +832,7 @@ namespace MELDARIA.M864D.Manager
                 // These run on the UI thread while the load may still be running, so the version
                 // field can be overwritten by the file's version afterwards.
                 this._FileVersion = DataConst.FileVersion;
-                DataDynamic.UserLogonLevel = ProtectionLevel.Level02;
+                DataDynamic.UserLogonLevel = ProtectionLevel.Mid;
 
                 return true;
             }
@@ -1356,14 +1356,14 @@ namespace MELDARIA.M864D.Manager
         /// </summary>
         public void EndConnect()
         {
-            this._ReconnectTimeoutTimer.StopAll();
-            DataDynamic.Instance.SetConnectState(ConnectState.Idle);
+            this._ReconnectTimeoutTimer.Close();
+            DataDynamic.Instance.SetConnectState(ConnectState.Offline);
 
             if (this.Unit != null)
             {
                 // Connection state is set at once, but the unit notice is queued so it runs after
                 // the current UI work.
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ConnectState>(this.NotifyUnitConnectStateAsync), ConnectState.Idle);
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<ConnectState>(this.NotifyUnitConnectStateAsync), ConnectState.Offline);
             }
 
         }

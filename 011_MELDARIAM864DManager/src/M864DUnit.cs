@@ -78,41 +78,41 @@ namespace MELDARIA.M864D.Manager
         /// </summary>
         static M864DUnit()
         {
-            _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.INPUT] = new List<IParamData>();
+            _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.GAIN] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.TRIM] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.FADER] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.TONE] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.FBS] = new List<IParamData>();
-            _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU] = new List<IParamData>();
+            _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.PEQ] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ARC] = new List<IParamData>();
             _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ATT] = new List<IParamData>();
 
-            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.CHANNEL_MONO))
+            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.MonoInput))
             {
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.INPUT].Add(new GainDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_MONO, nInputCh, BoxType.INPUT)));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU].Add(new AutoMuteMonoDataObj(ChannelInfo.GetChannelInfo(ChKind.CHANNEL_MONO, nInputCh), nInputCh));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixMonoChDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_MONO, nInputCh, BoxType.MATRIX)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.GAIN].Add(new GainDataObj(BoxEntity.GetBoxEntity(ChKind.MonoInput, nInputCh, BoxType.GAIN)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE].Add(new AutoMuteMonoDataObj(ChannelInfo.GetChannelInfo(ChKind.MonoInput, nInputCh), nInputCh));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixMonoChDataObj(BoxEntity.GetBoxEntity(ChKind.MonoInput, nInputCh, BoxType.MATRIX)));
             }
 
-            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.CHANNEL_STEREO))
+            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.StereoInput))
             {
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.TRIM].Add(new TrimDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_STEREO, nInputCh, BoxType.TRIM)));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU].Add(new AutoMuteStereoDataObj(ChannelInfo.GetChannelInfo(ChKind.CHANNEL_STEREO, nInputCh), StereoLR.L));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU].Add(new AutoMuteStereoDataObj(ChannelInfo.GetChannelInfo(ChKind.CHANNEL_STEREO, nInputCh), StereoLR.R));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixStereoChDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_STEREO, nInputCh, BoxType.MATRIX)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.TRIM].Add(new TrimDataObj(BoxEntity.GetBoxEntity(ChKind.StereoInput, nInputCh, BoxType.TRIM)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE].Add(new AutoMuteStereoDataObj(ChannelInfo.GetChannelInfo(ChKind.StereoInput, nInputCh), StereoLR.ST_L));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE].Add(new AutoMuteStereoDataObj(ChannelInfo.GetChannelInfo(ChKind.StereoInput, nInputCh), StereoLR.ST_R));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixStereoChDataObj(BoxEntity.GetBoxEntity(ChKind.StereoInput, nInputCh, BoxType.MATRIX)));
             }
 
-            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.MONITOR_OUT))
+            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.MonoOutput))
             {
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ATT].Add(new ATTDataObj(BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, nInputCh, BoxType.ATT)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ATT].Add(new ATTDataObj(BoxEntity.GetBoxEntity(ChKind.MonoOutput, nInputCh, BoxType.ATT)));
             }
 
-            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.RECOUT))
+            foreach (int nInputCh in DataConst.MaxChannelEnumeration(ChKind.RecOutput))
             {
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixRecOutChDataObj(BoxEntity.GetBoxEntity(ChKind.RECOUT, nInputCh, BoxType.MATRIX)));
-                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ATT].Add(new ATTDataObj(BoxEntity.GetBoxEntity(ChKind.RECOUT, nInputCh, BoxType.ATT)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.MATRIX].Add(new MatrixRecOutChDataObj(BoxEntity.GetBoxEntity(ChKind.RecOutput, nInputCh, BoxType.MATRIX)));
+                _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ATT].Add(new ATTDataObj(BoxEntity.GetBoxEntity(ChKind.RecOutput, nInputCh, BoxType.ATT)));
             }
 
             #region その他エリア設定
@@ -136,20 +136,20 @@ namespace MELDARIA.M864D.Manager
                 // The call order here fixes the index layout of the FADER collection, which the
                 // fader offset tables depend on; reordering these calls breaks every fader lookup
                 // by index.
-                faderKindMethod(ChKind.CHANNEL_MONO, FaderKind.FADER_LEVEL);
-                faderKindMethod(ChKind.CHANNEL_MONO, FaderKind.FADER_PAN_BAL);
-                faderKindMethod(ChKind.CHANNEL_MONO, FaderKind.FADER_PAN_ROT);
-                faderKindMethod(ChKind.CHANNEL_STEREO, FaderKind.FADER_LEVEL);
-                faderKindMethod(ChKind.CHANNEL_STEREO, FaderKind.FADER_PAN_BAL);
-                faderKindMethod(ChKind.CHANNEL_STEREO, FaderKind.FADER_PAN_ROT);
-                faderKindMethod(ChKind.MONITOR_OUT, FaderKind.FADER_LEVEL);
-                faderKindMethod(ChKind.MONITOR_OUT, FaderKind.FADER_PAN_BAL);
-                faderKindMethod(ChKind.MONITOR_OUT, FaderKind.FADER_PAN_ROT);
+                faderKindMethod(ChKind.MonoInput, FaderKind.FADER);
+                faderKindMethod(ChKind.MonoInput, FaderKind.PC_VOL);
+                faderKindMethod(ChKind.MonoInput, FaderKind.EXT_VOL);
+                faderKindMethod(ChKind.StereoInput, FaderKind.FADER);
+                faderKindMethod(ChKind.StereoInput, FaderKind.PC_VOL);
+                faderKindMethod(ChKind.StereoInput, FaderKind.EXT_VOL);
+                faderKindMethod(ChKind.MonoOutput, FaderKind.FADER);
+                faderKindMethod(ChKind.MonoOutput, FaderKind.PC_VOL);
+                faderKindMethod(ChKind.MonoOutput, FaderKind.EXT_VOL);
                 // RECOUT registers FADER_DELAY in its first slot where other kinds register
                 // FADER_LEVEL.
-                faderKindMethod(ChKind.RECOUT, FaderKind.FADER_DELAY);
-                faderKindMethod(ChKind.RECOUT, FaderKind.FADER_PAN_BAL);
-                faderKindMethod(ChKind.RECOUT, FaderKind.FADER_PAN_ROT);
+                faderKindMethod(ChKind.RecOutput, FaderKind.RECOUT_VOL);
+                faderKindMethod(ChKind.RecOutput, FaderKind.PC_VOL);
+                faderKindMethod(ChKind.RecOutput, FaderKind.EXT_VOL);
 
                 Action<ChKind> toneChnlMethod = delegate(ChKind nChKind)
                 {
@@ -167,12 +167,12 @@ namespace MELDARIA.M864D.Manager
                     }
                 };
 
-                toneChnlMethod(ChKind.CHANNEL_MONO);
-                toneChnlMethod(ChKind.CHANNEL_STEREO);
+                toneChnlMethod(ChKind.MonoInput);
+                toneChnlMethod(ChKind.StereoInput);
 
                 Action FBSChnlMethod = delegate()
                 {
-                    ChKind nChKind = ChKind.CHANNEL_MONO;
+                    ChKind nChKind = ChKind.MonoInput;
                     FBSChnlDataObj fbsChnlDataObj;
                     foreach (int nChannelNo in DataConst.MaxChannelEnumeration(nChKind))
                     {
@@ -188,9 +188,9 @@ namespace MELDARIA.M864D.Manager
                 FBSChnlMethod();
 
                 PEQChnlDataObj peqObj;
-                foreach (int paramNo in DataConst.MaxChannelEnumeration(ChKind.MONITOR_OUT))
+                foreach (int paramNo in DataConst.MaxChannelEnumeration(ChKind.MonoOutput))
                 {
-                    peqObj = new PEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.PEQ));
+                    peqObj = new PEQChnlDataObj(BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.PEQ));
                     foreach (EQPointDataObj eqPointObj in ((EQChnlDataObj)peqObj).EQPointList)
                     {
                         _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.PEQ].Add(eqPointObj);
@@ -200,7 +200,7 @@ namespace MELDARIA.M864D.Manager
                         peqObj.RequestGroupingNoChangedEvent += GroupingManager.Instance.RequestGroupingNoChangedEventHandler;
                         peqObj.RequestGroupingDataParamChangedEvent += new EventHandler<RequestGroupingDataParamChangedEventArgs>(GroupingManager.Instance.RequestGroupingDataParamChangedEventHandler);
                     }
-                    _CurrentPEQChnlDataObjDictionary[BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.PEQ)] = peqObj;
+                    _CurrentPEQChnlDataObjDictionary[BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.PEQ)] = peqObj;
                 }
 
                 // Reads _CurrentMatrixDataObj lazily; it is created later in this constructor, so
@@ -224,21 +224,21 @@ namespace MELDARIA.M864D.Manager
                 ARCChnlDataObj arcObj;
                 ARCModeDataObj arcModeObj;
                 ARCDataObj arcDataObj;
-                foreach (int paramNo in DataConst.MaxChannelEnumeration(ChKind.MONITOR_OUT))
+                foreach (int paramNo in DataConst.MaxChannelEnumeration(ChKind.MonoOutput))
                 {
-                    arcObj = new ARCChnlDataObj(BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.ARC));
+                    arcObj = new ARCChnlDataObj(BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.ARC));
                     foreach (EQPointDataObj eqPointObj in ((EQChnlDataObj)arcObj).EQPointList)
                     {
                         _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ARC].Add(eqPointObj);
                     }
-                    _CurrentARCChnlDataObjDictionary[BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.ARC)] = arcObj;
+                    _CurrentARCChnlDataObjDictionary[BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.ARC)] = arcObj;
 
                     // The mode object gets the record-output check so it can depend on the matrix
                     // routing.
-                    arcModeObj = new ARCModeDataObj(BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.ARC), isRecOutput);
+                    arcModeObj = new ARCModeDataObj(BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.ARC), isRecOutput);
                     _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.ARC].Add(arcModeObj);
 
-                    arcDataObj = new ARCDataObj(BoxEntity.GetBoxEntity(ChKind.MONITOR_OUT, paramNo, BoxType.ARC),arcObj, arcModeObj);
+                    arcDataObj = new ARCDataObj(BoxEntity.GetBoxEntity(ChKind.MonoOutput, paramNo, BoxType.ARC),arcObj, arcModeObj);
                     if (arcDataObj != null)
                     {
                         arcDataObj.RequestGroupingNoChangedEvent += GroupingManager.Instance.RequestGroupingNoChangedEventHandler;
@@ -264,7 +264,7 @@ namespace MELDARIA.M864D.Manager
 
                     // The matrix object must exist before the auto-mute objects below, which take
                     // its stereo channels and query IsMono through it.
-                    _CurrentMatrixDataObj = new MatrixDataObj(BoxEntity.GetBoxEntity(ChKind.MATRIX, 0, MELDARIA.M864D.Data.BoxType.MATRIX), lstMatrix);
+                    _CurrentMatrixDataObj = new MatrixDataObj(BoxEntity.GetBoxEntity(ChKind.Matrix, 0, MELDARIA.M864D.Data.BoxType.MATRIX), lstMatrix);
                     {
                         Func<int, bool> isMonoOut = delegate(int nStereoChannel)
                         {
@@ -273,8 +273,8 @@ namespace MELDARIA.M864D.Manager
 
                         // Both stereo auto-mute objects receive the full AT_MU list, mono and
                         // stereo entries alike.
-                        _CurrentAutoMuteDataObjCollection.Add(new AutoMuteDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_STEREO, 0, MELDARIA.M864D.Data.BoxType.AT_MU), _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU], _CurrentMatrixDataObj.GetMatrixStereoChDataObj(0), isMonoOut));
-                        _CurrentAutoMuteDataObjCollection.Add(new AutoMuteDataObj(BoxEntity.GetBoxEntity(ChKind.CHANNEL_STEREO, 1, MELDARIA.M864D.Data.BoxType.AT_MU), _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AT_MU], _CurrentMatrixDataObj.GetMatrixStereoChDataObj(1), isMonoOut));
+                        _CurrentAutoMuteDataObjCollection.Add(new AutoMuteDataObj(BoxEntity.GetBoxEntity(ChKind.StereoInput, 0, MELDARIA.M864D.Data.BoxType.AUTOMUTE), _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE], _CurrentMatrixDataObj.GetMatrixStereoChDataObj(0), isMonoOut));
+                        _CurrentAutoMuteDataObjCollection.Add(new AutoMuteDataObj(BoxEntity.GetBoxEntity(ChKind.StereoInput, 1, MELDARIA.M864D.Data.BoxType.AUTOMUTE), _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.AUTOMUTE], _CurrentMatrixDataObj.GetMatrixStereoChDataObj(1), isMonoOut));
 
 
                         // Box-number lists are built before the address lists because
@@ -296,7 +296,7 @@ namespace MELDARIA.M864D.Manager
                             // Input and monitor level faders are not hooked to the send/query
                             // notifications, so edits to them do not raise the master send flag or
                             // set IsEditing.
-                            if ((paramObj != null) && (paramObj.BoxNo != BOXNO.FADER_INPUT_LEVEL) && (paramObj.BoxNo != BOXNO.FADER_MONITOR_LEVEL))
+                            if ((paramObj != null) && (paramObj.BoxNo != BOXNO.BT_IN_FADER) && (paramObj.BoxNo != BOXNO.BT_OUT_FADER))
                             {
                                 //FlagSet通知ハンドラ紐付け
                                 foreach (IParamData obj in _dicCurrentDataObj[daInfo])
@@ -578,7 +578,7 @@ namespace MELDARIA.M864D.Manager
                 }
                 return temp;
             }
-            else if (nBoxType == BoxType.AT_MU)
+            else if (nBoxType == BoxType.AUTOMUTE)
             {
                 List<IBoxDataObjBase> temp = new List<IBoxDataObjBase>();
                 foreach (IBoxDataObjBase autoMuteObj in _CurrentAutoMuteDataObjCollection)
@@ -666,13 +666,13 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (nChKind)
                 {
-                    case ChKind.CHANNEL_MONO:
+                    case ChKind.MonoInput:
                         return 0;
-                    case ChKind.CHANNEL_STEREO:
+                    case ChKind.StereoInput:
                         return 24;
-                    case ChKind.MONITOR_OUT:
+                    case ChKind.MonoOutput:
                         return 30;
-                    case ChKind.RECOUT:
+                    case ChKind.RecOutput:
                         return 42;
                     default:
                         return 0;
@@ -683,13 +683,13 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (nChKind)
                 {
-                    case ChKind.CHANNEL_MONO:
+                    case ChKind.MonoInput:
                         return 8;
-                    case ChKind.CHANNEL_STEREO:
+                    case ChKind.StereoInput:
                         return 2;
-                    case ChKind.MONITOR_OUT:
+                    case ChKind.MonoOutput:
                         return 4;
-                    case ChKind.RECOUT:
+                    case ChKind.RecOutput:
                         return 2;
                     default:
                         return 0;
@@ -755,13 +755,13 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (nnChKind)
                 {
-                    case ChKind.CHANNEL_MONO:
+                    case ChKind.MonoInput:
                         return 0;
-                    case ChKind.CHANNEL_STEREO:
+                    case ChKind.StereoInput:
                         return 24;
-                    case ChKind.MONITOR_OUT:
+                    case ChKind.MonoOutput:
                         return 30;
-                    case ChKind.RECOUT:
+                    case ChKind.RecOutput:
                         return 42;
                     default:
                         return 0;
@@ -772,13 +772,13 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (nnChKind)
                 {
-                    case ChKind.CHANNEL_MONO:
+                    case ChKind.MonoInput:
                         return 8;
-                    case ChKind.CHANNEL_STEREO:
+                    case ChKind.StereoInput:
                         return 2;
-                    case ChKind.MONITOR_OUT:
+                    case ChKind.MonoOutput:
                         return 4;
-                    case ChKind.RECOUT:
+                    case ChKind.RecOutput:
                         return 2;
                     default:
                         return 0;
@@ -795,16 +795,16 @@ namespace MELDARIA.M864D.Manager
                 // faders are never added to the grouping list.
                 switch (nFaderKind)
                 {
-                    case FaderKind.FADER_DELAY:
+                    case FaderKind.RECOUT_VOL:
                         dataObj = _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.FADER][ch.Channel + faderAddressOffset] as FaderKindDataObj;
                         break;
-                    case FaderKind.FADER_PAN_BAL:
+                    case FaderKind.PC_VOL:
                         dataObj = _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.FADER][ch.Channel + faderAddressOffset + faderKindOffset] as FaderKindDataObj;
                         break;
-                    case FaderKind.FADER_PAN_ROT:
+                    case FaderKind.EXT_VOL:
                         dataObj = _CurrentDataObjCollectionDictionary[MELDARIA.M864D.Data.BoxType.FADER][ch.Channel + faderAddressOffset + (faderKindOffset * 2)] as FaderKindDataObj;
                         break;
-                    case FaderKind.FADER_LEVEL:
+                    case FaderKind.FADER:
                         break;
                 }
 
@@ -872,7 +872,7 @@ namespace MELDARIA.M864D.Manager
         {
             // ARC box numbers are answered by filtering on edit length, because the ARC list holds
             // both the 12-byte point objects and the 3-byte mode objects.
-            if (nBoxNo != BOXNO.ARC)
+            if (nBoxNo != BOXNO.BT_ARC)
             {
                 if (_CurrentDataObjDictionary.ContainsKey(nBoxNo))
                 {
@@ -899,7 +899,7 @@ namespace MELDARIA.M864D.Manager
 
             switch (FemitterlyUseType)
             {
-                case BoxType.INPUT:
+                case BoxType.GAIN:
                 case BoxType.TRIM:
                 case BoxType.TONE:
                 case BoxType.FBS:
@@ -915,15 +915,15 @@ namespace MELDARIA.M864D.Manager
                     break;
                 case BoxType.FADER:
                     return GetCurrentFaderDataObjList(nBoxNo);
-                case BoxType.AT_MU:
+                case BoxType.AUTOMUTE:
                     if (_CurrentDataObjCollectionDictionary.ContainsKey(FemitterlyUseType))
                     {
                         switch (nBoxNo)
                         {
                             // AT_MU_ST_LR takes the mono auto-mute objects and AT_MU_ST_RL the
                             // stereo ones.
-                            case BOXNO.AT_MU_ST_LR:
-                                foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.AT_MU])
+                            case BOXNO.BT_AUTOMUTE_MONO:
+                                foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.AUTOMUTE])
                                 {
                                     if (paramDataObj is AutoMuteMonoDataObj)
                                     {
@@ -931,8 +931,8 @@ namespace MELDARIA.M864D.Manager
                                     }
                                 }
                                 break;
-                            case BOXNO.AT_MU_ST_RL:
-                                foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.AT_MU])
+                            case BOXNO.BT_AUTOMUTE_ST:
+                                foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.AUTOMUTE])
                                 {
                                     if (paramDataObj is AutoMuteStereoDataObj)
                                     {
@@ -948,7 +948,7 @@ namespace MELDARIA.M864D.Manager
                     {
                         switch (nBoxNo)
                         {
-                            case BOXNO.MATRIX_IN_STEREO:
+                            case BOXNO.BT_MATRIX_MONO:
                                 foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.MATRIX])
                                 {
                                     // MATRIX_IN_STEREO takes every matrix object that is neither a
@@ -959,7 +959,7 @@ namespace MELDARIA.M864D.Manager
                                     }
                                 }
                                 break;
-                            case BOXNO.MATRIX_OUT_STEREO:
+                            case BOXNO.BT_MATRIX_ST:
                                 foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.MATRIX])
                                 {
                                     if (paramDataObj is MatrixStereoChDataObj)
@@ -968,7 +968,7 @@ namespace MELDARIA.M864D.Manager
                                     }
                                 }
                                 break;
-                            case BOXNO.MATRIX_OUT_RECOUT:
+                            case BOXNO.BT_RECOUT_ASSIGN:
                                 foreach (IParamData paramDataObj in _CurrentDataObjCollectionDictionary[BoxType.MATRIX])
                                 {
                                     if (paramDataObj is MatrixRecOutChDataObj)
@@ -995,11 +995,11 @@ namespace MELDARIA.M864D.Manager
             List<IParamData> lst = new List<IParamData>();
             // Mode objects are told apart from EQ points only by their edit length, so the two
             // lengths must stay different.
-            long nParamLength = bARCMode ? GetARCModeEditParamLength() : GetEditParamLength(BOXNO.ARC);
+            long nParamLength = bARCMode ? GetARCModeEditParamLength() : GetEditParamLength(BOXNO.BT_ARC);
 
-            if (_CurrentDataObjDictionary.ContainsKey(BOXNO.ARC))
+            if (_CurrentDataObjDictionary.ContainsKey(BOXNO.BT_ARC))
             {
-                List<IParamData> dataObjs = _CurrentDataObjDictionary[BOXNO.ARC];
+                List<IParamData> dataObjs = _CurrentDataObjDictionary[BOXNO.BT_ARC];
                 foreach (IParamData dataObj in dataObjs)
                 {
                     if (dataObj.GetEditParamLength() == nParamLength)
@@ -1020,29 +1020,29 @@ namespace MELDARIA.M864D.Manager
         private static List<IParamData> GetCurrentFaderDataObjList(BOXNO nBoxNo)
         {
             List<IParamData> lst = new List<IParamData>();
-            ChKind type1 = ChKind.AREANUM;
-            ChKind type2 = ChKind.AREANUM;
+            ChKind type1 = ChKind.None;
+            ChKind type2 = ChKind.None;
             int nOffset;
 
             switch (nBoxNo)
             {
-                case BOXNO.FADER_INPUT_LEVEL:
-                case BOXNO.FADER_INPUT_PAN_BAL:
-                case BOXNO.FADER_INPUT_PAN_ROT:
-                    type1 = ChKind.CHANNEL_MONO;
-                    type2 = ChKind.CHANNEL_STEREO;
+                case BOXNO.BT_IN_FADER:
+                case BOXNO.BT_IN_PCVOL:
+                case BOXNO.BT_IN_EXTVOL:
+                    type1 = ChKind.MonoInput;
+                    type2 = ChKind.StereoInput;
                     break;
-                case BOXNO.FADER_MONITOR_LEVEL:
-                case BOXNO.FADER_MONITOR_PAN_BAL:
-                case BOXNO.FADER_MONITOR_PAN_ROT:
-                    type1 = ChKind.MONITOR_OUT;
+                case BOXNO.BT_OUT_FADER:
+                case BOXNO.BT_OUT_PCVOL:
+                case BOXNO.BT_OUT_EXTVOL:
+                    type1 = ChKind.MonoOutput;
                     break;
-                case BOXNO.FADER_RECOUT_DELAY:
-                case BOXNO.FADER_RECOUT_PAN_BAL:
-                case BOXNO.FADER_RECOUT_PAN_ROT:
-                    type1 = ChKind.RECOUT;
+                case BOXNO.BT_RECOUT_FRONTVOL:
+                case BOXNO.BT_RECOUT_PCVOL:
+                case BOXNO.BT_RECOUT_EXTVOL:
+                    type1 = ChKind.RecOutput;
                     break;
-                case BOXNO.MATRIX_OUT_RECOUT:
+                case BOXNO.BT_RECOUT_ASSIGN:
                     break;
             }
 
@@ -1064,7 +1064,7 @@ namespace MELDARIA.M864D.Manager
 
             // Only the input fader box numbers set a second kind; mono entries come first and
             // stereo entries after them, matching the order the fader list was filled in.
-            if (type2 != ChKind.AREANUM)
+            if (type2 != ChKind.None)
             {
                 nOffset = GetTotalFaderOffset(nBoxNo, type2);
 
@@ -1088,13 +1088,13 @@ namespace MELDARIA.M864D.Manager
         {
             switch (nChKind)
             {
-                case ChKind.CHANNEL_MONO:
+                case ChKind.MonoInput:
                     return 0;
-                case ChKind.CHANNEL_STEREO:
+                case ChKind.StereoInput:
                     return 24;
-                case ChKind.MONITOR_OUT:
+                case ChKind.MonoOutput:
                     return 30;
-                case ChKind.RECOUT:
+                case ChKind.RecOutput:
                     return 42;
                 default:
                     return 0;
@@ -1110,13 +1110,13 @@ namespace MELDARIA.M864D.Manager
         {
             switch (nChKind)
             {
-                case ChKind.CHANNEL_MONO:
+                case ChKind.MonoInput:
                     return 8;
-                case ChKind.CHANNEL_STEREO:
+                case ChKind.StereoInput:
                     return 2;
-                case ChKind.MONITOR_OUT:
+                case ChKind.MonoOutput:
                     return 4;
-                case ChKind.RECOUT:
+                case ChKind.RecOutput:
                     return 2;
                 default:
                     return 0;
@@ -1140,22 +1140,22 @@ namespace MELDARIA.M864D.Manager
             int nTotalOffset = 0;
             switch (nBoxNo)
             {
-                case BOXNO.FADER_INPUT_LEVEL:
-                case BOXNO.FADER_MONITOR_LEVEL:
-                case BOXNO.FADER_RECOUT_DELAY:
+                case BOXNO.BT_IN_FADER:
+                case BOXNO.BT_OUT_FADER:
+                case BOXNO.BT_RECOUT_FRONTVOL:
                     nTotalOffset = nChKindOffset;
                     break;
-                case BOXNO.FADER_INPUT_PAN_BAL:
-                case BOXNO.FADER_MONITOR_PAN_BAL:
-                case BOXNO.FADER_RECOUT_PAN_BAL:
+                case BOXNO.BT_IN_PCVOL:
+                case BOXNO.BT_OUT_PCVOL:
+                case BOXNO.BT_RECOUT_PCVOL:
                     nTotalOffset = nChKindOffset + nKindOffset;
                     break;
-                case BOXNO.FADER_INPUT_PAN_ROT:
-                case BOXNO.FADER_MONITOR_PAN_ROT:
-                case BOXNO.FADER_RECOUT_PAN_ROT:
+                case BOXNO.BT_IN_EXTVOL:
+                case BOXNO.BT_OUT_EXTVOL:
+                case BOXNO.BT_RECOUT_EXTVOL:
                     nTotalOffset = nChKindOffset + (nKindOffset * 2);
                     break;
-                case BOXNO.MATRIX_OUT_RECOUT:
+                case BOXNO.BT_RECOUT_ASSIGN:
                     break;
             }
 
@@ -1173,23 +1173,23 @@ namespace MELDARIA.M864D.Manager
 
             switch (daInfo.PARAMETER)
             {
-                case PARAMETER.AT_MU_ML_ON_OFF:
-                case PARAMETER.ATTENUATOR:
-                case PARAMETER.TONE_EQGAIN:
-                case PARAMETER.FBS_EQGAIN:
-                case PARAMETER.PEQ:
-                case PARAMETER.MATRIX_ON_OFF:
-                case PARAMETER.MATRIX_GAIN:
-                case PARAMETER.MATRIX_FLAG:
+                case PARAMETER.AUTOMUTEMONO:
+                case PARAMETER.ATT:
+                case PARAMETER.FILTER:
+                case PARAMETER.FBS:
+                case PARAMETER.AUTOMUTEST:
+                case PARAMETER.MATRIXMONO:
+                case PARAMETER.MATRIXST:
+                case PARAMETER.RECOUTASSIGN:
                     // These parameters reuse the box-number lists, so the box-number dictionary
                     // must already be filled.
                     return _CurrentDataObjDictionary[daInfo.BOXNO];
-                case PARAMETER.FADER:
+                case PARAMETER.VOLUME:
                     switch (daInfo.BOXNO)
                     {
-                        case BOXNO.FADER_INPUT_LEVEL:
-                        case BOXNO.FADER_INPUT_PAN_BAL:
-                        case BOXNO.FADER_INPUT_PAN_ROT:
+                        case BOXNO.BT_IN_FADER:
+                        case BOXNO.BT_IN_PCVOL:
+                        case BOXNO.BT_IN_EXTVOL:
                             foreach (IParamData paramObj in GetCurrentFaderDataObjList(daInfo.BOXNO))
                             {
                                 // Input faders hold mono and stereo channels under one box number;
@@ -1200,19 +1200,19 @@ namespace MELDARIA.M864D.Manager
                                 }
                             }
                             break;
-                        case BOXNO.FADER_MONITOR_LEVEL:
-                        case BOXNO.FADER_MONITOR_PAN_BAL:
-                        case BOXNO.FADER_MONITOR_PAN_ROT:
-                        case BOXNO.FADER_RECOUT_DELAY:
-                        case BOXNO.FADER_RECOUT_PAN_BAL:
-                        case BOXNO.FADER_RECOUT_PAN_ROT:
+                        case BOXNO.BT_OUT_FADER:
+                        case BOXNO.BT_OUT_PCVOL:
+                        case BOXNO.BT_OUT_EXTVOL:
+                        case BOXNO.BT_RECOUT_FRONTVOL:
+                        case BOXNO.BT_RECOUT_PCVOL:
+                        case BOXNO.BT_RECOUT_EXTVOL:
                             return GetCurrentFaderDataObjList(daInfo.BOXNO);
-                        case BOXNO.MATRIX_OUT_RECOUT:
+                        case BOXNO.BT_RECOUT_ASSIGN:
                             break;
                     }
 
                     break;
-                case PARAMETER.INPUT_GAIN:
+                case PARAMETER.GAIN:
                 case PARAMETER.TRIM:
                     foreach (IParamData paramObj in _CurrentDataObjDictionary[daInfo.BOXNO])
                     {
@@ -1222,10 +1222,10 @@ namespace MELDARIA.M864D.Manager
                         }
                     }
                     break;
-                case PARAMETER.ARC_MODE:
+                case PARAMETER.ARCFILTER:
                     // ARC編集エリアでは「ARCモード以外」のEditデータ（12Byte）を返す
                     return GetCurrentARCDataObjList(false);
-                case PARAMETER.ARC_MODE_DETAIL:
+                case PARAMETER.ARCMODE:
                     // ARC編集エリアでは「ARCモード」のEditデータ（ 3Byte）を返す
                     return GetCurrentARCDataObjList(true);
                 default:
@@ -1316,7 +1316,7 @@ namespace MELDARIA.M864D.Manager
                     }
 
                     //マトリクスエリアのパラメータ設定の場合、コマンドマネージャへステータスの更新を通知する
-                    if (nBoxNo == BOXNO.MATRIX_ON_OFF)
+                    if (nBoxNo == BOXNO.BT_MATRIX_MONO)
                     {
                         // Matrix on/off changes can alter which commands are enabled, so WPF is
                         // asked to re-query them.
@@ -1471,7 +1471,7 @@ namespace MELDARIA.M864D.Manager
             }
 
             // EditArea作成
-            DataParam.Instance.CreateSendEditData(ms, BOXNO.ARC);
+            DataParam.Instance.CreateSendEditData(ms, BOXNO.BT_ARC);
         }
 
         /// <summary>
@@ -1493,7 +1493,7 @@ namespace MELDARIA.M864D.Manager
             }
 
             //即応プリセットに更新を反映
-            DataParam.Instance.ApplyEditData(BOXNO.ARC, lstData);
+            DataParam.Instance.ApplyEditData(BOXNO.BT_ARC, lstData);
         }
 
         /// <summary>
@@ -1523,7 +1523,7 @@ namespace MELDARIA.M864D.Manager
             }
 
             // EditArea作成
-            DataParam.Instance.CreateQueryEditData(ms, BOXNO.ARC);
+            DataParam.Instance.CreateQueryEditData(ms, BOXNO.BT_ARC);
         }
 
         /// <summary>
@@ -1544,7 +1544,7 @@ namespace MELDARIA.M864D.Manager
                     }
                 }
             }
-            DataParam.Instance.SetQueryFlag(BOXNO.ARC, lstData);
+            DataParam.Instance.SetQueryFlag(BOXNO.BT_ARC, lstData);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace MELDARIA.M864D.Manager
         {
             switch (vk)
             {
-                case MainViewKind.FlowSetting:
+                case MainViewKind.Flow:
                     return _manFlowMainView.MainViewModel;
                 case MainViewKind.Operation:
                     return _manOperationMainView.MainViewModel;

@@ -192,7 +192,7 @@ namespace MELDARIA.M864D.Manager
         {
             get
             {
-                if (MainViewKind == MainViewKind.Level)
+                if (MainViewKind == MainViewKind.LevelMonitor)
                 {
                     return System.Windows.Visibility.Visible;
                 }
@@ -204,7 +204,7 @@ namespace MELDARIA.M864D.Manager
         {
             get
             {
-                if (MainViewKind == MainViewKind.Contact)
+                if (MainViewKind == MainViewKind.ContactMonitor)
                 {
                     return System.Windows.Visibility.Visible;
                 }
@@ -216,7 +216,7 @@ namespace MELDARIA.M864D.Manager
         {
             get
             {
-                if (MainViewKind == MainViewKind.Remote)
+                if (MainViewKind == MainViewKind.RemoteMonitor)
                 {
                     return System.Windows.Visibility.Visible;
                 }
@@ -451,9 +451,9 @@ namespace MELDARIA.M864D.Manager
             // below, so it must not be null.
             this.FlowViewContent = dlgGetMainViewModel(MainViewKind.Flow) as FlowMainViewModel;
             this.OperationViewContent = dlgGetMainViewModel(MainViewKind.Operation) as OperationMainViewModel;
-            this.LevelViewContent = dlgGetMainViewModel(MainViewKind.Level) as LevelMonitorViewModel;
-            this.ContactViewContent = dlgGetMainViewModel(MainViewKind.Contact) as ContactMonitorViewModel;
-            this.RemoteViewContent = dlgGetMainViewModel(MainViewKind.Remote) as RemoteMonitorViewModel;
+            this.LevelViewContent = dlgGetMainViewModel(MainViewKind.LevelMonitor) as LevelMonitorViewModel;
+            this.ContactViewContent = dlgGetMainViewModel(MainViewKind.ContactMonitor) as ContactMonitorViewModel;
+            this.RemoteViewContent = dlgGetMainViewModel(MainViewKind.RemoteMonitor) as RemoteMonitorViewModel;
 
             OnPropertyChanged("FlowViewContent");
             OnPropertyChanged("OperationViewContent");

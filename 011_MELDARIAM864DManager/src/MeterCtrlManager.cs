@@ -13,7 +13,7 @@ namespace MELDARIA.M864D.Manager
         /// <summary>
         /// Anything other than Stereo, mono included, gets the mono meter.
         /// </summary>
-        private bool IsStereo => (BoxEntity.ChKind == ChKind.Stereo);
+        private bool IsStereo => (BoxEntity.ChKind == ChKind.StereoInput);
 
         public override IBoxViewModel BoxViewModel
         {

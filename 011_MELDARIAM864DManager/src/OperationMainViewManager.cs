@@ -37,17 +37,17 @@ namespace MELDARIA.M864D.Manager
 
                 // Mono input modules combine gain, tone, FBS, fader and the matrix assign box for
                 // each channel.
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.Mono))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoInput))
                 {
-                    GainCtrlManager objGain = assSPV.GetSPVManager(info, BoxType.Gain) as GainCtrlManager;
-                    ToneCtrlManager objTone = assSPV.GetSPVManager(info, BoxType.Tone) as ToneCtrlManager;
+                    GainCtrlManager objGain = assSPV.GetSPVManager(info, BoxType.GAIN) as GainCtrlManager;
+                    ToneCtrlManager objTone = assSPV.GetSPVManager(info, BoxType.TONE) as ToneCtrlManager;
                     FBSCtrlManager objFBS = assSPV.GetSPVManager(info, BoxType.FBS) as FBSCtrlManager;
-                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.Fader) as FaderCtrlManager;
-                    AssignCtrlManager objAssign = objMatrixMgr.GetAssignCtrlManager(ChKind.Mono, info.Channel);
+                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.FADER) as FaderCtrlManager;
+                    AssignCtrlManager objAssign = objMatrixMgr.GetAssignCtrlManager(ChKind.MonoInput, info.Channel);
 
                     // The module entity uses BoxType.Unknown because it stands for the whole
                     // channel rather than one box.
-                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.Unknown);
+                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.NONE);
                     OperationModuleMonoInputViewModel vmOpeModule = new OperationModuleMonoInputViewModel(entBox,
                         objGain.BoxViewModel as GainBoxViewModel,
                         objTone.BoxViewModel as ToneBoxViewModel,
@@ -58,15 +58,15 @@ namespace MELDARIA.M864D.Manager
                     (MainViewModel as OperationMainViewModel).AddModuleViewModel(vmOpeModule);
                 }
                 // Stereo inputs use trim and automute in place of the mono gain and FBS boxes.
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.Stereo))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.StereoInput))
                 {
-                    TrimCtrlManager objTrim = assSPV.GetSPVManager(info, BoxType.Trim) as TrimCtrlManager;
-                    ToneCtrlManager objTone = assSPV.GetSPVManager(info, BoxType.Tone) as ToneCtrlManager;
-                    AutoMuteCtrlManager objAutoMute = assSPV.GetSPVManager(info, BoxType.AutoMute) as AutoMuteCtrlManager;
-                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.Fader) as FaderCtrlManager;
-                    AssignCtrlManager objAssign = objMatrixMgr.GetAssignCtrlManager(ChKind.Stereo, info.Channel);
+                    TrimCtrlManager objTrim = assSPV.GetSPVManager(info, BoxType.TRIM) as TrimCtrlManager;
+                    ToneCtrlManager objTone = assSPV.GetSPVManager(info, BoxType.TONE) as ToneCtrlManager;
+                    AutoMuteCtrlManager objAutoMute = assSPV.GetSPVManager(info, BoxType.AUTOMUTE) as AutoMuteCtrlManager;
+                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.FADER) as FaderCtrlManager;
+                    AssignCtrlManager objAssign = objMatrixMgr.GetAssignCtrlManager(ChKind.StereoInput, info.Channel);
 
-                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.Unknown);
+                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.NONE);
                     OperationModuleStereoInputViewModel vmOpeModule = new OperationModuleStereoInputViewModel(entBox,
                         objTrim.BoxViewModel as TrimBoxViewModel,
                         objTone.BoxViewModel as ToneBoxViewModel,
@@ -77,14 +77,14 @@ namespace MELDARIA.M864D.Manager
                     (MainViewModel as OperationMainViewModel).AddModuleViewModel(vmOpeModule);
                 }
                 // Matrix outputs have no assign box; they use PEQ, ARC and ATT with a fader.
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MatrixOut))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.MonoOutput))
                 {
                     PEQCtrlManager objPEQ = assSPV.GetSPVManager(info, BoxType.PEQ) as PEQCtrlManager;
                     ARCCtrlManager objARC = assSPV.GetSPVManager(info, BoxType.ARC) as ARCCtrlManager;
                     ATTCtrlManager objATT = assSPV.GetSPVManager(info, BoxType.ATT) as ATTCtrlManager;
-                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.Fader) as FaderCtrlManager;
+                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.FADER) as FaderCtrlManager;
 
-                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.Unknown);
+                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.NONE);
                     OperationModuleMonoOutputViewModel vmOpeModule = new OperationModuleMonoOutputViewModel(entBox,
                         objPEQ.BoxViewModel as PEQBoxViewModel,
                         objARC.BoxViewModel as ARCBoxViewModel,
@@ -95,13 +95,13 @@ namespace MELDARIA.M864D.Manager
                 }
 
                 // Rec outputs take their routing box from the matrix manager by channel number.
-                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.RecOut))
+                foreach (ChannelInfo info in ChannelInfo.ChannelInfoEnumeration(ChKind.RecOutput))
                 {
                     ATTCtrlManager objATT = assSPV.GetSPVManager(info, BoxType.ATT) as ATTCtrlManager;
-                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.Fader) as FaderCtrlManager;
+                    FaderCtrlManager objFader = assSPV.GetSPVManager(info, BoxType.FADER) as FaderCtrlManager;
                     RecOutCtrlManager objRecOut = objMatrixMgr.GetRecOutCtrlManager(info.Channel);
 
-                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.Unknown);
+                    BoxEntity entBox = BoxEntity.GetBoxEntity(info.ChKind, info.Channel, BoxType.NONE);
                     OperationModuleRecOutputViewModel vmOpeModule = new OperationModuleRecOutputViewModel(entBox,
                         objATT.BoxViewModel as ATTBoxViewModel,
                         objFader.ContentsViewModel as FaderModuleViewModel,

@@ -273,21 +273,21 @@ namespace MELDARIA.M864D.Manager
             {
                 //先にAssignのデータオブジェクトを生成する
                 MatrixMonoChDataObj matrixMonoChDataObj;
-                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.MatrixMonoInput))
+                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.MonoInput))
                 {
                     matrixMonoChDataObj = DataObj.GetMatrixMonoChDataObj(nNum);
                     _AssignCtrlManagers.Add(new AssignCtrlManager(matrixMonoChDataObj));
                 }
 
                 MatrixStereoChDataObj matrixStereoChDataObj;
-                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.MatrixStereoInput))
+                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.StereoInput))
                 {
                     matrixStereoChDataObj = DataObj.GetMatrixStereoChDataObj(nNum);
                     _AssignCtrlManagers.Add(new AssignCtrlManager(matrixStereoChDataObj));
                 }
 
                 MatrixRecOutChDataObj matrixRecOutChDataObj;
-                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.MatrixRecOut))
+                foreach (int nNum in DataConst.MaxChannelEnumeration(ChKind.RecOutput))
                 {
                     matrixRecOutChDataObj = DataObj.GetMatrixRecOutChDataObj(nNum);
                     _RecOutCtrlManagers.Add(new RecOutCtrlManager(matrixRecOutChDataObj));
@@ -419,7 +419,7 @@ namespace MELDARIA.M864D.Manager
                     {
                         // BoxTypeNone entities get only the target-changed subscription, not box
                         // selection.
-                        if (boxEntity.BoxType != BoxType.BoxTypeNone)//BoxTypeNoneだったら、Metarは親EEで呼んでる
+                        if (boxEntity.BoxType != BoxType.NONE)//BoxTypeNoneだったら、Metarは親EEで呼んでる
                         {
                             beObj.NotifyBoxSelectEvent += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
                         }
@@ -464,29 +464,29 @@ namespace MELDARIA.M864D.Manager
 
                     switch (nBoxType)
                     {
-                        case BoxType.InputPatch:
+                        case BoxType.GAIN:
                             SPVManager = new GainCtrlManager(dataObj as GainDataObj);
                             break;
-                        case BoxType.Trim:
+                        case BoxType.TRIM:
                             SPVManager = new TrimCtrlManager(dataObj as TrimDataObj);
                             break;
-                        case BoxType.Fader:
+                        case BoxType.FADER:
                             SPVManager = new FaderCtrlManager(dataObj as FaderDataObj);
                             break;
-                        case BoxType.Tone:
+                        case BoxType.TONE:
                             SPVManager = new ToneCtrlManager(dataObj as ToneChnlDataObj);
                             break;
                         case BoxType.FBS:
                             SPVManager = new FBSCtrlManager(dataObj as FBSChnlDataObj);
                             break;
-                        case BoxType.AutoMixer:
-                            List<IBoxDataObjBase> MatrixDataObjList = Unit.GetCurrentDataObjCollection(BoxType.Matrix);
+                        case BoxType.AUTOMUTE:
+                            List<IBoxDataObjBase> MatrixDataObjList = Unit.GetCurrentDataObjCollection(BoxType.MATRIX);
                             // Every AutoMixer manager shares the first Matrix data object. This
                             // requires a Matrix collection with at least one entry; an empty one
                             // makes the indexer throw.
                             SPVManager = new AutoMuteCtrlManager(dataObj as AutoMuteDataObj, MatrixDataObjList[0] as MatrixDataObj);
                             break;
-                        case BoxType.Matrix:
+                        case BoxType.MATRIX:
                             SPVManager = new MatrixCtrlManager(dataObj as MatrixDataObj);
                             break;
                         case BoxType.PEQ:
@@ -524,7 +524,7 @@ namespace MELDARIA.M864D.Manager
             foreach (ChannelInfo nChINfo in ChannelInfo.MatrixRowChannelInfoEnumeration())
             {
                 //Assign間の通知を行なっている、オートメーションはmatrixに依存している
-                BoxEntity entMTRX = BoxEntity.GetBoxEntity(nChINfo.ChKind, nChINfo.Channel, BoxType.Matrix);
+                BoxEntity entMTRX = BoxEntity.GetBoxEntity(nChINfo.ChKind, nChINfo.Channel, BoxType.MATRIX);
                 ActiveExpressionObj objMTRX = DataDynamic.Instance.GetActiveDataObj(entMTRX);
                 if (objMTRX != null)
                 {
@@ -542,7 +542,7 @@ namespace MELDARIA.M864D.Manager
                     {
                         MatrixViewBase.Add(objAssign);
                     }
-                    if (nChINfo.ChKind == ChKind.MatrixRecOut)
+                    if (nChINfo.ChKind == ChKind.RecOutput)
                     {
                         RecOutCtrlManager objRecOut = MCM.GetRecOutCtrlManager(nChINfo.Channel);
                         if (objRecOut != null)
@@ -554,7 +554,7 @@ namespace MELDARIA.M864D.Manager
             }
             // This requires a Matrix key already added by the loop above. Without one, the indexer
             // throws KeyNotFoundException.
-            _SPVManagersDictionary[BoxType.Matrix].AddRange(MatrixViewBase);
+            _SPVManagersDictionary[BoxType.MATRIX].AddRange(MatrixViewBase);
 
             #endregion
 
@@ -567,7 +567,7 @@ namespace MELDARIA.M864D.Manager
                 }
                 // Add throws if a Meter key already exists. Running this again is only safe
                 // because the dictionary is cleared at the start of this method.
-                _SPVManagersDictionary.Add(BoxType.Meter, MetarViewList);
+                _SPVManagersDictionary.Add(BoxType.METER, MetarViewList);
             }
             #endregion
         }
@@ -640,10 +640,10 @@ namespace MELDARIA.M864D.Manager
         /// <returns></returns>
         public MatrixCtrlManager GetMatrixManager()
         {
-            if (_SPVManagersDictionary.ContainsKey(BoxType.Matrix))
+            if (_SPVManagersDictionary.ContainsKey(BoxType.MATRIX))
             {
                 // Assumes the first Matrix entry is the matrix manager. An empty list throws here.
-                return _SPVManagersDictionary[BoxType.Matrix][0] as MatrixCtrlManager;
+                return _SPVManagersDictionary[BoxType.MATRIX][0] as MatrixCtrlManager;
             }
             return null;
         }

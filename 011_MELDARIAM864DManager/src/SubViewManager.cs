@@ -91,7 +91,7 @@ namespace MELDARIA.M864D.Manager
             get
             {
                 //Viewの状態情報を取得
-                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.SubView).Visible;
+                return ViewSettings.Instance.GetViewStateData(ManagedViewKind.PopupSub).Visible;
             }
         }
 
@@ -115,13 +115,13 @@ namespace MELDARIA.M864D.Manager
                 }
 
                 // Main In用の初期化
-                if ((entBox.BoxType == BoxType.AutoMute) && (entBox.Channel == 1))
+                if ((entBox.BoxType == BoxType.AUTOMUTE) && (entBox.Channel == 1))
                 {
                     // S/M/L ch の気の利いた切り替え
                     AutoMuteCtrl.AutoMuteContentsViewModel objReq = objSPV.SubViewModel as AutoMuteCtrl.AutoMuteContentsViewModel;
                     if (objReq != null)
                     {
-                        objReq.InputCtrlViewModel.InputCtrlViewModel.ActiveSI = StereoInputKind.ChannelS;
+                        objReq.InputCtrlViewModel.InputCtrlViewModel.ActiveSI = StereoInputKind.SI1;
                     }
                 }
 

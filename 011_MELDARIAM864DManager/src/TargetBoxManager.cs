@@ -123,7 +123,7 @@ namespace MELDARIA.M864D.Manager
                 int nCh = e.CHNO;
                 // The event's channel number is one higher than the entity channel; for example
                 // CHNO 1 selects matrix output channel 0.
-                BoxEntity entBox = BoxEntity.GetBoxEntity(ChKind.MatrixOut, nCh - 1, BoxType.ARC);
+                BoxEntity entBox = BoxEntity.GetBoxEntity(ChKind.MonoOutput, nCh - 1, BoxType.ARC);
                
                 //アクティブターゲットボックスを変更
                 ChangeAciveTargetBox(entBox, true);
@@ -148,17 +148,17 @@ namespace MELDARIA.M864D.Manager
             {
                 // Gives ChangeAciveTargetBox something to clone, since it dereferences the current
                 // box without a null check.
-                ActiveTargetBox = BoxEntity.GetBoxEntity(ChKind.Null, 0, BoxType.Unknown);
+                ActiveTargetBox = BoxEntity.GetBoxEntity(ChKind.None, 0, BoxType.NONE);
             }
             // Selects the first mono fader without opening a view.
-            ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.Mono, 0, BoxType.Fader), false);
+            ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.MonoInput, 0, BoxType.FADER), false);
 
             if (ActiveMeterBox == null)
             {
-                ActiveMeterBox = BoxEntity.GetBoxEntity(ChKind.Null, 0, BoxType.Unknown);
+                ActiveMeterBox = BoxEntity.GetBoxEntity(ChKind.None, 0, BoxType.NONE);
             }
             // The meter selection is set up the same way, through the meter branch.
-            ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.Mono, 0, BoxType.Meter), false);
+            ChangeAciveTargetBox(BoxEntity.GetBoxEntity(ChKind.MonoInput, 0, BoxType.METER), false);
             
         }
 

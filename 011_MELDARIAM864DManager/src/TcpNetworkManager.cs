@@ -245,7 +245,7 @@ namespace MELDARIA.M864D.Manager
             {
                 // Any covers BratStaticData's own entry too. Once that entry is ABNORMAL, a
                 // successful check leaves it ABNORMAL.
-                DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.BratStaticData).Status = DataDynamic.Instance.SyncDataList.Any(item => item.Status == CONNECTSTATUS.ABNORMAL) ? CONNECTSTATUS.ABNORMAL : CONNECTSTATUS.NORMAL;
+                DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status = DataDynamic.Instance.SyncDataList.Any(item => item.Status == CONNECTSTATUS.Different) ? CONNECTSTATUS.Different : CONNECTSTATUS.OK;
             }
 
             if (NotifyCheckSyncComplete != null)
@@ -283,7 +283,7 @@ namespace MELDARIA.M864D.Manager
                 if (SynchronizeNext())
                     return;
 
-                if (diretion == DIRECTION.SEND)
+                if (diretion == DIRECTION.PCtoUNIT)
                 {
                     SendWriteComplete();
                 }
@@ -291,7 +291,7 @@ namespace MELDARIA.M864D.Manager
                 {
                     // A receive that ends with nothing left to do is finished through the code-1
                     // path, with no write-complete step.
-                    OnSynchronizeComplete(sender, 1, DIRECTION.SEND);
+                    OnSynchronizeComplete(sender, 1, DIRECTION.PCtoUNIT);
                 }
             }
             else if (resultCode == 1)
@@ -304,7 +304,7 @@ namespace MELDARIA.M864D.Manager
                         // BratStaticData goes back to STANDBY unless some other item is still
                         // ABNORMAL. Its own old status is left out here, unlike in
                         // OnCheckSyncComplete.
-                        DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.BratStaticData).Status = DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.BratStaticData).Any(item => item.Status == CONNECTSTATUS.ABNORMAL) ? CONNECTSTATUS.ABNORMAL : CONNECTSTATUS.STANDBY;
+                        DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Status = DataDynamic.Instance.SyncDataList.Where(item => item.SynItem != SyncItem.MainUnit).Any(item => item.Status == CONNECTSTATUS.Different) ? CONNECTSTATUS.Different : CONNECTSTATUS.Done;
                         // Subscribers always get result 0 for a finished run, even though the
                         // method was entered with code 1.
                         NotifySynchronizeComplete(this, new NotifyTransactionEventArgs(sender as DataEditManager, 0));
@@ -724,7 +724,7 @@ namespace MELDARIA.M864D.Manager
                             // leg. Example: an item with value 10 reports 30 while receiving and
                             // 130 while sending, so the send leg reports values above 100.
                             Int32 tempPercent = (((Int32)info.SynItem) * 3);
-                            if (diretion == DIRECTION.SEND) 
+                            if (diretion == DIRECTION.PCtoUNIT) 
                             {
                                 tempPercent += 100;
                             }
@@ -736,13 +736,13 @@ namespace MELDARIA.M864D.Manager
                     return;
                 }
 
-                if (diretion == DIRECTION.SEND)
+                if (diretion == DIRECTION.PCtoUNIT)
                 {
                     SendWriteComplete();
                 }
                 else
                 {
-                    OnFTPItemBackupComplete(sender, 1, DIRECTION.SEND);
+                    OnFTPItemBackupComplete(sender, 1, DIRECTION.PCtoUNIT);
                 }
             }
             else if (resultCode == 1)
@@ -994,11 +994,11 @@ namespace MELDARIA.M864D.Manager
         {
             try
             {
-                var info = DataDynamic.Instance.SyncDataList.FirstOrDefault(item => item.SynItem != SyncItem.BratStaticData && item.Status == CONNECTSTATUS.ABNORMAL);
+                var info = DataDynamic.Instance.SyncDataList.FirstOrDefault(item => item.SynItem != SyncItem.MainUnit && item.Status == CONNECTSTATUS.Different);
                 if (info == null)
                     return false;
 
-                if (info.Direction == DIRECTION.SEND)
+                if (info.Direction == DIRECTION.PCtoUNIT)
                 {
                     // Marks that the preset now selected on the PC must be reloaded by the next
                     // BeginSynchronizeCurrent. It is set when the numeric value of the SynItem
@@ -1044,7 +1044,7 @@ namespace MELDARIA.M864D.Manager
                 if (info == null)
                     return false;
 
-                if (info.Direction == DIRECTION.SEND)
+                if (info.Direction == DIRECTION.PCtoUNIT)
                 {
                     EditCommProc.BackupFTPItemSend(info);
                 }
@@ -1223,12 +1223,12 @@ namespace MELDARIA.M864D.Manager
 
                 // Single throws when SyncDataList holds no BratStaticData entry or more than one.
                 // The catch below then logs it and returns false.
-                DIRECTION direction = DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.BratStaticData).Direction;
-                var selectedSync = DataDynamic.Instance.SyncDataList.Where(item => item.SynItem >= SyncItem.PresetBank01 && item.SynItem <= SyncItem.PresetBank16);
-                Boolean isSyncCompleted = selectedSync.All(item => item.Status == CONNECTSTATUS.NORMAL);
-                Boolean isChanged = (DataParam.Instance.IsEditing && ((isSyncCompleted&& !isEditing) || direction == DIRECTION.SEND)) ;
+                DIRECTION direction = DataDynamic.Instance.SyncDataList.Single(item => item.SynItem == SyncItem.MainUnit).Direction;
+                var selectedSync = DataDynamic.Instance.SyncDataList.Where(item => item.SynItem >= SyncItem.Preset1 && item.SynItem <= SyncItem.Preset16);
+                Boolean isSyncCompleted = selectedSync.All(item => item.Status == CONNECTSTATUS.OK);
+                Boolean isChanged = (DataParam.Instance.IsEditing && ((isSyncCompleted&& !isEditing) || direction == DIRECTION.PCtoUNIT)) ;
                 
-                if (isChanged || direction == DIRECTION.SEND)
+                if (isChanged || direction == DIRECTION.PCtoUNIT)
                 {
                     // This must be set before LoadPreset or the direct OnLoadPresetComplete call
                     // below. The completion handler reads it to route the result here instead of
@@ -1347,22 +1347,22 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (Type)
                 {
-                    case DataStaticMaster.UNITNAME:
+                    case DataStaticMaster.UnitName:
                         BeginUploadStaticUnitName();
                         break;
-                    case DataStaticMaster.CONTROLPORTNO:
+                    case DataStaticMaster.ControlPortNo:
                         BeginUploadStaticControlPortNo();
                         break;
-                    case DataStaticMaster.PRIMARYREFERENCE:
+                    case DataStaticMaster.PrimaryReference:
                         BeginUploadStaticPrimaryReference();
                         break;
-                    case DataStaticMaster.CHANNELNAME:
+                    case DataStaticMaster.ChannelName:
                         BeginUploadStaticChannelName(Param1);
                         break;
-                    case DataStaticMaster.PRESETINFO:
+                    case DataStaticMaster.PresetInfo:
                         BeginUploadPresetInfo(Param1);
                         break;
-                    case DataStaticMaster.CONTACTCLOSURE:
+                    case DataStaticMaster.ContactClosure:
                         BeginUploadStaticContactCloure(Param1, Param2);
                         break;
                 }
@@ -1384,34 +1384,34 @@ namespace MELDARIA.M864D.Manager
             {
                 switch (Type)
                 {
-                    case DataStaticMaster.UNITNAME:
+                    case DataStaticMaster.UnitName:
                         BeginDownloadStaticUnitName();
                         break;
-                    case DataStaticMaster.CONTROLPORTNO:
+                    case DataStaticMaster.ControlPortNo:
                         BeginDownloadStaticControlPortNo();
                         break;
-                    case DataStaticMaster.PRIMARYREFERENCE:
+                    case DataStaticMaster.PrimaryReference:
                         BeginDownloadStaticPrimaryReference();
                         break;
-                    case DataStaticMaster.CHANNELNAME:
+                    case DataStaticMaster.ChannelName:
                         BeginDownloadStaticChannelName(Param1);
                         break;
-                    case DataStaticMaster.PRESETINFO:
+                    case DataStaticMaster.PresetInfo:
                         BeginDownloadStaticPresetInfo(Param1);
                         break;
-                    case DataStaticMaster.CONTACTCLOSURE:
+                    case DataStaticMaster.ContactClosure:
                         BeginDownloadStaticContactCloure(Param1, Param2);
                         break;
-                    case DataStaticMaster.SWSOURCE:
+                    case DataStaticMaster.SwitchingSourceHost:
                         BeginDownloadStaticSwitchingSourceHost();
                         break;
-                    case DataStaticMaster.FABYPASSPATTERN:
+                    case DataStaticMaster.FaderBypassPattern:
                         BeginDownloadStaticFaderBypassPattern();
                         break;
-                    case DataStaticMaster.LOCKPATTERN:
+                    case DataStaticMaster.LockPattern:
                         BeginDownloadStaticLockPattern();
                         break;
-                    case DataStaticMaster.USERSECURITY:
+                    case DataStaticMaster.UserSecurity:
                         BeginDownloadStaticUserSecurity();
                         break;
                 }

@@ -23,5 +23,16 @@ namespace M864D.Tests
             Assert.Equal(-1.0, vm.LevelUpDownViewModel.UpDownValue);
             Assert.Equal(new sbyte[] { unchecked((sbyte)0x80), unchecked((sbyte)0xFF) }, lstSent);
         }
+
+        [Fact]
+        public void MatrixBoxHasItsOwnEntityAndActiveObject()
+        {
+            // MatrixBoxViewModel / MatrixSubViewModel (SPViewModelBase) hang on the active object of
+            // the matrix data's box entity (M864DUnit), which must not fall back to the unassigned one
+            BoxEntity entBox = BoxEntity.GetBoxEntity(ChKind.Matrix, 0, BoxType.MATRIX);
+
+            Assert.Equal(ChKind.Matrix, entBox.ChKind);
+            Assert.Same(entBox, DataDynamic.Instance.GetActiveDataObj(entBox).BoxEntity);
+        }
     }
 }
