@@ -12,6 +12,10 @@ namespace MELDARIA.M864D.Data
         /// RoutedUICommand values carry a name and text for command bindings in the markup.
         /// </summary>
         public static RoutedUICommand FileClose = new RoutedUICommand("FileClose", "FileClose", typeof(M864DCommand));
+        /// <summary>
+        /// アプリケーションの終了（主画面のExitで閉じる）
+        /// </summary>
+        public static RoutedUICommand Exit = new RoutedUICommand("Exit", "Exit", typeof(M864DCommand));
 
         /// <summary>
         /// ファイルのバージョン情報表示.

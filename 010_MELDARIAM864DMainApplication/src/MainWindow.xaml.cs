@@ -7,7 +7,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.IO;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using Microsoft.Win32;
 using System.Configuration;
 
@@ -132,8 +132,8 @@ namespace MELDARIA.M864D.MainApplication
 					}
 					break;
 				case 12:
-                    EQPointDataObj dataobj = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.Master, 0, BoxType.EQ), 0);
-                    dataobj.FilterKind = FILTERKIND.NO;
+                    EQPointDataObj dataobj = new EQPointDataObj(BoxEntity.GetBoxEntity(ChKind.Matrix, 0, BoxType.PEQ), 0);
+                    dataobj.FilterKind = FILTERKIND.Thru;
                     Content = new EQCtrl.QPopupMenuViewModel(dataobj);
 					break;
 				case 13:
@@ -153,7 +153,7 @@ namespace MELDARIA.M864D.MainApplication
 		            ISettingViewModel vmodel20 = new MaintenanceSettingViewModel();
 					if (vmodel20 != null)
 					{
-		        		ViewWindow dlg = new ViewWindow(new ManagedViewWindowViewModel(ManagedViewKind.MaintenanceDlgView, vmodel20));
+		        		ViewWindow dlg = new ViewWindow(new ManagedViewWindowViewModel(ManagedViewKind.MaintenanceWindow, vmodel20));
 						if (dlg != null)
 						{
 							dlg.Show();
@@ -233,7 +233,7 @@ namespace MELDARIA.M864D.MainApplication
                 // Closing can be vetoed twice: by the user cancelling the edit query, or by the
                 // document refusing to close. The settings are saved only after the document has
                 // closed.
-                if (doc.QueryEditEnd() == EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() == EditEndResult.Cancel)
                 {
                     e.Cancel = true;
                     return;
@@ -531,11 +531,11 @@ namespace MELDARIA.M864D.MainApplication
                 lDlg.ShowDialog();
                 if ((lDlg.DialogResult == true))
                 {
-                    DataDynamic.UserLogonLevel = ProtectionLevel.Master;
+                    DataDynamic.UserLogonLevel = ProtectionLevel.High;
                 }
                 else
                 {
-                    DataDynamic.UserLogonLevel = ProtectionLevel.User;
+                    DataDynamic.UserLogonLevel = ProtectionLevel.Low;
                 }
 
                 DataStatic.NotifySecuritySettingChanged();
@@ -565,7 +565,7 @@ namespace MELDARIA.M864D.MainApplication
             using (new ChangeCursor(Cursors.Wait))
             {
                 // 編集中の場合
-                if (doc.QueryEditEnd() == EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() == EditEndResult.Cancel)
                     return;
 
                 // EncoderCtrl 参照未解消の場合は編集中ウィンドウが開いている想定で、クローズはフォームのCloseEvent側で行われる
@@ -647,7 +647,7 @@ namespace MELDARIA.M864D.MainApplication
             try
             {
                 M864DDocument doc = M864DDocument.GetDocument();
-                if (doc.QueryEditEnd() != EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() != EditEndResult.Cancel)
                 {
                     if (doc.CanClose())
                     {
@@ -666,7 +666,7 @@ namespace MELDARIA.M864D.MainApplication
                         using (new ChangeCursor(Cursors.Wait))
                         {
                             // ユニットの新規作成
-                            doc.CreateUnit(UnitCreatePurpose.BindNew);
+                            doc.CreateUnit(UnitCreatePurpose.New);
                         }
 
                         // The one-shot timer is started to finish the view setup after creation.
@@ -715,7 +715,7 @@ namespace MELDARIA.M864D.MainApplication
             {
                 M864DDocument doc = M864DDocument.GetDocument();
 
-                if (doc.QueryEditEnd() != EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() != EditEndResult.Cancel)
                 {
                     string filePath = doc.FileOpenWithDialog();
 					if ((filePath != null))
@@ -835,7 +835,7 @@ namespace MELDARIA.M864D.MainApplication
                 M864DDocument doc = M864DDocument.GetDocument();
 
                 // 編集中の場合
-                if (doc.QueryEditEnd() == EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() == EditEndResult.Cancel)
                     return;
 
                 // EncoderCtrl 参照未解消の場合は編集中ウィンドウが開いている想定で、クローズはフォームのCloseEvent側で行われる
@@ -897,7 +897,7 @@ namespace MELDARIA.M864D.MainApplication
                 M864DDocument doc = M864DDocument.GetDocument();
 
                 // 編集中の場合
-                if (doc.QueryEditEnd() == EditEndResult.UserCancel)
+                if (doc.QueryEditEnd() == EditEndResult.Cancel)
                     return;
 
                 // EncoderCtrl 参照未解消の場合は編集中ウィンドウが開いている想定で、クローズはフォームのCloseEvent側で行われる
@@ -1057,7 +1057,7 @@ namespace MELDARIA.M864D.MainApplication
                 if (copyPasteBox != null)
                 {
                     // マトリックスの場合はグループごとにクリアをかける
-                    if (boxEnt.BoxType == BoxType.Matrix && boxEnt.ChKind != ChKind.Group)
+                    if (boxEnt.BoxType == BoxType.MATRIX && boxEnt.ChKind != ChKind.Matrix)
                     {
                         MatrixDataObj dataobj = copyPasteBox as MatrixDataObj;
                         if (dataobj != null)
@@ -1168,15 +1168,15 @@ namespace MELDARIA.M864D.MainApplication
                     {
                         // A Master logon may set any level on any box, including lowering a
                         // Master-protected box.
-                        case ProtectionLevel.Master:    // マスターレべーは常にどのセキュリティレベルでも変更できる
+                        case ProtectionLevel.High:    // マスターレべーは常にどのセキュリティレベルでも変更できる
                             return true;
 
-                        case ProtectionLevel.User:      // ユーザーレベルはUser, Normalの選択権をもつ
+                        case ProtectionLevel.Low:      // ユーザーレベルはUser, Normalの選択権をもつ
                             // A User-level logon may only pick a level below Master, and only on a
                             // box whose current level is also below Master. A box already at
                             // Master stays locked to this user, even when the user picks User or
                             // Normal.
-                            bool enableUser = ((int)nParameter < (int)ProtectionLevel.Master) && ((int)dataobj.ProtectionLevel < (int)ProtectionLevel.Master);
+                            bool enableUser = ((int)nParameter < (int)ProtectionLevel.High) && ((int)dataobj.ProtectionLevel < (int)ProtectionLevel.High);
                             if (enableUser)
                             {
                                 return true;
@@ -1194,9 +1194,9 @@ namespace MELDARIA.M864D.MainApplication
         private bool IsEnableCopyPasteBox(BoxEntity entBox)
         {
             // マトリックスのマスターチャンネルはコピペ不可   2012.4.25
-            if (entBox.BoxType == BoxType.Matrix)
+            if (entBox.BoxType == BoxType.MATRIX)
             {
-                if (entBox.ChKind == ChKind.Group)
+                if (entBox.ChKind == ChKind.Matrix)
                     return true;
                 else
                     return false;
@@ -1261,17 +1261,17 @@ namespace MELDARIA.M864D.MainApplication
 			try
 			{
 				M864DDocument doc = M864DDocument.GetDocument();
-				// Disconnect and Unknown start the pending disconnect without waiting for the edit
-				// to finish. Resume disconnects at once. Any other result, for example a user
-				// cancel, leaves the connection as it is.
+				// Store and Trash (the edit is being stored or discarded on the unit) start the
+				// pending disconnect without waiting for the edit to finish. Nocare disconnects at
+				// once. Any other result, for example a user cancel, leaves the connection as it is.
 				switch (doc.QueryEditEnd())
 				{
-				    case EditEndResult.Disconnect:
-				    case EditEndResult.Unknown:
+				    case EditEndResult.Store:
+				    case EditEndResult.Trash:
 						// 編集終了を待たずに切断処理に入る
 						doc.PrepareToPendingEndConnect(EndConnectAsync, false);
 						break;
-					case EditEndResult.Resume:
+					case EditEndResult.Nocare:
                         // The document ends the connection before the ports close, in the same
                         // order as in EndConnectAsync.
                         doc.EndConnect();
@@ -1461,6 +1461,16 @@ namespace MELDARIA.M864D.MainApplication
         /// <summary>PresetPanel Open/Close Command Event handler.</summary>
         private void cmdBindPresetPanelOpenClose_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            try
+            {
+                // ユニット状態表示のプリセットパネル（ポップアップ）を開閉する
+                var memoryViewModel = M864DDirector.Instance.MainWndViewModel.UnitStatusViewContent.MemoryViewModel;
+                memoryViewModel.IsPopupOpen = !memoryViewModel.IsPopupOpen;
+            }
+            catch (Exception ex)
+            {
+                LoggingHelper.ErrorLog(ex);
+            }
         }
 
         /// <summary>PresetPanel Open/Close Command CanExecute event handler.</summary>
@@ -1591,7 +1601,7 @@ namespace MELDARIA.M864D.MainApplication
 
                 // 管理者以上の設定が存在し、現在のを超過している場合は管理者以上はメモリ上書き不可　2012.7.18
                 if (DataStatic.Instance.IsUserLevelOn() &&
-                    ((int)DataStatic.Instance.GetSecurityLevel(SecurityTarget.MemoryStore)) > (int)DataDynamic.UserLogonLevel)
+                    ((int)DataStatic.Instance.GetSecurityLevel(SecurityTarget.Store)) > (int)DataDynamic.UserLogonLevel)
                 {
                     bCanExecute = false;
                 }
@@ -1649,7 +1659,7 @@ namespace MELDARIA.M864D.MainApplication
         {
             try
             {
-                Unit unit = M864DDocument.GetDocument().Unit;
+                M864DUnit unit = M864DDocument.GetDocument().Unit;
 
                 if (unit != null)
                 {
@@ -1697,7 +1707,7 @@ namespace MELDARIA.M864D.MainApplication
 
                 ssDlg.Grouping = DataStatic.Instance.GetSecurityLevel(SecurityTarget.Grouping);
 
-                ssDlg.MemoryStore = DataStatic.Instance.GetSecurityLevel(SecurityTarget.MemoryStore);
+                ssDlg.MemoryStore = DataStatic.Instance.GetSecurityLevel(SecurityTarget.Store);
 
                 // ボックのデータがパラメータで表現されるため
                 ssDlg.Config = DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config);
@@ -1725,7 +1735,7 @@ namespace MELDARIA.M864D.MainApplication
                         SecurityTarget.Grouping, ssDlg.Grouping);
 
                     DataStatic.Instance.SetSecurityLevel(
-                        SecurityTarget.MemoryStore, ssDlg.MemoryStore);
+                        SecurityTarget.Store, ssDlg.MemoryStore);
 
                     DataStatic.Instance.SetSecurityLevel(
                         SecurityTarget.Config, ssDlg.Config);
@@ -1778,7 +1788,7 @@ namespace MELDARIA.M864D.MainApplication
                 if (_MaintenanceWindow == null)
                 {
                     ISettingViewModel vModel = CreateSettingViewModel(nMenuKind);
-                    _MaintenanceWindow = new ViewWindow(new ManagedViewWindowViewModel(ManagedViewKind.MaintenanceDlgView, vModel));
+                    _MaintenanceWindow = new ViewWindow(new ManagedViewWindowViewModel(ManagedViewKind.MaintenanceWindow, vModel));
                     _MaintenanceWindow.Closed += new EventHandler(MaintenanceWindow_Closed);
                 }
                 _MaintenanceWindow.Show();
@@ -1799,43 +1809,43 @@ namespace MELDARIA.M864D.MainApplication
 
         private ISettingViewModel CreateSettingViewModel(MenuKind nMenuKind)
         {
-            if (nMenuKind == MenuKind.FaderDlg)
+            if (nMenuKind == MenuKind.FaderSetting)
             {
                 return new FaderSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.ContactNormalDlg)
+            else if (nMenuKind == MenuKind.ContactInputSetting)
             {
                 return new ContactSettingViewModel(false);
             }
-            else if (nMenuKind == MenuKind.ContactTimerDlg)
+            else if (nMenuKind == MenuKind.ContactOutputSetting)
             {
                 return new ContactSettingViewModel(true);
             }
-            else if (nMenuKind == MenuKind.ZMDlg)
+            else if (nMenuKind == MenuKind.ZMSetting)
             {
                 return new ZMSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.PortCommDlg)
+            else if (nMenuKind == MenuKind.PortSetting)
             {
                 return new PortSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.ExternalCommand)
+            else if (nMenuKind == MenuKind.ExtCmdSetting)
             {
                 return new ExternalCommandSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.UnitNameDlg)
+            else if (nMenuKind == MenuKind.UnitNameSetting)
             {
                 return new UnitNameSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.LockConfigDlg)
+            else if (nMenuKind == MenuKind.LockSetting)
             {
                 return new LockConfigViewModel();
             }
-            else if (nMenuKind == MenuKind.PresetSettingDlg)
+            else if (nMenuKind == MenuKind.PresetSetting)
             {
                 return new PresetSettingViewModel();
             }
-            else if (nMenuKind == MenuKind.ChangeSafeDlg)
+            else if (nMenuKind == MenuKind.ChangeSafeSetting)
             {
                 return new ChangeSafeSettingViewModel();
             }

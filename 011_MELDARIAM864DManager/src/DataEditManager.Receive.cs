@@ -90,6 +90,14 @@ namespace MELDARIA.M864D.Manager
                 case DataEditCommand.QueryPCConnection:
                     if (_SeqType == SEQUENCETYPE.CHECKCONNECT)
                     {
+                        // 接続確認ではユニットのバージョンも取得する（バージョン確認で読む）
+                        _requestCmdQueue.Enqueue(new EditRequestData(DataEditCommand.QueryVersionNo));
+                    }
+                    break;
+                case DataEditCommand.QueryVersionNo:
+                    DataDynamic.VersionData.SetVersion(lstData);
+                    if (_SeqType == SEQUENCETYPE.CHECKCONNECT)
+                    {
                         EndSequence();
                         _parent.OnCheckConnectionComplete(this, Constant.RESULT_SUCCESS);
                     }

@@ -18,7 +18,7 @@ using MELDARIA.WPFHelper;
 using MELDARIA.WPFHelper.Properties;
 using MELDARIA.M864D.Network.Properties;
 using MELDARIA.M864D.Network.ViewModels;
-using MELDARIA.M864DManager;
+using MELDARIA.M864D.Manager;
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper.Models;
 using MELDARIA.M864D.Network.Common;

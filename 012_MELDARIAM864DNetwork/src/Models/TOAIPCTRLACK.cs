@@ -15,7 +15,7 @@ using Livet.Messaging.Windows;
 using MELDARIA.WPFHelper;
 using MELDARIA.M864D.Network.Properties;
 using MELDARIA.M864D.Network.ViewModels;
-using MELDARIA.M864DManager;
+using MELDARIA.M864D.Manager;
 using MELDARIA.MVVMHelper;
 using MELDARIA.WPFHelper.Models;
 

@@ -13,7 +13,9 @@ using MELDARIA.M864D.Manager;
 using MELDARIA.M864D.Network.Models;
 using MELDARIA.M864D.Network.Views;
 using MELDARIA.M864D.Network.Common;
+using MELDARIA.WPFHelper.Models;
 using Res = MELDARIA.M864D.Network.Properties.Resources;
+using IPSettingDlg = MELDARIA.M864D.Network.Views.IPSettingDlg;
 
 namespace MELDARIA.M864D.Network.ViewModels
 {
@@ -392,25 +394,25 @@ namespace MELDARIA.M864D.Network.ViewModels
 				{
 					switch (e.DataTransferState.WaitMode)
 					{
-						case WAITMODE.WM_WRITE:
-						case WAITMODE.WM_VERIFY:
-						case WAITMODE.WM_FILECOPY:
-						case WAITMODE.WM_LASTACK:
+						case WAITMODE.NotifySendData:
+						case WAITMODE.QueryCheckStatus:
+						case WAITMODE.CompleteCheckStatus:
+						case WAITMODE.QueryWriteStatus:
 							// Only the transfer phases carry a percentage, and only when a
 							// progress helper is present. Other modes leave the status unchanged.
 							if (e.DataTransferState.ProgressHelper != null)
 								ti.StatusString = String.Format("{0}%", e.DataTransferState.ProgressHelper.Percentage);
 							break;
-						case WAITMODE.WM_SENDHEADER:
+						case WAITMODE.QueryUpdateMode:
 							ti.StatusString = Res.VER_MES_NOTIFYSENDDATA;
 							break;
-						case WAITMODE.WM_LASTPROC:
+						case WAITMODE.WriteToFlash:
 							ti.StatusString = Res.VER_MES_LASTPROCESS;
 							break;
-						case WAITMODE.WM_END:
+						case WAITMODE.Reboot:
 							ti.StatusString = Res.VER_MES_RESTARTING;
 							break;
-						case WAITMODE.WM_FINALIZE:
+						case WAITMODE.Done:
 							ti.StatusString = Res.VER_MES_COMPLETED;
 							break;
 					}
@@ -446,34 +448,34 @@ namespace MELDARIA.M864D.Network.ViewModels
 				string err = null;
 				switch (e.DataTransferState.ErrorCode)
 				{
-					case ERRORCODE.EC_BADREPLY:
+					case ERRORCODE.BADREPLY:
 						err = Res.BADREPLY;
 						break;
-					case ERRORCODE.EC_CHECKERROR:
+					case ERRORCODE.CHECKERROR:
 						err = Res.CHECKERROR;
 						break;
-					case ERRORCODE.EC_CONNECTERROR:
+					case ERRORCODE.CONNECTERROR:
 						err = Res.CONNECTERROR;
 						break;
-					case ERRORCODE.EC_CONNECTRESET:
+					case ERRORCODE.CONNECTRESET:
 						err = Res.CONNECTRESET;
 						break;
-					case ERRORCODE.EC_FTPERROR:
+					case ERRORCODE.FTPERROR:
 						err = Res.FTPERROR;
 						break;
-					case ERRORCODE.EC_FIREWALLERROR:
+					case ERRORCODE.FIREWALLERROR:
 						err = Res.FIREWALLERROR;
 						break;
-					case ERRORCODE.EC_NOREPLY:
+					case ERRORCODE.NOREPLY:
 						err = Res.NOREPLY;
 						break;
-					// Both failures on the unit's original file map to one reboot-error text.
+					// Both failures after the write (restart and reconfirm) map to one reboot-error text.
 					// Codes not listed show no message box.
-					case ERRORCODE.EC_ORIGINALCOPYERROR:
-					case ERRORCODE.EC_ORIGINALDELETEERROR:
+					case ERRORCODE.REBOOTERROR:
+					case ERRORCODE.RECONFIRMERROR:
 						err = Res.REBOOTERROR;
 						break;
-					case ERRORCODE.EC_WRITEERROR:
+					case ERRORCODE.WRITEERROR:
 						err = Res.WRITEERROR;
 						break;
 				}

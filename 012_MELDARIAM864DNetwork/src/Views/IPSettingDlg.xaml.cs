@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Livet;
+using Livet.Messaging.Windows;
 using MELDARIA.WPFHelper;
 using MELDARIA.WPFHelper.Models;
 using MELDARIA.WPFHelper.Properties;
@@ -29,6 +30,22 @@ namespace MELDARIA.M864D.Network.Views
             this.Owner = Application.Current.MainWindow;
             // ダイアログを表示する画面の中心
             this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+
+            // ビューモデルの"Close"（OK確定）でダイアログを閉じる
+            this.DataContextChanged += (sender, e) =>
+            {
+                ViewModel viewModel = e.NewValue as ViewModel;
+                if (viewModel != null)
+                {
+                    viewModel.Messenger.Raised += (s, a) =>
+                    {
+                        if (a.Message is WindowActionMessage && this.IsVisible)
+                        {
+                            this.DialogResult = true;
+                        }
+                    };
+                }
+            };
         }
     }
 }
