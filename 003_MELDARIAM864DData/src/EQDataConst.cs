@@ -5,8 +5,9 @@ namespace MELDARIA.M864D.Data
     /// </summary>
     public static class EQDataConst
     {
-        /// <summary>ゲインの刻み[dB] (tbEQGain と同じ 0.5dB 刻み)</summary>
+        /// <summary>ゲインの刻み[dB] (tbEQGain と同じ 0.5dB 刻み、微調整は 0.1dB)</summary>
         private const double GAIN_INCREMENTS = 0.5;
+        private const double GAIN_INCREMENTS_FINE = 0.1;
 
         /// <summary>周波数の最小値</summary>
         public static double GetMinFreq(int nFilterType)
@@ -35,7 +36,7 @@ namespace MELDARIA.M864D.Data
         /// <summary>ゲインの刻み</summary>
         public static double GetGainIncrements(FILTERKIND nFilterKind, BOXNO nBoxNo)
         {
-            return GAIN_INCREMENTS;
+            return M864DAppSettings.GetInstance().IsFineGain ? GAIN_INCREMENTS_FINE : GAIN_INCREMENTS;
         }
 
         /// <summary>QIndexの最小値</summary>
@@ -99,11 +100,11 @@ namespace MELDARIA.M864D.Data
         }
 
         /// <summary>
-        /// 周波数を細かい刻み (3桁) で扱うか。トーンは周波数テーブル刻み、他は細かい刻み。
+        /// 周波数を細かい刻み (3桁) で扱うか。EQオプションの微調整設定に従い、無しは周波数テーブル刻み。
         /// </summary>
         public static bool IsFreqIncrementsFine(BOXNO nBoxNo)
         {
-            return nBoxNo != BOXNO.BT_TONE;
+            return M864DAppSettings.GetInstance().IsFineFreq;
         }
     }
 }

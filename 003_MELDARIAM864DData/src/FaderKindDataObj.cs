@@ -27,6 +27,9 @@ namespace MELDARIA.M864D.Data
             {
                 FaderKind = nFaderKind;
                 InitializeParamData();
+                // EXT音量の有効/無効は接続状態で変わるので通知する
+                if (nFaderKind == FaderKind.EXT_VOL)
+                    DataDynamic.Instance.NotifyUnitConnectStatusChanged += (sender, e) => OnNotifyPropertyChanged("IsValid");
             }
             catch (Exception ex)
             {

@@ -116,12 +116,11 @@ namespace MELDARIA.M864D.Data
 
             if (BitConverter.IsLittleEndian)
             {
-                // Reverses the caller's array in place. ToUInt32 needs at least 4 bytes, so the
-                // unit's data is read as a 4-byte big-endian value, unlike the 2 bytes sent.
+                // Reverses the caller's array in place; the unit's 2 bytes are big-endian, as sent.
                 Array.Reverse(aryReceiveData);
             }
 
-            var unPortNo = BitConverter.ToUInt32(aryReceiveData, 0);
+            var unPortNo = BitConverter.ToUInt16(aryReceiveData, 0);
 
             SetData(unPortNo, false);
         }

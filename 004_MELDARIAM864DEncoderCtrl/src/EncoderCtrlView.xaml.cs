@@ -98,6 +98,10 @@ namespace MELDARIA.M864D.EncoderCtrl
                 binding2.NotifyOnTargetUpdated = true;
                 binding2.Source = this.DataContext;
                 BindingOperations.SetBinding(this, EncoderCtrlView.IsOnProperty, binding2);
+                if (this.DataContext is EncoderCtrlViewModel)
+                {
+                    (this.DataContext as EncoderCtrlViewModel).RequestUnload += EncoderCtrlView_RequestUnload;
+                }
 
                 //ViewModelからの要求メッセージを登録
                 Messenger.Instance.Register<CaptureTouchMessage>(this, (msg) => DoCaptureTouch(msg));

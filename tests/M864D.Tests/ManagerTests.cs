@@ -159,5 +159,14 @@ namespace M864D.Tests
             Assert.Equal(StaticKindENUM.PrimaryReference, Assert.Single(lstKinds));
             Assert.Equal(new byte[] { 2 }, DataStatic.UnitBaseData.GetUNITBASE(UNITBASE.PRIMARY_REFERENCE).Single());
         }
+
+        [Fact]
+        public void ControlPortReplyOfTwoBytesIsApplied()
+        {
+            // the unit answers the port number in 2 big-endian bytes, as the PC sends it
+            Receive(TcpNetworkManager.GetInstance().EditCommProc, Frame((byte)DataEditCommand.QueryControlPortNo, new byte[] { 0x1F, 0x90 }));
+
+            Assert.Equal(8080, DataStatic.Instance.GetPortDataObj().PortNo);
+        }
     }
 }

@@ -562,7 +562,11 @@ namespace MELDARIA.M864D.Network.ViewModels
 		{
 			try
 			{
-				this.EndBackup(e.DataEditState);
+				// A restore ends on the same events as a backup; its items went from the PC to the unit.
+				if (e.DataEditState.BackupData.SyncDataList.Any(item => item.Direction == DIRECTION.PCtoUNIT))
+					this.EndSendBackup(e.DataEditState);
+				else
+					this.EndBackup(e.DataEditState);
 			}
 			catch (Exception err)
 			{
@@ -955,7 +959,13 @@ namespace MELDARIA.M864D.Network.ViewModels
 					return;
 
 				IPAddress ipaTarget = this.SelectedBadVersion.HostAddress;
-				DoFirmwareUpdate(ipaTarget);
+				// Before the update the unit's data may be backed up; BeginFinalize then offers it back.
+				ConfirmBackupDlg dlgConfirm = new ConfirmBackupDlg();
+				dlgConfirm.ShowDialog();
+				if (dlgConfirm.ResultAction == ConfirmBackupDlg.ResultActionType.Backup)
+					DoBackup(this.SelectedBadVersion);
+				else if (dlgConfirm.ResultAction == ConfirmBackupDlg.ResultActionType.Update)
+					DoFirmwareUpdate(ipaTarget);
 			}
 			catch (Exception err)
 			{
