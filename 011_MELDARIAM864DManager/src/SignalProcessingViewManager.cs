@@ -664,6 +664,11 @@ namespace MELDARIA.M864D.Manager
                 {
                     SubViewManager.ChangeContents(e.ActiveBox);
                 }
+                // The contents view follows every selected box except meters.
+                if (e.ActiveBox != null && e.ActiveBox.IsMeter == false)
+                {
+                    ContentsViewManager.ChangeContents(e.ActiveBox);
+                }
             }
             catch (Exception ex)
             {
