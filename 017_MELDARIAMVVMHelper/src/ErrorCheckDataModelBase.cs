@@ -1,70 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Text;
 
 namespace MELDARIA.MVVMHelper
 {
     /// <summary>
     /// 錯誤檢查付き資料模型基底物件
+    /// (資料模型に錯誤を設定・參照する呼び出し元は無く、錯誤は檢視模型側 ErrorCheckDataViewModelBase で持つ)
     /// </summary>
     [Serializable]
-    public abstract class ErrorCheckDataModelBase : DataModelBase, IDataErrorInfo
+    public abstract class ErrorCheckDataModelBase : DataModelBase
     {
-        /// <summary>
-        /// 屬性名ごとの錯誤訊息
-        /// </summary>
-        private Dictionary<string, string> _errors = new Dictionary<string, string>();
-
-        /// <summary>
-        /// 全錯誤訊息
-        /// </summary>
-        public string Error
-        {
-            get
-            {
-                StringBuilder stb = new StringBuilder();
-                foreach (string strMessage in _errors.Values)
-                {
-                    stb.AppendLine(strMessage);
-                }
-                return stb.ToString();
-            }
-        }
-
-        /// <summary>
-        /// 指定屬性の錯誤訊息
-        /// </summary>
-        public string this[string columnName]
-        {
-            get
-            {
-                string strError = null;
-                _errors.TryGetValue(columnName, out strError);
-                return strError;
-            }
-        }
-
-        /// <summary>
-        /// 錯誤有無
-        /// </summary>
-        public bool HasError
-        {
-            get { return _errors.Count != 0; }
-        }
-
-        protected void SetError(string propertyName, string errorMessage)
-        {
-            _errors[propertyName] = errorMessage;
-            OnNotifyPropertyChanged("HasError");
-        }
-
-        protected void ClearError(string propertyName)
-        {
-            if (_errors.Remove(propertyName))
-            {
-                OnNotifyPropertyChanged("HasError");
-            }
-        }
     }
 }

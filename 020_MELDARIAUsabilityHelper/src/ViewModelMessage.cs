@@ -7,12 +7,11 @@ namespace MELDARIA.UsabilityHelper
     /// </summary>
     public class ViewModelMessage
     {
+        /// <summary>
+        /// 送信元は Messenger.Send に渡すので、ここでは保持しない
+        /// </summary>
         public ViewModelMessage(object sender)
         {
-            this.Sender = sender;
         }
-
-        /// <summary>送信元(ビューモデル)</summary>
-        public object Sender { get; private set; }
     }
 }

@@ -8,12 +8,11 @@ namespace Livet
     /// </summary>
     public abstract class ViewModel : NotificationObject
     {
-        private InteractionMessenger _messenger = new InteractionMessenger();
+        private readonly InteractionMessenger _messenger = new InteractionMessenger();
 
         public InteractionMessenger Messenger
         {
             get { return _messenger; }
-            set { _messenger = value; }
         }
     }
 }

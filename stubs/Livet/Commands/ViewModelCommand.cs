@@ -1,5 +1,4 @@
 // Small stand-in for the Livet MVVM library with only the members that this program calls.
-// Nothing calls this type yet: it gives the namespace Livet.Commands that part 012 imports.
 using System;
 using System.Windows;
 using System.Windows.Input;
