@@ -142,6 +142,9 @@ namespace MELDARIA.M864D.Data
                 point.NotifyAddCoef += (sender, e) => AddCoef((EQPointDataObj)sender);
                 point.IsActiveChanged += (sender, e) =>
                 {
+                    // 選んだポイントだけをアクティブにする
+                    foreach (EQPointDataObj other in _lstEQPoint)
+                        if (other != sender) other.IsActive = false;
                     if (NotifyActiveEQPointChanged != null)
                         NotifyActiveEQPointChanged(this, new NotifyActiveEQPointChangedEventArgs((EQPointDataObj)sender));
                 };
