@@ -22,6 +22,18 @@ namespace MELDARIA.M864D.EQCtrl
             this.QueryCursor += new QueryCursorEventHandler(this.QueryCursorEventHandler);
 
             _IEManager = new InputEventManager(this.LayoutRoot);
+
+            // ポイントのドラッグ: 押下 / 移動 / 離す を OpeCommand へ
+            this.LayoutRoot.MouseLeftButtonDown += (s, e) => Operate(e, MELDARIA.UsabilityHelper.OperationKind.Begin);
+            this.LayoutRoot.MouseMove += (s, e) => Operate(e, MELDARIA.UsabilityHelper.OperationKind.Now);
+            this.LayoutRoot.MouseLeftButtonUp += (s, e) => Operate(e, MELDARIA.UsabilityHelper.OperationKind.End);
+        }
+
+        private void Operate(InputEventArgs e, MELDARIA.UsabilityHelper.OperationKind kind)
+        {
+            EQPointViewModel vm = this.DataContext as EQPointViewModel;
+            if (vm != null)
+                vm.OpeCommand.Execute(new InputEventOperationCommandParam(e, kind, this));
         }
 
 

@@ -332,7 +332,7 @@ namespace MELDARIA.M864D.EQCtrl
                 {
                     // Stores the grid's position relative to the main window, which the MainWindow
                     // coordinate methods depend on.
-                    Point ptTranslated = grid.TranslatePoint(new Point(0, 0), Application.Current.MainWindow);
+                    Point ptTranslated = Application.Current.MainWindow.PointFromScreen(grid.PointToScreen(new Point(0, 0)));
                     Rect rectGraph = new Rect(ptTranslated, new Size(grid.ActualWidth, grid.ActualHeight));
                     _viewModel.SetGraphRect(rectGraph);
                 }
