@@ -85,6 +85,14 @@ namespace MELDARIA.M864D.Data
             }
         }
 
+        /// <summary>
+        /// 転送データのオフセット（送信・問い合わせとも 0。MATRIX モノと同じ）
+        /// </summary>
+        public override int OffSet
+        {
+            get { return 0; }
+        }
+
         #endregion
 
         #region バインド用プロパティ
