@@ -297,7 +297,7 @@ namespace MELDARIA.M864D.Data
         public override void CreateSendEditData(BinaryWriter bw)
         {
             // ボックスタイプ
-            bw.BaseStream.WriteByte((Byte)(ChKind)ChKind.RecOutput);
+            bw.BaseStream.WriteByte((Byte)ChArea);
 
             // チャンネル番号
             bw.Write(Convert.ToByte(ChNo));
@@ -334,7 +334,7 @@ namespace MELDARIA.M864D.Data
         public override void CreateQueryEditData(BinaryWriter bw)
         {
             // ボックスタイプ
-            bw.BaseStream.WriteByte((Byte)(ChKind)ChKind.RecOutput);
+            bw.BaseStream.WriteByte((Byte)ChArea);
 
             // チャンネル番号
             bw.Write(Convert.ToByte(ChNo));
