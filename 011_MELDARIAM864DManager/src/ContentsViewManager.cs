@@ -108,6 +108,11 @@ namespace MELDARIA.M864D.Manager
 			var contentsWindow = this.ContentsWindow;
 			NotifyContentsChanged();
 		}
+
+		public void CloseWindow()
+		{
+			if (_ContentsWindow != null) { _ContentsWindow.Close(); }
+		}
 		#endregion public
 
 		#region private

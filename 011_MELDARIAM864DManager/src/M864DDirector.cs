@@ -98,19 +98,18 @@ namespace MELDARIA.M864D.Manager
             if (_assSPVView != null)
             {
                 _assSPVView.SubViewManager.NotifySubViewModelChangedEvent -= SubViewManager_NotifySubViewModelChangedEvent;
+                _assSPVView.Detach();
             }
 
             _assSPVView = new SPVViewAssistant(M864DDocument.GetDocument().Unit);
             _assSPVView.SubViewManager.NotifySubViewModelChangedEvent += SubViewManager_NotifySubViewModelChangedEvent;
 
-            // Built only once and tied to the first SPV assistant. Later calls replace _assSPVView
-            // without rebinding this assistant.
+            // Built once; its flow, operation and level views follow the current SPV assistant.
             if (_assMainView == null)
             {
                 _assMainView = new MainViewAssistant();
-                _assMainView.SetUpMainViewAssistant(_assSPVView);
-
             }
+            _assMainView.SetUpMainViewAssistant(_assSPVView);
         }
 
     }

@@ -648,6 +648,15 @@ namespace MELDARIA.M864D.Manager
             return null;
         }
 
+        /// <summary>
+        /// 次のドキュメントに替わるとき、ターゲットボックスの通知を外し、コンテンツウィンドウを閉じる。
+        /// </summary>
+        public void Detach()
+        {
+            TargetBoxManager.Instance.NotifyTargetBoxChangedEvent -= TargetBoxManager_NotifyTargetBoxChangedEvent;
+            ContentsViewManager.CloseWindow();
+        }
+
         #endregion メソッド
 
         #region イベントハンドラ
