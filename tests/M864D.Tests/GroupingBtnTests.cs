@@ -9,7 +9,7 @@ namespace M864D.Tests
     // The fader's grouping button (021's GroupingBtnViewModel, as FaderKindViewModel.GrBtnViewModel
     // builds it). FaderKindDataObj and GroupingManager (which copies the gain between the members)
     // do not load under Mono, so the button works here on a plain IGroupingData.
-    public class GroupingBtnFaderW16aTests
+    public class GroupingBtnTests
     {
         private class GroupingData : DataModelBase, IGroupingData
         {
