@@ -1082,6 +1082,11 @@ namespace MELDARIA.M864D.Data
             if (null != arcStatusObj)
             {
                 arcStatusObj.ApplyStatusData(aryData);
+                // 計測完了の応答でユニットのARC実行を通知する
+                if (arcStatusObj.Status == ARC_STATUS.Complete && null != NotifyUnitARCExecuted)
+                {
+                    NotifyUnitARCExecuted(this, new NotifyUnitARCExecutedEventArgs(nCHNO));
+                }
             }
         }
 

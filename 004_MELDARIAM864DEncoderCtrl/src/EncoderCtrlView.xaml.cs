@@ -238,6 +238,18 @@ namespace MELDARIA.M864D.EncoderCtrl
         }
 
         /// <summary>
+        /// マウスの押下/移動/解放を操作コマンド(Begin/Now/End、メインウィンドウ基準の位置)にして渡す
+        /// </summary>
+        private void EncoderCtrlView_Mouse(object sender, MouseEventArgs e)
+        {
+            EncoderCtrlViewModel vm = this.DataContext as EncoderCtrlViewModel;
+            if (vm == null) return;
+            MouseButtonEventArgs be = e as MouseButtonEventArgs;
+            OperationKind kind = (be == null) ? OperationKind.Now : (be.ButtonState == MouseButtonState.Pressed ? OperationKind.Begin : OperationKind.End);
+            vm.OpeCommand.Execute(new OperationCommandParam(e, kind, InputDeviceHelper.GetDevicePointRelativeToMainWindow(e)));
+        }
+
+        /// <summary>
         /// 親のレイアウトを取得
         /// </summary>
         /// <param name="msg"></param>
