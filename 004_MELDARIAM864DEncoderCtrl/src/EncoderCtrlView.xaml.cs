@@ -272,7 +272,8 @@ namespace MELDARIA.M864D.EncoderCtrl
             // top-left corner.
             Point ptCenter = new Point(m_InnerCircle.ActualWidth / 2, m_InnerCircle.ActualHeight / 2);
 
-            msg.actResult(m_InnerCircle.TranslatePoint(ptCenter, Application.Current.MainWindow));
+            // Mapped through the screen, so it also works when the view sits in another window.
+            msg.actResult(Application.Current.MainWindow.PointFromScreen(m_InnerCircle.PointToScreen(ptCenter)));
         }
         #endregion //Methods
 

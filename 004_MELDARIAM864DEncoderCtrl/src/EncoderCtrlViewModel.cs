@@ -216,7 +216,7 @@ namespace MELDARIA.M864D.EncoderCtrl
 
                 Messenger.Instance.Send<GetCenterPointMessage>(this, new GetCenterPointMessage(this, actPoint));
 
-                return Application.Current.MainWindow.TranslatePoint(ptCenter, elementLayoutRoot);
+                return elementLayoutRoot.PointFromScreen(Application.Current.MainWindow.PointToScreen(ptCenter));
             }
         }
         #region Device Point
@@ -236,7 +236,7 @@ namespace MELDARIA.M864D.EncoderCtrl
 
                 // Same main-window to m_LayoutRoot mapping as CenterPoint, so the guide line and
                 // pointer share one coordinate space.
-                return Application.Current.MainWindow.TranslatePoint(this._OriginalDevicePoint, elementLayoutRoot);
+                return elementLayoutRoot.PointFromScreen(Application.Current.MainWindow.PointToScreen(this._OriginalDevicePoint));
             }
         }
 
