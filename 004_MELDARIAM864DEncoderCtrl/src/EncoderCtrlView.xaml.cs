@@ -238,6 +238,18 @@ namespace MELDARIA.M864D.EncoderCtrl
         }
 
         /// <summary>
+        /// マウスの押下/移動/解放を操作コマンド(Begin/Now/End、メインウィンドウ基準の位置)にして渡す
+        /// </summary>
+        private void EncoderCtrlView_Mouse(object sender, MouseEventArgs e)
+        {
+            EncoderCtrlViewModel vm = this.DataContext as EncoderCtrlViewModel;
+            if (vm == null) return;
+            MouseButtonEventArgs be = e as MouseButtonEventArgs;
+            OperationKind kind = (be == null) ? OperationKind.Now : (be.ButtonState == MouseButtonState.Pressed ? OperationKind.Begin : OperationKind.End);
+            vm.OpeCommand.Execute(new OperationCommandParam(e, kind, InputDeviceHelper.GetDevicePointRelativeToMainWindow(e)));
+        }
+
+        /// <summary>
         /// 親のレイアウトを取得
         /// </summary>
         /// <param name="msg"></param>
@@ -260,7 +272,8 @@ namespace MELDARIA.M864D.EncoderCtrl
             // top-left corner.
             Point ptCenter = new Point(m_InnerCircle.ActualWidth / 2, m_InnerCircle.ActualHeight / 2);
 
-            msg.actResult(m_InnerCircle.TranslatePoint(ptCenter, Application.Current.MainWindow));
+            // Mapped through the screen, so it also works when the view sits in another window.
+            msg.actResult(Application.Current.MainWindow.PointFromScreen(m_InnerCircle.PointToScreen(ptCenter)));
         }
         #endregion //Methods
 
