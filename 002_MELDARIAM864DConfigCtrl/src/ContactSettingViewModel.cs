@@ -103,6 +103,15 @@ namespace MELDARIA.M864D.ConfigCtrl
             DataStatic.Instance.SetContactDataObj(DataObj);
         }
 
-        public bool CanOKExecute() { return true; }
+        public bool CanOKExecute()
+        {
+            // ユーザーレベルがオンで、設定レベルがログオンレベルより上なら不可
+            if (DataStatic.Instance.IsUserLevelOn() &&
+                DataStatic.Instance.GetSecurityLevel(SecurityTarget.Config) > DataDynamic.UserLogonLevel)
+            {
+                return false;
+            }
+            return true;
+        }
     }
 }

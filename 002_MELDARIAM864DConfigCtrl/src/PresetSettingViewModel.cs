@@ -230,12 +230,12 @@ namespace MELDARIA.M864D.ConfigCtrl
                 // 保存可能なユーザレベルを取得
                 ProtectionLevel nUser = DataStatic.Instance.GetSecurityLevel(SecurityTarget.Store);
 
-                // 現在のユーザレベルが保存可能レベルよりも上位だった場合
+                // 保存可能レベルが現在のユーザレベルよりも上位だった場合
                 // 保存不可
-                if (nUser < DataDynamic.UserLogonLevel)
+                if (nUser > DataDynamic.UserLogonLevel)
                 {
-                    // Refused when the required level for AdjustmentTab compares lower than the
-                    // logged-on level. Equal levels may save.
+                    // Refused when the level required for Store is above the logged-on level,
+                    // as in MainWindow. Equal levels may save.
                     return false;
                 }
             }
