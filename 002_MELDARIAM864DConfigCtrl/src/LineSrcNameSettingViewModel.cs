@@ -38,6 +38,14 @@ namespace MELDARIA.M864D.ConfigCtrl
         public LineSourceInfo LineInfo { get; private set; }
 
         /// <summary>
+        /// ラインソース表示文字列 (例: ST1-A)
+        /// </summary>
+        public string SourceText
+        {
+            get { return string.Format("ST{0}-{1}", (LineInfo.IsST1 ? 1 : 2), LineInfo.Source); }
+        }
+
+        /// <summary>
         /// 名称DataObj
         /// </summary>
         public NameDataObj DataObj
