@@ -4,11 +4,6 @@ using Xunit;
 
 namespace M864D.Tests
 {
-    // ユーザーレベルを切り替えるので、他のテストと並行させない
-    [CollectionDefinition("SettingOKLevelCheck", DisableParallelization = true)]
-    public class SettingOKLevelCheckCollection { }
-
-    [Collection("SettingOKLevelCheck")]
     public class SettingOKLevelCheckTests
     {
         [Fact]

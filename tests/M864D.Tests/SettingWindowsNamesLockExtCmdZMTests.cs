@@ -6,19 +6,9 @@ using Xunit;
 namespace M864D.Tests
 {
     /// <summary>
-    /// OK stamps the static blocks (ZM OK stamps Static7 and Static8), which ManagerTests' sync
-    /// check compares, so these tests run alone.
-    /// </summary>
-    [CollectionDefinition("SettingWindowsNamesLockExtCmdZM", DisableParallelization = true)]
-    public class SettingWindowsNamesLockExtCmdZMCollection
-    {
-    }
-
-    /// <summary>
     /// Settings windows of issue 17 (names, lock, IP address, external commands, ZM): the edit
     /// goes to a copy and reaches DataStatic on OK.
     /// </summary>
-    [Collection("SettingWindowsNamesLockExtCmdZM")]
     public class SettingWindowsNamesLockExtCmdZMTests
     {
         [Fact]
