@@ -1081,9 +1081,10 @@ namespace MELDARIA.M864D.Data
             ARCStatusObj arcStatusObj = GetARCStatusObj(nCHNO);
             if (null != arcStatusObj)
             {
+                ARC_STATUS nPreStatus = arcStatusObj.Status;
                 arcStatusObj.ApplyStatusData(aryData);
-                // 計測完了の応答でユニットのARC実行を通知する
-                if (arcStatusObj.Status == ARC_STATUS.Complete && null != NotifyUnitARCExecuted)
+                // 計測中から完了に変わった応答でユニットのARC実行を通知する（接続時の状態問い合わせでは通知しない）
+                if (nPreStatus == ARC_STATUS.Mesurement_Exec && arcStatusObj.Status == ARC_STATUS.Complete && null != NotifyUnitARCExecuted)
                 {
                     NotifyUnitARCExecuted(this, new NotifyUnitARCExecutedEventArgs(nCHNO));
                 }
