@@ -95,6 +95,7 @@ namespace MELDARIA.M864D.Data
                 FaderConfigDataObj objConfig = DataStatic.Instance.GetFaderConfigDataObjClone(ChInfo, FaderKind);
                 objConfig.IsConfigBypass = value;
                 DataStatic.Instance.SetFaderConfigDataObj(new System.Collections.Generic.List<FaderConfigDataObj> { objConfig });
+                OnNotifyFaderConfigChanged();
             }
         }
 

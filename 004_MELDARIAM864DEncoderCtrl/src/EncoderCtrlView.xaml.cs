@@ -27,6 +27,16 @@ namespace MELDARIA.M864D.EncoderCtrl
         public static readonly DependencyProperty IsOnProperty =
                                     DependencyProperty.Register("IsOn", typeof(bool), typeof(EncoderCtrlView));
 
+        /// <summary>
+        /// 回されているビュー。同じビューモデルを持つ他のビューは、その間キャプチャせず、レイアウトや中心を答えない
+        /// </summary>
+        private static EncoderCtrlView _TurningView;
+
+        private bool IsAnswering
+        {
+            get { return _TurningView == null || _TurningView == this || _TurningView.DataContext != this.DataContext; }
+        }
+
         #endregion //Declarations
 
         #region Constructor
@@ -201,6 +211,7 @@ namespace MELDARIA.M864D.EncoderCtrl
 
         private void DoCaptureTouch(CaptureTouchMessage msg)
         {
+            if (!IsAnswering) return;
             TouchEventArgs te = msg.Args as TouchEventArgs;
             MouseEventArgs me = msg.Args as MouseEventArgs;
 
@@ -246,7 +257,9 @@ namespace MELDARIA.M864D.EncoderCtrl
             if (vm == null) return;
             MouseButtonEventArgs be = e as MouseButtonEventArgs;
             OperationKind kind = (be == null) ? OperationKind.Now : (be.ButtonState == MouseButtonState.Pressed ? OperationKind.Begin : OperationKind.End);
+            if (kind == OperationKind.Begin) _TurningView = this;
             vm.OpeCommand.Execute(new OperationCommandParam(e, kind, InputDeviceHelper.GetDevicePointRelativeToMainWindow(e)));
+            if (kind == OperationKind.End && _TurningView == this) _TurningView = null;
         }
 
         /// <summary>
@@ -255,6 +268,7 @@ namespace MELDARIA.M864D.EncoderCtrl
         /// <param name="msg"></param>
         private void GetLayoutRoot(GetLayoutRootMessage msg)
         {
+            if (!IsAnswering) return;
             // The result goes back through the callback, not a return value. The view model reads
             // it after Send.
             msg.actResult(this.m_LayoutRoot);
@@ -266,6 +280,7 @@ namespace MELDARIA.M864D.EncoderCtrl
         /// <param name="msg"></param>
         private void GetCenterPoint(GetCenterPointMessage msg)
         {
+            if (!IsAnswering) return;
 
             // Centre in the inner circle's own coordinates, mapped to the main window. Before the
             // first layout, ActualWidth and ActualHeight are 0 and this gives the circle's

@@ -31,6 +31,16 @@ namespace MELDARIA.M864D.EQCtrl
 
         private void Operate(InputEventArgs e, MELDARIA.UsabilityHelper.OperationKind kind)
         {
+            // 同じグラフを別のビューも表示するので、ドラッグ開始時にこのポイントのあるグラフの矩形を取り直す
+            if (kind == MELDARIA.UsabilityHelper.OperationKind.Begin)
+            {
+                DependencyObject objParent = System.Windows.Media.VisualTreeHelper.GetParent(this);
+                while (objParent != null && !(objParent is EQWndView))
+                    objParent = System.Windows.Media.VisualTreeHelper.GetParent(objParent);
+                EQWndView viewWnd = objParent as EQWndView;
+                if (viewWnd != null && viewWnd.DataContext is GraphWndViewModelBase)
+                    ((GraphWndViewModelBase)viewWnd.DataContext).SetGraphRectCmd.Execute(viewWnd.m_GraphWnd);
+            }
             EQPointViewModel vm = this.DataContext as EQPointViewModel;
             if (vm != null)
                 vm.OpeCommand.Execute(new InputEventOperationCommandParam(e, kind, this));

@@ -95,10 +95,12 @@ namespace MELDARIA.M864D.Manager
 		{
 			var view = _dlgGetSPVManager(entBox) as SignalProcessingViewManagerBase;
 		
+			// the floating window shows the selected box's contents only
+			_ContentsViewModels.Clear();
 			if (view != null)
 			{
 				_ContentsViewModel = view.ContentsViewModel;
-				_ContentsViewModels.Add(view.ContentsViewModel);
+				if (view.ContentsViewModel != null) { _ContentsViewModels.Add(view.ContentsViewModel); }
 			}
 			else {
 				_ContentsViewModel = null;

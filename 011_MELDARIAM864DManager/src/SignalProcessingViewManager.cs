@@ -397,6 +397,9 @@ namespace MELDARIA.M864D.Manager
         //SPVManagerを保持するディクショナリ
         Dictionary<BoxType, List<ISPViewManager>> _SPVManagersDictionary = new Dictionary<BoxType, List<ISPViewManager>>();
 
+        //TargetBoxManagerへ通知をつないだボックス(Detachで外す)
+        List<ActiveExpressionObj> _JoinedBoxObjs = new List<ActiveExpressionObj>();
+
         #endregion メンバ変数
 
         #region コンストラクタ＆デストラクタ
@@ -424,6 +427,7 @@ namespace MELDARIA.M864D.Manager
                             beObj.NotifyBoxSelectEvent += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
                         }
                         TargetBoxManager.Instance.NotifyTargetBoxChangedEvent += beObj._NotifyTargetBoxChangedEventHandler;
+                        _JoinedBoxObjs.Add(beObj);
                     }
                 }
                 CreateSPVManagers();
@@ -530,6 +534,7 @@ namespace MELDARIA.M864D.Manager
                 {
                     objMTRX.NotifyBoxSelectEvent += TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
                     TargetBoxManager.Instance.NotifyTargetBoxChangedEvent += objMTRX._NotifyTargetBoxChangedEventHandler;
+                    _JoinedBoxObjs.Add(objMTRX);
                 }
 
                 // Lookups return the manager stored at index 0 of the Matrix list, so that entry
@@ -649,11 +654,16 @@ namespace MELDARIA.M864D.Manager
         }
 
         /// <summary>
-        /// 次のドキュメントに替わるとき、ターゲットボックスの通知を外し、コンテンツウィンドウを閉じる。
+        /// 次のドキュメントに替わるとき、ターゲットボックスの通知(自身と各ボックスの分)を外し、コンテンツウィンドウを閉じる。
         /// </summary>
         public void Detach()
         {
             TargetBoxManager.Instance.NotifyTargetBoxChangedEvent -= TargetBoxManager_NotifyTargetBoxChangedEvent;
+            foreach (ActiveExpressionObj beObj in _JoinedBoxObjs)
+            {
+                beObj.NotifyBoxSelectEvent -= TargetBoxManager.Instance._NotifyBoxSelectedEventHandler;
+                TargetBoxManager.Instance.NotifyTargetBoxChangedEvent -= beObj._NotifyTargetBoxChangedEventHandler;
+            }
             ContentsViewManager.CloseWindow();
         }
 

@@ -121,7 +121,7 @@ namespace MELDARIA.M864D.Manager
                     AutoMuteCtrl.AutoMuteContentsViewModel objReq = objSPV.SubViewModel as AutoMuteCtrl.AutoMuteContentsViewModel;
                     if (objReq != null)
                     {
-                        objReq.InputCtrlViewModel.InputCtrlViewModel.ActiveSI = StereoInputKind.SI1;
+                        objReq.InputCtrlViewModel.InputCtrlViewModel.ActiveSI = StereoInputKind.SI2;
                     }
                 }
 

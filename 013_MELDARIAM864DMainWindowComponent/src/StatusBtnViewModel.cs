@@ -226,8 +226,10 @@ namespace MELDARIA.M864D.MainWindowComponents
 				if (answer != System.Windows.MessageBoxResult.Yes)
 				{
 					// Anything but Yes, including closing the dialog, leaves the state unchanged
-					// and returns focus to the main window.
+					// and returns focus to the main window; the button, ticked by the click, shows
+					// the unit's state again.
 					Application.Current.MainWindow.Focus();
+					this.OnPropertyChanged("IsStatusChecked");
 
 					return;
 				}
