@@ -50,7 +50,7 @@ namespace MELDARIA.M864D.ARCCtrl
 
         /// <summary>
         /// Disposes only the panel view models this class created. ARCDataObj came in through the
-        /// constructor, so here it is only dereferenced.
+        /// constructor, so here it is only unsubscribed from and dereferenced.
         /// </summary>
         protected override void OnDispose(bool bDisposing)
         {
@@ -71,6 +71,7 @@ namespace MELDARIA.M864D.ARCCtrl
                     }
 
                     // cleare reference
+                    this.ARCDataObj.PropertyChanged -= this.ChDataObj_PropertyChanged;
                     this.ARCDataObj = null;
                 }
 
