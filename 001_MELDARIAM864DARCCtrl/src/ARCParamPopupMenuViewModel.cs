@@ -52,8 +52,8 @@ namespace MELDARIA.M864D.ARCCtrl
             {
                 String sHeaderText = String.Empty;
 
-                // Frequencies show their value properties, while sweep time shows the stored
-                // SweepTime itself. Any other kind gives an empty header.
+                // Frequencies show their value properties, while sweep time shows the table value
+                // at the stored SweepTime index. Any other kind gives an empty header.
                 switch (this.ParamKind)
                 {
                     case ARCParamKind.StartFreq:
@@ -63,7 +63,7 @@ namespace MELDARIA.M864D.ARCCtrl
                         sHeaderText = ModeDataObj.StopFreqValue.ToString();
                         break;
                     case ARCParamKind.SweepTime:
-                        sHeaderText = ModeDataObj.SweepTime.ToString();
+                        sHeaderText = ARCModeDataObj.ARCSweepTimeTable[ModeDataObj.SweepTime].ToString();
                         break;
                 }
 
