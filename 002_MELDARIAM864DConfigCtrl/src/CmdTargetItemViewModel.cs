@@ -121,6 +121,7 @@ namespace MELDARIA.M864D.ConfigCtrl
                     // Cannot fail here because the same text already passed UInt32.TryParse.
                     UInt32 unValue = Convert.ToUInt32(value);
                     this.DataObj.PortNo = unValue;
+                    this.SetIPAddressData();
                 }
                 this.OnPropertyChanged("PortNoText");
             }
