@@ -173,7 +173,7 @@ namespace MELDARIA.M864D.Data
 					if (this.AdjustStatus == ARC_AdjustStatus.Init ||
 					    this.AdjustStatus == ARC_AdjustStatus.None)
 					{
-						this.AdjustStatus = ARC_AdjustStatus.None;
+						this.ModeDataObj.AdjustStatus = ARC_AdjustStatus.None;
 					}
 					else
 					{
