@@ -89,9 +89,7 @@ namespace MELDARIA.M864D.Data
 
                 // レイヤーセットは無条件にクローンする
                 CloneSetDataObjects(org);
-                // SetData then writes the copied words into the shared safe-set objects, which
-                // also overwrites the source's in-memory safe-set state with its own last
-                // reflected words.
+                // SetData then writes the copied words into the clone's own safe-set objects.
                 SetData();
             }
             catch (Exception ex)
@@ -191,14 +189,24 @@ namespace MELDARIA.M864D.Data
                 foreach (ChangeSafeSet nSet in
                     DataConst.ChangeSafeSetEnumeration())
                 {
-                    // The safe-set objects are taken from the source by reference, not cloned, so
-                    // the clone and the source share them and an edit through one shows up in the
-                    // other; only the two layer-set objects are cloned.
-                    obj = org.GetSafeSetDataObj(nLayer, nSet);
+                    // Each safe-set object is created anew, so the clone and the source do not
+                    // share them; SetData fills them from the copied words.
+                    obj = NewSafeSetDataObj(nLayer, nSet);
                     nIDIndex = ChangeSafeSafeSetDataObjBase.GetTotalIndex(nLayer, nSet);
                     _SafeSetDataObjDictionary.Add(nIDIndex, obj);
                 }
             }
+        }
+
+        // セーフセットデータオブジェクトを新規生成する
+        private static ChangeSafeSafeSetDataObjBase NewSafeSetDataObj(ChangeSafeLayer nLayer, ChangeSafeSet nSet)
+        {
+            if (nSet == ChangeSafeSet.Set1) return new ChangeSafeSet1or2DataObj(nLayer, false);
+            if (nSet == ChangeSafeSet.Set2) return new ChangeSafeSet1or2DataObj(nLayer, true);
+            if (nSet == ChangeSafeSet.Set3) return new ChangeSafeSet3DataObj(nLayer);
+            if (nSet == ChangeSafeSet.Set4) return new ChangeSafeSet4DataObj(nLayer);
+            if (nSet == ChangeSafeSet.Set5) return new ChangeSafeSet5DataObj(nLayer);
+            return null;
         }
 
         // レイヤーセットオブジェクトを返す
@@ -356,9 +364,15 @@ namespace MELDARIA.M864D.Data
         // レイヤーセットに使用されているメモリNo列挙
         public IEnumerable<int> LayerSetPresetNoEnumeration()
         {
-            // Only the first-half layer-set object is scanned, so memory numbers used only in the
-            // second half are never listed.
+            // Both the first-half and the second-half layer-set objects are scanned.
             foreach (ChangeSafeLayerDataObj nLayerDataObj in _LayerSetDataObjFirst.LayerDataObjEnumeration())
+            {
+                if (nLayerDataObj.IsLayerSet == true)
+                {
+                    yield return nLayerDataObj.MemoryNo;
+                }
+            }
+            foreach (ChangeSafeLayerDataObj nLayerDataObj in _LayerSetDataObjSecond.LayerDataObjEnumeration())
             {
                 if (nLayerDataObj.IsLayerSet == true)
                 {
