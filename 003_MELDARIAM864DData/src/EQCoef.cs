@@ -372,9 +372,9 @@ namespace MELDARIA.M864D.Data {
                 eqParam.dGain = 18;
             }
 
-            // Zero gain means pass-through; this also keeps the table index below from reaching
-            // -1.
-            if (eqParam.dGain <= 0) {
+            // Gain that rounds to zero half-dB steps means pass-through; this also keeps the table
+            // index below from reaching -1.
+            if (Convert.ToInt32(eqParam.dGain * 2) <= 0) {
                 m_coef.Reset();
                 return;
             }
