@@ -207,10 +207,9 @@ namespace MELDARIA.M864D.Data
                     nFilterType = Convert.ToByte(FILTERKIND.Thru);      //out of range handling
                 }
 
-                bool bypass_bin = true;
-                // Only type 0 (Thru) is stored with the bypass bit clear, so choosing any other
-                // type also sets the bypass bit. IsFilterOn therefore reads false after any change
-                // to a non-Thru type until it is switched on again.
+                bool bypass_bin = false;
+                // Every type, including type 0 (Thru), is stored with the bypass bit clear, so
+                // IsFilterOn reads true after any change of type.
                 if (nFilterType == 0)
                 {
                     bypass_bin = false;
