@@ -208,7 +208,11 @@ namespace MELDARIA.M864D.Data
         /// <summary>引数の特性をコピー</summary>
         public void Copy(FqQuals fqqSrc)
         {
-            Array.Copy(m_aryQual, fqqSrc.m_aryQual, m_aryQual.Length);
+            foreach (int i in FqQualsCollection())
+            {
+                m_aryQual[i].x = fqqSrc.m_aryQual[i].x;
+                m_aryQual[i].y = fqqSrc.m_aryQual[i].y;
+            }
             m_dLowFreq = fqqSrc.m_dLowFreq;
             m_dHighFreq = fqqSrc.m_dHighFreq;
         }
@@ -354,6 +358,10 @@ namespace MELDARIA.M864D.Data
             double fr2 = GetFreq(Fqp2);
             double fq1 = GetAmplitude(Fqp1);
             double fq2 = GetAmplitude(Fqp2);
+            if (fr2 == fr1)
+            {
+                return fq1;
+            }
 
             double a = (fq2 - fq1) / (fr2 - fr1);
             // Straight line through (fr1, fq1) and (fr2, fq2), evaluated at dFreq.
@@ -386,6 +394,10 @@ namespace MELDARIA.M864D.Data
             double fr2 = GetFreq(Fqp2);
             double fq1 = GetPhase(Fqp1);
             double fq2 = GetPhase(Fqp2);
+            if (fr2 == fr1)
+            {
+                return fq1;
+            }
 
             double a = (fq2 - fq1) / (fr2 - fr1);
             return (a) * (dFreq - fr1) + fq1;
@@ -417,6 +429,10 @@ namespace MELDARIA.M864D.Data
             double fr2 = GetFreq(Fqp2);
             double fq1 = GetDelay(Fqp1);
             double fq2 = GetDelay(Fqp2);
+            if (fr2 == fr1)
+            {
+                return fq1;
+            }
 
             double a = (fq2 - fq1) / (fr2 - fr1);
             return (a) * (dFreq - fr1) + fq1;
