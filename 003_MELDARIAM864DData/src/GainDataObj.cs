@@ -269,7 +269,7 @@ namespace MELDARIA.M864D.Data
       set
       {
         //値をセットして変更通知
-        _LCFFREQ = Convert.ToByte(value);
+        _LCFFREQ = Convert.ToByte(Math.Max(DataDef.LCF_FREQ_POS_MIN, Math.Min(DataDef.LCF_FREQ_POS_MAX, value)));
         OnNotifyPropertyChanged("LCFFREQ");
         OnNotifyPropertyChanged("CutOffFreq");
 
