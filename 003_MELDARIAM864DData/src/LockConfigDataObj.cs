@@ -218,17 +218,17 @@ namespace MELDARIA.M864D.Data
         /// </summary>
         private void NotifyAllPropertyChanged()
         {
-            OnNotifyPropertyChanged("PresetLoad");
-            OnNotifyPropertyChanged("PresetStore");
-            OnNotifyPropertyChanged("LowCut");
-            OnNotifyPropertyChanged("FBS");
-            OnNotifyPropertyChanged("Mono");
-            OnNotifyPropertyChanged("Tone");
-            OnNotifyPropertyChanged("GainTrim");
-            OnNotifyPropertyChanged("ARC");
-            OnNotifyPropertyChanged("RecOut");
-            OnNotifyPropertyChanged("Assign");
-            OnNotifyPropertyChanged("Fader");
+            OnNotifyPropertyChanged("IsPresetLoadLocked");
+            OnNotifyPropertyChanged("IsPresetStoreLocked");
+            OnNotifyPropertyChanged("IsLowCutLocked");
+            OnNotifyPropertyChanged("IsFBSLocked");
+            OnNotifyPropertyChanged("IsMonoLocked");
+            OnNotifyPropertyChanged("IsToneLocked");
+            OnNotifyPropertyChanged("IsGainTrimLocked");
+            OnNotifyPropertyChanged("IsARCLocked");
+            OnNotifyPropertyChanged("IsRecOutLocked");
+            OnNotifyPropertyChanged("IsAssignLocked");
+            OnNotifyPropertyChanged("IsFaderLocked");
         }
         #endregion
 
@@ -257,10 +257,10 @@ namespace MELDARIA.M864D.Data
             // ロック情報
             Byte[] data = BitConverter.GetBytes(_LOCKOFF);
             Byte[] prm = new Byte[2];
-            // On a little-endian host data[3] and data[2] are the top two bytes of _LOCKOFF, sent
-            // most significant first; the lower 16 bits are not sent.
-            prm[0] = data[3];
-            prm[1] = data[2];
+            // On a little-endian host data[1] and data[0] are the low two bytes of _LOCKOFF, sent
+            // most significant first; the upper 16 bits are not sent.
+            prm[0] = data[1];
+            prm[1] = data[0];
             sendCmdList.Add(prm);
 
             return sendCmdList;
