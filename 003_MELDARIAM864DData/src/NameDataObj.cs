@@ -226,9 +226,8 @@ namespace MELDARIA.M864D.Data
 		public virtual void PasteAllParameters(IConfigDialogData objConfigData) {
 			if (objConfigData is NameDataObj) {
 				NameDataObj objData = objConfigData as NameDataObj;
-				// Shares the source array instead of copying it, so a later in-place edit of one
-				// affects both.
-				this.Name = objData.Name;
+				// Copies the source array, so a later in-place edit of one does not affect the other.
+				this.Name = (objData.Name == null ? null : (ushort[])objData.Name.Clone());
 			}
 		}
 		#endregion
