@@ -47,12 +47,12 @@ namespace MELDARIA.M864D.Data {
         #endregion
 
         public void IncCrossFadeTime() {
-            // uint arithmetic wraps: decrementing 0 gives 4294967291, and no bounds are applied.
+            // Decrementing stops at 0; no upper bound is applied here.
             this.CrossFadeTime += 5u;
         }
 
         public void DecCrossFadeTime() {
-            this.CrossFadeTime -= 5u;
+            this.CrossFadeTime = this.CrossFadeTime >= 5u ? this.CrossFadeTime - 5u : 0u;
         }
 
         #region //IStaticData Members
@@ -101,9 +101,9 @@ namespace MELDARIA.M864D.Data {
 			Byte[] aryParameter = CreateSendEditDataArray();
 			Array.Copy(aryParameter, 0, aryResults, 1, aryParameter.Length);
 
-			// Convert.ToByte throws OverflowException when the crossfade exceeds 255, although
+			// The message holds one byte, so a crossfade above 255 is sent as 255, although
 			// files store it as 32 bits.
-			aryResults[41] = Convert.ToByte(_CROSSFADE);
+			aryResults[41] = (byte)Math.Min(_CROSSFADE, (uint)byte.MaxValue);
 			return aryResults;
 		}
 
