@@ -176,7 +176,7 @@ namespace MELDARIA.M864D.Data
         /// </summary>
         public static float ConvertNetInt32ToLocalSingle(object obj)
         {
-            uint nData = Convert.ToUInt32(obj);
+            uint nData = unchecked((uint)Convert.ToInt64(obj));
 
             byte[] aryData = BitConverter.GetBytes(nData);
             return BitConverter.ToSingle(aryData, 0);
