@@ -189,7 +189,7 @@ namespace MELDARIA.M864D.Data
                         //Parameter1(Input)(6bits)
                         //Parameter1(Output)(6bits)
                         //Parameter2(Mix)(6bits)
-                        uint iBit = (_FuncInfo >> 26) & 0x0000003F;
+                        uint iBit = (_FuncInfo >> 20) & 0x0000003F;
                         u = iBit;
                         break;
                 }
@@ -224,12 +224,10 @@ namespace MELDARIA.M864D.Data
                         uint iBit1 = uParameter1 / 8 << 8; //Parameter1(Input)
                         uint iBit2 = uParameter1 % 8 << 14; //Parameter1(Output)
                         uint iBit3 = u << 20;  //Parameter2(Mix)
-                        // The mix value is written at bit 20 and again at bit 26; only the bits
-                        // from 26 up are read back by the getter. A mix above 63 runs past bit 31
-                        // and is lost.
-                        uint iBit4 = u << 26;  //Parameter2(Mix)
+                        // The mix value is written at bits 20-25, where the getter reads it back.
+                        // A mix above 63 spills into the bits above 25.
 
-                        FuncInfo |= iBit |  iBit1 | iBit2 | iBit3 | iBit4;
+                        FuncInfo |= iBit |  iBit1 | iBit2 | iBit3;
                         break;
                     case ZMFunction.PresetMemoryLoad:
                     case ZMFunction.ContactClosureOutput:
@@ -272,9 +270,8 @@ namespace MELDARIA.M864D.Data
                             uint iBit1a = uParameter1 / 8 << 8; //Parameter1(Input)
                             uint iBit2a = uParameter1 % 8 << 14; //Parameter1(Output)
                             uint iBit3a = u << 20;  //Parameter2(Mix)
-                            uint iBit4a = u << 26;  //Parameter2(Mix)
 
-                            FuncInfo |= iBit | iBit1a | iBit2a | iBit3a | iBit4a;
+                            FuncInfo |= iBit | iBit1a | iBit2a | iBit3a;
                         }
                         break;
                     default:
@@ -472,9 +469,7 @@ namespace MELDARIA.M864D.Data
         {
             if (objConfigData is ZMFuncDataObj)
             {
-                // FuncIndex is overwritten as well, so this object takes on the source button's
-                // position.
-                FuncIndex = (objConfigData as ZMFuncDataObj).FuncIndex;
+                // FuncIndex is kept, so this object stays at its own button position.
                 SetData((objConfigData as ZMFuncDataObj).GetData());
             }
         }
