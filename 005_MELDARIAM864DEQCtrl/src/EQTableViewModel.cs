@@ -66,10 +66,11 @@ namespace MELDARIA.M864D.EQCtrl
 				}
 
 				_ActiveTablePoint = value;
-				EQPointDataObj objData = _ActiveTablePoint.EQDataObj;
+				EQPointDataObj objData = _ActiveTablePoint != null ? _ActiveTablePoint.EQDataObj : null;
 				// If the channel reports this same point back as active, the equality check above
 				// stops the repeat.
-				objData.IsActive = true;
+				if (objData != null)
+					objData.IsActive = true;
 
 				OnPropertyChanged("ActiveTablePoint");
 			}
