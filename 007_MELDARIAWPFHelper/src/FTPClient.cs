@@ -187,11 +187,13 @@ namespace MELDARIA.WPFHelper
 
         void OnTimeout(object sender, EventArgs e)
         {
+            FtpWebRequest req = m_req;
             try
             {
-                // Once DeleteResource below clears m_req, callbacks that arrive late return
+                // m_req is cleared before Abort, so callbacks that arrive afterwards return
                 // without reporting.
-                m_req.Abort();
+                m_req = null;
+                req.Abort();
                 
                 if (m_stUpload != null)
                 {
@@ -199,12 +201,12 @@ namespace MELDARIA.WPFHelper
                 }
 
                 // A timeout is reported as IsSuccess false with Error null.
-                m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, false));
+                m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(req.RequestUri, false));
             }
             catch (Exception exc)
             {
                 LoggingHelper.ErrorLog(exc);
-                m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, exc));
+                m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(req.RequestUri, exc));
             }
             finally
             {
@@ -242,12 +244,14 @@ namespace MELDARIA.WPFHelper
                 {
                     // The URI is captured into the arguments before DeleteResource clears m_req.
                     m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, true, res.ContentLength));
+                    res.Close();
                     DeleteResource();
                 }
                 // 送ったのはファイルのタイムスタンプの情報？
                 else if (m_req.Method == "MDTM")
                 {
                     m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, true, res.LastModified));
+                    res.Close();
                     DeleteResource();
                 }
                 // 送ったのはファイルのダウンロード？
@@ -420,8 +424,6 @@ namespace MELDARIA.WPFHelper
                     m_stUpload.Close();
                     m_bDataBuff = null;
 
-                    m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, true));
-
                     // A blocking call that waits for the server's final reply to STOR; the
                     // response is closed at once.
                     FtpWebResponse wr = m_req.GetResponse() as FtpWebResponse;
@@ -430,6 +432,8 @@ namespace MELDARIA.WPFHelper
                     {
                         wr.Close();
                     }
+
+                    m_dspWPF.BeginInvoke(DispatcherPriority.Normal, m_dlgResultCallback, this, new FTPResultEventArgs(m_req.RequestUri, true));
 
                     DeleteResource();
                 }
