@@ -479,7 +479,7 @@ namespace MELDARIA.WPFHelper
 		public static long GetValueOfIPAddress(IPAddress ipa)
 		{
 			byte[] bytes = ipa.GetAddressBytes();
-			return BitConverter.ToInt32(bytes, 0) & 0x00000000ffffffffL;
+			return IPAddress.NetworkToHostOrder(BitConverter.ToInt32(bytes, 0)) & 0x00000000ffffffffL;
 		}
 
 		#region Utility method
