@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 namespace MELDARIA.WPFHelper
 {
@@ -37,7 +38,7 @@ namespace MELDARIA.WPFHelper
                 m_lblTitle.Content = sTitle;
 
                 m_txtValue.MaxLength = 20;
-                m_txtValue.Text = dInitialValue.ToString();
+                m_txtValue.Text = dInitialValue.ToString( "0." + new string( '#', 340 ), CultureInfo.InvariantCulture );
                 m_txtValue.SelectAll();
                 m_txtValue.Focus();
 
@@ -74,7 +75,7 @@ namespace MELDARIA.WPFHelper
                 {
                     // Text like "1-.2" passes the key filter but fails here; the failure is
                     // swallowed and Value stays unchanged.
-                    m_dValue = Convert.ToDouble( m_txtValue.Text );
+                    m_dValue = Convert.ToDouble( m_txtValue.Text, CultureInfo.InvariantCulture );
                     DialogResult = true;
                 }
                 catch ( OverflowException ) { }
