@@ -1698,9 +1698,10 @@ namespace MELDARIA.M864D.MainApplication
                 {
                     nTemp = 1;
                 }
-                // Master access is granted only while not connected, so a live connection opens
-                // the dialog without master access.
-                bool bIsMasterAccess = (nTemp != 0);
+                // Master access is granted only while not connected and, with user levels on, only
+                // to a master (High) logon, so a live connection opens the dialog without it.
+                bool bIsMasterAccess = (nTemp != 0)
+                    && (!DataStatic.Instance.IsUserLevelOn() || DataDynamic.UserLogonLevel == ProtectionLevel.High);
 
                 SecuritySettingDlg ssDlg = new SecuritySettingDlg(bIsMasterAccess);
                 ssDlg.IsUserLevelOn = DataStatic.Instance.IsUserLevelOn();
