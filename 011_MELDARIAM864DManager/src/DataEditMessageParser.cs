@@ -190,8 +190,9 @@ namespace MELDARIA.M864D.Manager
                     DataNum = cnt;
                 }
 
-                // The wait flag is not cleared here, so the next call on the same instance takes
-                // no new header and treats the queue as contents again.
+                // The wait flag is cleared here, so the next call on the same instance reads a new
+                // header.
+                this._IsWaitContents = false;
                 blnComplete = true;
             }
             return blnComplete;
