@@ -454,9 +454,10 @@ namespace MELDARIA.M864D.Manager
 
             //「M-64D Send Inform data」
             byte[] AppData = new byte[20];
-            // The 20-byte payload holds the first 10 check bytes in positions 10 to 19; positions
-            // 0 to 9 stay zero. The copy needs at least 10 bytes from the check text, otherwise
-            // Array.Copy throws.
+            // The 20-byte payload holds the first 10 bootloader check bytes in positions 0 to 9
+            // and the first 10 stage check bytes in positions 10 to 19. Each copy needs at least
+            // 10 bytes from its check text, otherwise Array.Copy throws.
+            Array.Copy(byBootloaderCheck, 0, AppData, 0, 10);
             Array.Copy(byOtherCheck, 0, AppData, 10, 10);
 
             // S:0x55, R:0x44, DataLength:22[0x00:20, CMD:[0x40], Data:[20]]
