@@ -318,7 +318,8 @@ namespace MELDARIA.M864D.Manager
             
         }
         /// <summary>
-        /// True from BeginSynchronize until a code-1 completion. While it is set,
+        /// True from BeginSynchronize until a code-1 completion, or until BeginSynchronize finds
+        /// nothing to dispatch. While it is set,
         /// BeginDataStaticSendFlagUpdated and BeginStoreStatic return true without sending
         /// anything. Changes raised in that span are dropped, not queued.
         /// </summary>
@@ -767,7 +768,8 @@ namespace MELDARIA.M864D.Manager
 
         public void OnCurrentBackupProgressState(Object sender, Int32 nPercent)
         {
-            NotifyReceiveBackupProgressState(this, new NotifyProgressStateEventArgs(sender as DataEditManager, nPercent));
+            if (NotifyReceiveBackupProgressState != null)
+                NotifyReceiveBackupProgressState(this, new NotifyProgressStateEventArgs(sender as DataEditManager, nPercent));
         }
         /// <summary>
         /// Both events are raised unconditionally, with progress 100 and result 0, whatever
@@ -775,8 +777,10 @@ namespace MELDARIA.M864D.Manager
         /// </summary>
         public void OnCurrentBackupComplete(Object sender, Int32 resultCode)
         {
-            NotifyReceiveBackupProgressState(this, new NotifyProgressStateEventArgs(sender as DataEditManager, 100));
-            NotifyCurrentBackupReceiveComplete(this, new NotifyTransactionEventArgs(sender as DataEditManager, 0));
+            if (NotifyReceiveBackupProgressState != null)
+                NotifyReceiveBackupProgressState(this, new NotifyProgressStateEventArgs(sender as DataEditManager, 100));
+            if (NotifyCurrentBackupReceiveComplete != null)
+                NotifyCurrentBackupReceiveComplete(this, new NotifyTransactionEventArgs(sender as DataEditManager, 0));
         }
 
         public void OnFTPLogReceiveComplete(Object sender, Int32 resultCode)
@@ -1197,7 +1201,11 @@ namespace MELDARIA.M864D.Manager
             
             // Returns false when no item is ABNORMAL. In that case nothing is dispatched and this
             // call leads to no completion event.
-            return SynchronizeNext();
+            if (SynchronizeNext())
+                return true;
+
+            m_disableStaticBindSync = false;
+            return false;
         }
 
         /// <summary>
