@@ -38,8 +38,8 @@ namespace MELDARIA.M864D.Network.Converters
                     return "-----";
                 }
 
-                // Returns the IPAddress object itself, not its text.
-                return ipAddress;
+                // Returns the text of the IPAddress.
+                return ipAddress.ToString();
             }
             catch
             {
