@@ -65,9 +65,9 @@ namespace MELDARIA.M864D.Network.Models
 
                 // M864DのIPアドレスとデフォルトゲートウェイの領域（section)が一致してるか
                 bool isValidDG = false;
-                // This compares host and NIC address again, now under the device's own mask. A
+                // This compares host and gateway address under the device's own mask. A
                 // zero gateway value passes even when they differ.
-                if ((x & y) == (w & y))
+                if ((x & y) == (z & y))
                 {
                     isValidDG = true;
                 }
