@@ -43,6 +43,12 @@ namespace M864D.Tests
             vm.IpAddress4 = "300";
             Assert.True(vm.HasError);
             Assert.Equal(0xC0A8000Au, obj.IPAddress);
+
+            // an octet typed while the port is wrong is stored once the port is put right
+            vm.PortNoText = "abc";
+            vm.IpAddress4 = "20";
+            vm.PortNoText = "5000";
+            Assert.Equal(0xC0A80014u, obj.IPAddress);
         }
 
         [Fact]
@@ -93,6 +99,10 @@ namespace M864D.Tests
             Assert.True(set3.IsSafe(BOXNO.BT_TONE, 1));
             Assert.True(set3.IsSafe(BOXNO.BT_ARC, 4));
             Assert.False(cfg.GetSafeSetDataObj(ChangeSafeLayer.Layer1, ChangeSafeSet.Set3).IsSafe(BOXNO.BT_TONE, 1));
+
+            // the settings dialog's copy has safe sets of its own
+            cfg.Clone();
+            Assert.True(set3.IsSafe(BOXNO.BT_TONE, 1));
 
             var reread = new SafeSetStereoInputViewModel(set3.STInFlag);
             Assert.True(reread.IsTone1);

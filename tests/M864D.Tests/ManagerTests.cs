@@ -77,12 +77,18 @@ namespace M864D.Tests
             byte[] aryRecord = Enumerable.Range(1, 12).Select(n => (byte)n).ToArray();
             FIFOQueue fq = new FIFOQueue(64);
             fq.Write(Frame((byte)DataEditCommand.QueryGain, aryRecord, aryRecord));
+            fq.Write(Frame((byte)DataEditCommand.QueryGain, aryRecord));
 
             DataEditMessageParser parser = new DataEditMessageParser();
             Assert.True(parser.Parsing(fq));
             Assert.Equal(DataEditCommand.QueryGain, parser.Command);
             Assert.Equal(2, parser.Data.Count);
             Assert.Equal(aryRecord, parser.Data[0]);
+
+            // the same parser reads the next frame's header
+            Assert.True(parser.Parsing(fq));
+            Assert.Single(parser.Data);
+            Assert.Equal(0, fq.GetCount());
         }
 
         [Fact]

@@ -39,6 +39,8 @@ namespace M864D.Tests
             Assert.True(stored.IsARCLocked);
             // 解除が立つビット: Fader 0x400 は立ち、ARC 0x080 は落ちる
             Assert.Equal(0x400u, stored.GetData() & 0x480u);
+            // the unit gets the flag bits 0-15, high byte first
+            Assert.Equal(new[] { (byte)(stored.GetData() >> 8), (byte)stored.GetData() }, stored.CreateSendEditData()[0]);
         }
 
         [Fact]
@@ -84,6 +86,15 @@ namespace M864D.Tests
             ZMDataObj stored = DataStatic.Instance.GetZMDataObjClone(3);
             Assert.Equal(ZMType.ZM9011, stored.RMType);
             Assert.Equal(ZMFunction.PresetMemoryLoad, stored.GetFuncData(0).Function);
+
+            // matrix gain: input/output in bits 8-19, mix in bits 20-25
+            ZMFuncDataObj func = stored.GetFuncData(1);
+            func.Function = ZMFunction.MatrixGain;
+            func.Parameter1 = 10;
+            func.Parameter2 = 5;
+            Assert.Equal(5u, func.Parameter2);
+            Assert.Equal(10u, func.Parameter1);
+            Assert.Equal(5u << 20, func.GetData() & 0xFFF00000u);
         }
     }
 }
