@@ -1,151 +1,262 @@
-using System;
-
 namespace MELDARIA.M864D.Data
 {
     /// <summary>
-    /// 変更プレビュー項目
+    /// 機器接続状態
     /// </summary>
-    public enum ChangeSafeSet: int
+    public enum ConnectState
+    {
+        Offline = 0,
+        Online = 1,
+    }
+
+    /// <summary>
+    /// 機器接続状態
+    /// </summary>
+    public enum ConnectingCommStatus
+    {
+        Searching = 0,
+        OK = 1,
+        NotFound = 2,
+        DiffID = 3,
+        UndefIP = 4,
+        OlderVersion = 5,
+        NewerVersion = 6
+    }
+
+    /// <summary>
+    /// 接続時のデータ照合状態
+    /// </summary>
+    public enum CONNECTSTATUS
+    {
+        Checking = 0,
+        Different = 1,
+        OK = 2,
+        Updating = 3,
+        Done = 4,
+        DISCONNECT = 5,  // 未接続
+        Failed = 6,      // 失敗
+    }
+
+    /// <summary>
+    /// データ転送方向
+    /// </summary>
+    public enum DIRECTION
+    {
+        NONE = 0,
+        PCtoUNIT = 1,
+        UNITtoPC = 2,
+    }
+
+    /// <summary>
+    /// 外部リモート状態
+    /// </summary>
+    public enum ExternalRemoteState
+    {
+        UNREMOTE = 0,
+        REMOTE = 1,
+    }
+
+    /// <summary>
+    /// 編集終了時の結果
+    /// </summary>
+    public enum EditEndResult
+    {
+        Store = 0,
+        Trash = 1,
+        Nocare = 2,
+        Cancel = 3,
+    }
+
+    /// <summary>
+    /// エリア名
+    /// </summary>
+    public enum CHAREA
+    {
+        NONE = 0,
+
+        MONO_INPUT = 1,
+        ST_INPUT = 2,
+        OUTPUT = 3,
+        MO_MATRIX_AUTOMUTE = 4,
+        ST_MATRIX_AUTOMUTE = 5,
+        RECOUT = 6,
+    }
+
+    /// <summary>
+    /// チャンネル種別
+    /// </summary>
+    public enum ChKind
     {
         None = 0,
-
-        Set1 = 1, //入力チャンネル１Ｂｕｓ奇数
-        Set2 = 2, //入力チャンネル１Ｂｕｓ偶数
-        Set3 = 3, //出力チャンネルＰＥQ、Ｆｌａｔ、
-        Set4 = 4, //出力チャンネルＡＲＣ
-        Set5 = 5, //最終段出力チャンネル
+        MonoInput = 1,
+        StereoInput = 2,
+        Matrix = 3,
+        MonoOutput = 4,
+        RecOutput = 5,
     }
 
     /// <summary>
-    /// 変更プレビュー項目フラグ
+    /// コンタクトファンクション
     /// </summary>
-    [Flags]
-    public enum ChangeSafePreviewLayer: int
+    public enum ContactFunction
     {
         None = 0,
+        IF_ChannelOnOff = 1,
+        IF_EXTVolumeUpDown = 2,
+        IF_STLineSourceSelect = 3,
+        IF_PresetMemoryLoad = 4,
+        IF_RemoteCommand = 5,
+        OF_Break = 6,
+        OF_Make = 7,
+        OF_ChannelOnOff = 8,
+        OF_STLineSourceSelect = 9,
+        OF_PresetMemoryLoad = 10,
+        OF_ContactThroughOut = 11,
+        OF_RemoteSwitchedOut = 12,
+        OF_FaderTally = 13,
+    }
 
+    /// <summary>
+    /// ボックスタイプ
+    /// </summary>
+    public enum BOXNO
+    {
+        BT_NOUSE = 0,
+        BT_GAIN = 1,             // 感度調整
+        BT_IN_FADER = 2,         // 入力フェーダー
+        BT_IN_PCVOL = 3,         // PCボリューム
+        BT_IN_EXTVOL = 4,        // 外部ボリューム
+        BT_TRIM = 5,             // トリム
+        BT_TONE = 6,             // トーン
         /// <summary>
-        /// These are powers of two so that layers can be combined; Set and Layer share numbering
-        /// only for 1 and 2.
+        /// BOXNO and BoxType number the same boxes differently, for example FBS is 7 here and 5 in
+        /// BoxType; do not mix them.
         /// </summary>
-        Layer1 = 1, //入力チャンネル１Ｂｕｓ奇数
-        Layer2 = 2, //入力チャンネル１Ｂｕｓ偶数
-        Layer3 = 4, //出力チャンネルＰＥQ、Ｆｌａｔ
-        Layer4 = 8, //出力チャンネルＡＲＣ
+        BT_FBS = 7,              // ハウリングキャンセラー
+        BT_MATRIX_MONO = 8,      // モノラルルーティング
+        BT_MATRIX_ST = 9,        // ステレオルーティング
+        BT_AUTOMUTE_MONO = 10,   // モノオートミュート
+        BT_AUTOMUTE_ST = 11,     // ステレオオートミュート
+        BT_PEQ = 12,             // ＰＥＱ
+        BT_ARC = 13,             // ARC
+        BT_OUT_FADER = 14,       // 出力フェーダー
+        BT_OUT_PCVOL = 15,       // PCボリューム
+        BT_OUT_EXTVOL = 16,      // 外部ボリューム
+        BT_RECOUT_ASSIGN = 17,   // 記録出力アサイン
+        BT_RECOUT_FRONTVOL = 18, // 記録出力フロントボリューム
+        BT_RECOUT_PCVOL = 19,    // 記録出力ＰＣボリューム
+        BT_RECOUT_EXTVOL = 20,   // 記録出力外部ボリューム
+        BT_ATT = 21,             // アッテネータ
     }
 
     /// <summary>
-    /// セーフレイヤータイプ
+    /// ボックスタイプ
     /// </summary>
-    public enum ChangeSafeLayer
+    public enum BoxType
     {
-        Layer1 = 1,
-        Layer2 = 2,
-        Layer3 = 3,
-        Layer4 = 4,
-    }
-
-    #region ChangeSafeSet関連フラグ
-    /// <summary>
-    /// Change Safe Set ステレオ入力 フラグ情報
-    /// </summary>
-    [Flags]
-    public enum ChangeSafeSetStereoInputFlags : byte
-    {
-        ST1_TRIM = 0x01,
-        ST1_PCVOL = 0x02,
-        ST1_EXTVOL = 0x04,
-        ST1_TONE = 0x08,
-        ST2_TRIM = 0x10,
-        ST2_PCVOL = 0x20,
-        ST2_EXTVOL = 0x40,
-        ST2_TONE = 0x80,
+        NONE = 0,       // なし
+        GAIN = 1,       // 感度調整
+        TRIM = 2,       // トリム
+        FADER = 3,      // フェーダー
+        TONE = 4,       // トーン
+        FBS = 5,        // ハウリングキャンセラー
+        AUTOMUTE = 6,   // オートミュート
+        MATRIX = 7,     // マトリクス
+        PEQ = 8,        // ｐ－ＥＱ
+        ARC = 9,        // Auto Room Correction
+        ATT = 10,       // アッテネーター
+        METER = 11,     // メーター
+        IFLicence,      // ポップアップで画面いっぱいに表示する Box (PopupSubViewModel)
+        IFStatus,
+        DeviceHwDate,
+        DeviceIpAddr,
     }
 
     /// <summary>
-    /// Change Safe Set ステレオ入力 Bus情報
+    /// ﾃﾞｰﾀ同期種類
     /// </summary>
-    [Flags]
-    public enum ChangeSafeSetStereoInputBusFlags : byte
+    public enum DataSyncType
     {
-        BUS1 = 0x01,
-        BUS2 = 0x02,
-        BUS3 = 0x04,
-        BUS4 = 0x08,
-        STMONO = 0x10,
+        Connect,
+        BulkTx,
+        BulkRx,
+        SyncGlobalUnitData
+    }
+
+    #region DataSync関連
+    /// <summary>
+    /// データ同期ステータス
+    /// </summary>
+    public enum DataSyncStatus
+    {
+        Prepared,
+        Completed,
+        Aborted
+    }
+
+    #endregion
+
+    #region ARC==========
+    /// <summary>
+    /// ARCパラメータ種別列挙型
+    /// </summary>
+    public enum ARCParamKind
+    {
+        StartFreq = 0,  //測定開始周波数
+        StopFreq = 1,   //測定終了周波数
+        SweepTime = 2   //ｽｲｰﾌﾟﾀｲﾑ
     }
 
     /// <summary>
-    /// Change Safe Set モノ入力 フラグ情報
+    /// ARC補正結果ステータス
     /// </summary>
-    [Flags]
-    public enum ChangeSafeSetMonoInputFlags : byte
+    public enum ARC_ERROR
     {
-        GAIN = 0x01,
-        PCVOL = 0x02,
-        EXTVOL = 0x04,
-        TONE = 0x08,
-        FBS = 0x10,
+        None,
+        NoAssign,
+        NoInput,
+        Noise,
     }
 
     /// <summary>
-    /// Change Safe Set モノ入力 Bus情報
+    /// ARCステータス
     /// </summary>
-    [Flags]
-    public enum ChangeSafeSetMonoInputBusFlags : byte
+    public enum ARC_STATUS
     {
+        Idle = 0,
+        Verification = 1,
+        Ready = 2,
+        Mesurement_Exec = 3,
+        Stop = 4,
+        Complete = 5,
+        Error = 6,
+        Reset = 7,
+        Clear = 8,
+    }
+
+    public enum ARC_AdjustStatus
+    {
+        Init = 0,
+        None = 1,
+        Manual = 2,
+        Default = 3,
+        Aggressive = 4,
+        Subtle = 5,
+    }
+
+    #endregion
+
+    #region FBS===========
+    /// <summary>
+    /// FBS用クリア通知ステータス
+    /// </summary>
+    public enum FBS_CLEARSTATUS
+    {
+        Done,
         /// <summary>
-        /// The low nibble holds the odd-bus flags and the high nibble the even-bus flags.
+        /// Sent with the FBS clear notification to tell a full clear from a dynamic-only clear.
         /// </summary>
-        ODD_BUS1 = 0x01,
-        ODD_BUS2 = 0x02,
-        ODD_BUS3 = 0x04,
-        ODD_BUS4 = 0x08,
-        EVEN_BUS1 = 0x10,
-        EVEN_BUS2 = 0x20,
-        EVEN_BUS3 = 0x40,
-        EVEN_BUS4 = 0x80,
-    }
-
-    /// <summary>
-    /// Change Safe Set モノ出力 フラグ　情報
-    /// </summary>
-    [Flags]
-    public enum ChangeSafeSetMonoOutputFlags : byte
-    {
-        ODD_PEQ = 0x01,
-        ODD_PCVOL = 0x02,
-        ODD_EXTVOL = 0x04,
-        ODD_ARC = 0x08,
-        EVEN_PEQ = 0x10,
-        EVEN_PCVOL = 0x20,
-        EVEN_EXTVOL = 0x40,
-        EVEN_ARC = 0x80
-    }
-
-    /// <summary>
-    /// Change Safe Set 記録出力 フラグ　情報
-    /// </summary>
-    [Flags]
-    public enum ChangeSafeSetRecOutputFlags : byte
-    {
-        L_PCVOL = 0x01,
-        /// <summary>
-        /// L and R use bit 0 and bit 4, not adjacent bits.
-        /// </summary>
-        R_PCVOL = 0x10
-    }
-
-    /// <summary>
-    /// Change Safe Set 記録出力 Bus情報
-    /// </summary>
-    [Flags]
-    public enum ChangeSafeSetRecOutputBusFlags : byte
-    {
-        BUS1 = 0x01,
-        BUS2 = 0x02,
-        BUS3 = 0x04,
-        BUS4 = 0x08
+        ClearDynamic
     }
     #endregion
 }
