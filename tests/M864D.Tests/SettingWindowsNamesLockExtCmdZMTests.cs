@@ -6,7 +6,7 @@ using Xunit;
 namespace M864D.Tests
 {
     /// <summary>
-    /// Settings windows of issue 17 (names, lock, IP address, external commands, ZM): the edit
+    /// Settings windows (names, lock, IP address, external commands, ZM): the edit
     /// goes to a copy and reaches DataStatic on OK.
     /// </summary>
     public class SettingWindowsNamesLockExtCmdZMTests
