@@ -147,7 +147,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             }
 
             // Upper limit in raw units. 100 is shown as "10.0".
-            double nMax = 100;
+            double nMax = DataDef.PRESETMEMORY_FADETIME_MAX;
 
             if (this.UpDownValue >= nMax)
             {
@@ -168,7 +168,7 @@ namespace MELDARIA.M864D.ConfigCtrl
             }
 
             // Lower limit in raw units. Down is disabled at zero and below.
-            double nMin = 0;
+            double nMin = DataDef.PRESETMEMORY_FADETIME_MIN;
 
             if (this.UpDownValue <= nMin)
             {

@@ -47,12 +47,12 @@ namespace MELDARIA.M864D.Data {
         #endregion
 
         public void IncCrossFadeTime() {
-            // Decrementing stops at 0; no upper bound is applied here.
-            this.CrossFadeTime += 5u;
+            // No upper bound is applied here; DecCrossFadeTime stops at the minimum.
+            this.CrossFadeTime += DataDef.PRESETMEMORY_FADETIME_STEP;
         }
 
         public void DecCrossFadeTime() {
-            this.CrossFadeTime = this.CrossFadeTime >= 5u ? this.CrossFadeTime - 5u : 0u;
+            this.CrossFadeTime = this.CrossFadeTime >= DataDef.PRESETMEMORY_FADETIME_STEP ? this.CrossFadeTime - DataDef.PRESETMEMORY_FADETIME_STEP : DataDef.PRESETMEMORY_FADETIME_MIN;
         }
 
         #region //IStaticData Members
@@ -78,7 +78,7 @@ namespace MELDARIA.M864D.Data {
 		}
 
 		public override void InitializeData() {
-			_CROSSFADE = 0u;
+			_CROSSFADE = DataDef.PRESETMEMORY_FADETIME_DEFAULT;
             this.OnNotifyPropertyChanged("CrossFadeTime");
 			this.NameText = "Memory " + this.MemoryNo.ToString();
 		}
