@@ -104,12 +104,12 @@ namespace MELDARIA.M864D.Data {
             double gainCoef,w,coef;
             // Bilinear prewarp angle; w = tan(pi*f/FS) grows without bound as f nears FS/2, so the
             // frequency ceiling must stay below Nyquist.
-            double ninity = (Math.PI*eqParam.dFreq)/CONSTVALUE.FS;
+            double prewarpAngle = (Math.PI*eqParam.dFreq)/CONSTVALUE.FS;
 
             // Linear amplitude from the absolute gain in dB, halved: 15 dB gives 10^0.75, about
             // 5.62.
             gainCoef = Math.Pow(10.0,(Math.Abs(eqParam.dGain)/2.0)/10.0);
-            w = Math.Tan(ninity);
+            w = Math.Tan(prewarpAngle);
             double b1_2 = w/eqParam.dQValue;
             double wSquare = w*w;
             double c1_2 = (gainCoef*w)/eqParam.dQValue;
@@ -243,16 +243,16 @@ namespace MELDARIA.M864D.Data {
 
             double Beta = (Math.PI * eqParam.dFreq) / CONSTVALUE.FS;
             double Alpha = 1.0 / (2.0 * eqParam.dQValue);
-            double PIsinRcosO = 2.0 * Math.Sin(Beta);
-            double AlsinRcosO = Alpha * PIsinRcosO;
+            double twoSinBeta = 2.0 * Math.Sin(Beta);
+            double alphaTwoSinBeta = Alpha * twoSinBeta;
 
-            double C01 = 1.0 + AlsinRcosO;
-            m_coef.a0 = (1.0 - AlsinRcosO) / C01;
-            m_coef.a1 = (PIsinRcosO * PIsinRcosO - 2) / C01;
+            double C01 = 1.0 + alphaTwoSinBeta;
+            m_coef.a0 = (1.0 - alphaTwoSinBeta) / C01;
+            m_coef.a1 = (twoSinBeta * twoSinBeta - 2) / C01;
             // Left at exactly 1.0 rather than divided by C01, unlike the other all-pass terms.
             m_coef.a2 = 1.0;
             m_coef.b1 = -m_coef.a1;
-            m_coef.b2 = -(1.0 - AlsinRcosO) / C01;
+            m_coef.b2 = -(1.0 - alphaTwoSinBeta) / C01;
         }
 
 
@@ -272,29 +272,29 @@ namespace MELDARIA.M864D.Data {
             }
 
             double theta = (Math.PI*eqParam.dFreq)/CONSTVALUE.FS;
-            double V,V1d2,c1d2,tmp,denom;
+            double V,tanTheta,tanThetaSquare,tmp,denom;
             // V is the full linear gain here (20 dB per decade): 6 dB gives about 1.995, and tmp =
             // sqrt(V) about 1.41.
             V = Math.Pow(10.0,(Math.Abs(eqParam.dGain))/20);
-            V1d2 = Math.Tan(theta);
-            c1d2 = V1d2*V1d2;
+            tanTheta = Math.Tan(theta);
+            tanThetaSquare = tanTheta*tanTheta;
             tmp = Math.Sqrt(V);
 
             if (eqParam.dGain>=0) {
-                denom = (1+V1d2)*(1+V1d2);
+                denom = (1+tanTheta)*(1+tanTheta);
 
-                m_coef.a0 = ((tmp+V1d2)*(tmp+V1d2))/denom;
-                m_coef.a1 = (2.0*(c1d2-V))/denom;
-                m_coef.a2 = ((tmp-V1d2)*(tmp-V1d2))/denom;
-                m_coef.b1 = (2*(1.0-c1d2))/denom;
-                m_coef.b2 = -((1-V1d2)*(1-V1d2))/denom;
+                m_coef.a0 = ((tmp+tanTheta)*(tmp+tanTheta))/denom;
+                m_coef.a1 = (2.0*(tanThetaSquare-V))/denom;
+                m_coef.a2 = ((tmp-tanTheta)*(tmp-tanTheta))/denom;
+                m_coef.b1 = (2*(1.0-tanThetaSquare))/denom;
+                m_coef.b2 = -((1-tanTheta)*(1-tanTheta))/denom;
             } else {
-                denom = (tmp+V1d2)*(tmp+V1d2);
-                m_coef.a0 = ((1+V1d2)*(1+V1d2))/denom;
-                m_coef.a1 = (2.0*(c1d2-1.0))/denom;
-                m_coef.a2 = ((1-V1d2)*(1-V1d2))/denom;
-                m_coef.b1 = (2.0*(V-c1d2))/denom;
-                m_coef.b2 = -((tmp-V1d2)*(tmp-V1d2))/denom;
+                denom = (tmp+tanTheta)*(tmp+tanTheta);
+                m_coef.a0 = ((1+tanTheta)*(1+tanTheta))/denom;
+                m_coef.a1 = (2.0*(tanThetaSquare-1.0))/denom;
+                m_coef.a2 = ((1-tanTheta)*(1-tanTheta))/denom;
+                m_coef.b1 = (2.0*(V-tanThetaSquare))/denom;
+                m_coef.b2 = -((tmp-tanTheta)*(tmp-tanTheta))/denom;
             }
         }
 
@@ -313,26 +313,26 @@ namespace MELDARIA.M864D.Data {
 
 
             double theta = (Math.PI*eqParam.dFreq)/CONSTVALUE.FS;
-            double V,V1d2,c1d2,tmp1;
+            double V,tanTheta,tanThetaSquare,tmp1;
             V = Math.Pow(10.0,(Math.Abs(eqParam.dGain))/20);
-            V1d2 = Math.Tan(theta);
-            c1d2 = V1d2 * V1d2;
+            tanTheta = Math.Tan(theta);
+            tanThetaSquare = tanTheta * tanTheta;
             tmp1 = Math.Sqrt(V);
             // theta is reused to hold sqrt(V)*tan, no longer the angle.
-            theta = tmp1 * V1d2;
+            theta = tmp1 * tanTheta;
 
             if (eqParam.dGain>=0) {
-                m_coef.a0 = ((1+theta)*(1+theta))/((1+V1d2)*(1+V1d2));
-                m_coef.a1 = (2*(V*c1d2-1.0))/((1+V1d2)*(1+V1d2));
-                m_coef.a2 = ((1-theta)*(1-theta))/((1+V1d2)*(1+V1d2));
-                m_coef.b1 = (2.0*(1.0-c1d2))/((1+V1d2)*(1+V1d2));
-                m_coef.b2 = -((1-V1d2)*(1-V1d2))/((1+V1d2)*(1+V1d2));
+                m_coef.a0 = ((1+theta)*(1+theta))/((1+tanTheta)*(1+tanTheta));
+                m_coef.a1 = (2*(V*tanThetaSquare-1.0))/((1+tanTheta)*(1+tanTheta));
+                m_coef.a2 = ((1-theta)*(1-theta))/((1+tanTheta)*(1+tanTheta));
+                m_coef.b1 = (2.0*(1.0-tanThetaSquare))/((1+tanTheta)*(1+tanTheta));
+                m_coef.b2 = -((1-tanTheta)*(1-tanTheta))/((1+tanTheta)*(1+tanTheta));
             } else {
 
-                m_coef.a0 = ((1+V1d2)*(1+V1d2)) / ((1+theta)*(1+theta));
-                m_coef.a1 = (2*(c1d2-1.0))/((1+theta)*(1+theta));
-                m_coef.a2 = ((1-V1d2)*(1-V1d2))/((1+theta)*(1+theta));
-                m_coef.b1 = (2*(1-V*c1d2))/((1+theta)*(1+theta));
+                m_coef.a0 = ((1+tanTheta)*(1+tanTheta)) / ((1+theta)*(1+theta));
+                m_coef.a1 = (2*(tanThetaSquare-1.0))/((1+theta)*(1+theta));
+                m_coef.a2 = ((1-tanTheta)*(1-tanTheta))/((1+theta)*(1+theta));
+                m_coef.b1 = (2*(1-V*tanThetaSquare))/((1+theta)*(1+theta));
                 m_coef.b2 = -((1-theta)*(1-theta))/((1+theta)*(1+theta));
             }
         }
@@ -354,15 +354,15 @@ namespace MELDARIA.M864D.Data {
             // slightly from the other kinds.
             double Beta = (3.14159265 * eqParam.dFreq) / CONSTVALUE.FS;
             double Alpha = 1.0 / (2.0 * eqParam.dQValue);
-            double PIsinRcosO = 2.0 * Math.Sin(Beta);
-            double AlsinRcosO = Alpha * PIsinRcosO;
+            double twoSinBeta = 2.0 * Math.Sin(Beta);
+            double alphaTwoSinBeta = Alpha * twoSinBeta;
 
-            double C01 = 1.0 + AlsinRcosO;
+            double C01 = 1.0 + alphaTwoSinBeta;
             m_coef.a0 = 1.0 / C01;
-            m_coef.a1 = (PIsinRcosO * PIsinRcosO - 2.0) / C01;
+            m_coef.a1 = (twoSinBeta * twoSinBeta - 2.0) / C01;
             m_coef.a2 = 1.0 / C01;
             m_coef.b1 = -m_coef.a1;
-            m_coef.b2 = -(1 - AlsinRcosO) / C01;
+            m_coef.b2 = -(1 - alphaTwoSinBeta) / C01;
         }
 
         private void HornEQCoef_Calc(EQParam eqParam) {

@@ -520,24 +520,24 @@ namespace MELDARIA.M864D.Data
         public int GetCrossPos(FqQuals fqQuals, int nMinPos, int nMaxPos, double dMinGain, double dMaxGain)
         {
             int nCrossPos = -1;
-            double fga = fqQuals.GetAmplitude(nMinPos);
+            double otherAmplitude = fqQuals.GetAmplitude(nMinPos);
             // The sign at nMinPos itself seeds the comparison, even though nMinPos is not scanned.
-            int nA = (GetAmplitude(nMinPos) - fga) >= 0.0 ? 1 : -1;
+            int nA = (GetAmplitude(nMinPos) - otherAmplitude) >= 0.0 ? 1 : -1;
             int nB;
 
             foreach (int i in FqQualsArea(nMinPos, nMaxPos))
             {
-                fga = fqQuals.GetAmplitude(i);
-                nB = (GetAmplitude(i) - fga) >= 0.0 ? 1 : -1;
+                otherAmplitude = fqQuals.GetAmplitude(i);
+                nB = (GetAmplitude(i) - otherAmplitude) >= 0.0 ? 1 : -1;
                 // If the signal is included in a limit, it is within the limits.
-                if (dMinGain > fga || dMaxGain < fga)
+                if (dMinGain > otherAmplitude || dMaxGain < otherAmplitude)
                 {
                     nA = nB;
                     continue;
                 }
                 if (nB != nA)
                 {
-                    if (Math.Abs(GetAmplitude(i - 1) - fqQuals.GetAmplitude(i - 1)) < Math.Abs(GetAmplitude(i) - fga))
+                    if (Math.Abs(GetAmplitude(i - 1) - fqQuals.GetAmplitude(i - 1)) < Math.Abs(GetAmplitude(i) - otherAmplitude))
                     {
                         nCrossPos = i - 1;
                     }
@@ -553,16 +553,16 @@ namespace MELDARIA.M864D.Data
         public int GetCrossPos(FqQuals fqQuals, int nMinPos, int nMaxPos)
         {
             int nCrossPos = -1;
-            double fga = fqQuals.GetAmplitude(nMinPos);
-            int nA = (GetAmplitude(nMinPos) - fga) >= 0.0 ? 1 : -1;
+            double otherAmplitude = fqQuals.GetAmplitude(nMinPos);
+            int nA = (GetAmplitude(nMinPos) - otherAmplitude) >= 0.0 ? 1 : -1;
             int nB;
             foreach (int i in FqQualsArea(nMinPos, nMaxPos))
             {
-                fga = fqQuals.GetAmplitude(i);
-                nB = (GetAmplitude(i) - fga) >= 0.0 ? 1 : -1;
+                otherAmplitude = fqQuals.GetAmplitude(i);
+                nB = (GetAmplitude(i) - otherAmplitude) >= 0.0 ? 1 : -1;
                 if (nB != nA)
                 {
-                    if (Math.Abs(GetAmplitude(i - 1) - fqQuals.GetAmplitude(i - 1)) < Math.Abs(GetAmplitude(i) - fga))
+                    if (Math.Abs(GetAmplitude(i - 1) - fqQuals.GetAmplitude(i - 1)) < Math.Abs(GetAmplitude(i) - otherAmplitude))
                     {
                         nCrossPos = i - 1;
                     }
@@ -588,17 +588,17 @@ namespace MELDARIA.M864D.Data
             // Same scan as GetCrossPos, but it returns the frequency where the straight segments
             // of both curves between i−1 and i intersect. It returns −1.0 when the curves do not
             // cross.
-            double fga = fqQuals.GetAmplitude(nMinPos);
-            int nA = (GetAmplitude(nMinPos) - fga) >= 0.0 ? 1 : -1;
+            double otherAmplitude = fqQuals.GetAmplitude(nMinPos);
+            int nA = (GetAmplitude(nMinPos) - otherAmplitude) >= 0.0 ? 1 : -1;
             int nB;
             double fy1, fy2, ff1, ff2, da, db;
             double fA, fB1, fB2;
 
             foreach (int i in FqQualsArea(nMinPos, nMaxPos))
             {
-                fga = fqQuals.GetAmplitude(i);
-                double gaia = GetAmplitude(i);
-                nB = (gaia - fga) >= 0.0 ? 1 : -1;
+                otherAmplitude = fqQuals.GetAmplitude(i);
+                double thisAmplitude = GetAmplitude(i);
+                nB = (thisAmplitude - otherAmplitude) >= 0.0 ? 1 : -1;
                 if (nB != nA)
                 {
                     // Уточнение смещения частоты  Improve of precisions
@@ -608,11 +608,11 @@ namespace MELDARIA.M864D.Data
                     ff2 = GetAmplitude(i - 1);
                     // Slope and intercept of this curve's segment. Frequency is the x axis and dB
                     // is the y axis.
-                    da = ((gaia - ff2) / (fy1 - fy2));
+                    da = ((thisAmplitude - ff2) / (fy1 - fy2));
                     db = (-da * (fy2)) + ff2;
 
                     //  2つの直線の交点を計算する
-                    fB1 = (fga - ff1) / (fy1 - fy2);
+                    fB1 = (otherAmplitude - ff1) / (fy1 - fy2);
                     fB2 = -fB1 * fy2 + ff1;
 
                     // Setting da·f + db = fB1·f + fB2 gives the intersection frequency.
