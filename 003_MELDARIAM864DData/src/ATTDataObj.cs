@@ -263,13 +263,13 @@ namespace MELDARIA.M864D.Data
         {
             if (IsProtected) { return; }
 
-            ATTDataObj atf = objClipBoardData as ATTDataObj;
-            if (atf != null)
+            ATTDataObj srcDataObj = objClipBoardData as ATTDataObj;
+            if (srcDataObj != null)
             {
                 int nValidatedData;
                 // The pasted level is clamped again for this channel kind, because the rec output
                 // floor (-36) is tighter than the others (-42).
-                ValidateLevelValue(atf._ATT, out nValidatedData, (ChKind == ChKind.RecOutput)); // 検証
+                ValidateLevelValue(srcDataObj._ATT, out nValidatedData, (ChKind == ChKind.RecOutput)); // 検証
 
                 _ATT = nValidatedData;
                 NotifyClearParamDataPropertyChanged();

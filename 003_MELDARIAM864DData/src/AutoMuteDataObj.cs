@@ -179,15 +179,15 @@ namespace MELDARIA.M864D.Data
         {
           // Picks the opposite bus: Bus1 maps to Bus2, and any other value in this branch maps to
           // Bus1.
-          BusKind Onp_BusKind = BusKind.Bus1;
+          BusKind otherBusKind = BusKind.Bus1;
           if (e.BusKind == BusKind.Bus1)
-            Onp_BusKind = BusKind.Bus2;
+            otherBusKind = BusKind.Bus2;
 
           AutoMuteStereoDataObj destEventArgsSrcBus1 = GetStereoDataObj(e.Channel, e.LR);
-          destEventArgsSrcBus1.SetIsEnableParamLink(Onp_BusKind, e.IsEnable);
+          destEventArgsSrcBus1.SetIsEnableParamLink(otherBusKind, e.IsEnable);
 
           AutoMuteStereoDataObj destDataObjSrcBus2 = GetStereoDataObj(e.Channel, otherLR);
-          destDataObjSrcBus2.SetIsEnableParamLink(Onp_BusKind, e.IsEnable);
+          destDataObjSrcBus2.SetIsEnableParamLink(otherBusKind, e.IsEnable);
         }
       }
     }
@@ -202,11 +202,11 @@ namespace MELDARIA.M864D.Data
         {
           int nCh = e.Channel;
 
-          AutoMuteStereoDataObj dICH_LEFT = GetStereoDataObj(nCh, StereoLR.ST_L);
-          AutoMuteStereoDataObj dICH_RIGHT = GetStereoDataObj(nCh, StereoLR.ST_R);
+          AutoMuteStereoDataObj leftDataObj = GetStereoDataObj(nCh, StereoLR.ST_L);
+          AutoMuteStereoDataObj rightDataObj = GetStereoDataObj(nCh, StereoLR.ST_R);
 
-          MonoToStereoChangedCare(dICH_LEFT);
-          MonoToStereoChangedCare(dICH_RIGHT);
+          MonoToStereoChangedCare(leftDataObj);
+          MonoToStereoChangedCare(rightDataObj);
         }
       }
       catch (Exception ex)

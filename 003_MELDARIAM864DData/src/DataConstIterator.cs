@@ -382,17 +382,17 @@ namespace MELDARIA.M864D.Data
         /// <summary>
         /// 拡張コマンドパラメータ番号の列挙子を取得する静的関数。
         /// </summary>
-        /// <param name="nPeriod">ターゲット番号</param>
+        /// <param name="nTargetNo">ターゲット番号</param>
         /// <returns>列挙子(1から指定数分)</returns>
-        public static IEnumerable<int> ExtCmdParamNoEnumeration(int nPeriod)
+        public static IEnumerable<int> ExtCmdParamNoEnumeration(int nTargetNo)
         {
             // Targets outside 1..6 yield nothing.
-            if ((1 <= nPeriod) && (nPeriod <= 6))
+            if ((1 <= nTargetNo) && (nTargetNo <= 6))
             {
                 // Each target owns a block of M_EXTCMDPARAM_DATASIZE_USE (20) consecutive numbers
                 // starting at 1. Target 1 gives 1..20, target 3 gives 41..60 and target 6 gives
                 // 101..120, which ends exactly at M_EXTCMD_PARAMNUM.
-                int nNumberBegin = 1 + M_EXTCMDPARAM_DATASIZE_USE * (nPeriod - 1);
+                int nNumberBegin = 1 + M_EXTCMDPARAM_DATASIZE_USE * (nTargetNo - 1);
                 int nNumberEnd = nNumberBegin + M_EXTCMDPARAM_DATASIZE_USE;
                 for (int nNumber = nNumberBegin; nNumber < nNumberEnd; nNumber++)
                 {

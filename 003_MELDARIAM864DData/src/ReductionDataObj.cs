@@ -135,9 +135,9 @@ namespace MELDARIA.M864D.Data
       // Integer division and % truncate toward zero, so the remainder keeps the sign of nLevel and
       // the rounding below goes away from zero on ties. Example with step 3: -31 gives -30, -32
       // gives -33, -28.5 is not possible since input is int.
-      int lealPart = nLevel / nStep;
+      int wholeSteps = nLevel / nStep;
       int remainder = nLevel % nStep;
-      int validateValue = lealPart * nStep;
+      int validateValue = wholeSteps * nStep;
 
       if ((Math.Abs(remainder) >= nStep / 2.0))
       {

@@ -71,19 +71,19 @@ namespace MELDARIA.M864D.Manager
 
 
             bool bIsSafe = false;
-            bool isLiberalOrMMR = false;
+            bool bSecondHalf = false;
             // Presets 1 to 8 use one layer set and presets above 8 use the other; for example
-            // preset 9 selects the liberal or MMR layer set.
+            // preset 9 selects the second-half layer set.
             if (nTargetPresetNo > 8)
             {
-                isLiberalOrMMR = true;
+                bSecondHalf = true;
             }
 
             ChangeSafeSet cschangesafeSet = ChangeSafeSet.None;
 
             // The layer set is taken before the null check below, so a null DataObj would fail on
             // this line rather than reach the early return.
-            ChangeSafeLayerSetDataObj layerSetDataObj = DataObj.GetLayerSetDataObj(isLiberalOrMMR);
+            ChangeSafeLayerSetDataObj layerSetDataObj = DataObj.GetLayerSetDataObj(bSecondHalf);
             if (DataObj == null)
             {
                 Console.WriteLine("ChangeSafeConfigDataObj == null");

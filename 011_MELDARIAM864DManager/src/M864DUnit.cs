@@ -895,9 +895,9 @@ namespace MELDARIA.M864D.Manager
         private static List<IParamData> CreateCurrentDataObjList(BOXNO nBoxNo)
         {
             List<IParamData> lst = new List<IParamData>();
-            BoxType FemitterlyUseType = DataConst.GetRelatedBoxType(nBoxNo);
+            BoxType relatedBoxType = DataConst.GetRelatedBoxType(nBoxNo);
 
-            switch (FemitterlyUseType)
+            switch (relatedBoxType)
             {
                 case BoxType.GAIN:
                 case BoxType.TRIM:
@@ -908,15 +908,15 @@ namespace MELDARIA.M864D.Manager
                 case BoxType.ATT:
                     // These types share the same list object as the type collection, so changes to
                     // one show in the other.
-                    if (_CurrentDataObjCollectionDictionary.ContainsKey(FemitterlyUseType))
+                    if (_CurrentDataObjCollectionDictionary.ContainsKey(relatedBoxType))
                     {
-                        return _CurrentDataObjCollectionDictionary[FemitterlyUseType];
+                        return _CurrentDataObjCollectionDictionary[relatedBoxType];
                     }
                     break;
                 case BoxType.FADER:
                     return GetCurrentFaderDataObjList(nBoxNo);
                 case BoxType.AUTOMUTE:
-                    if (_CurrentDataObjCollectionDictionary.ContainsKey(FemitterlyUseType))
+                    if (_CurrentDataObjCollectionDictionary.ContainsKey(relatedBoxType))
                     {
                         switch (nBoxNo)
                         {
@@ -944,7 +944,7 @@ namespace MELDARIA.M864D.Manager
                     }
                     break;
                 case BoxType.MATRIX:
-                    if (_CurrentDataObjCollectionDictionary.ContainsKey(FemitterlyUseType))
+                    if (_CurrentDataObjCollectionDictionary.ContainsKey(relatedBoxType))
                     {
                         switch (nBoxNo)
                         {

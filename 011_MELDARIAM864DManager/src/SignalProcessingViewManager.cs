@@ -565,14 +565,14 @@ namespace MELDARIA.M864D.Manager
 
             #region Meterボックス
             {
-                List<ISPViewManager> MetarViewList = new List<ISPViewManager>();
+                List<ISPViewManager> meterViewList = new List<ISPViewManager>();
                 foreach (BoxEntity entBox in BoxEntity.MeterBoxEntityEnumeration())
                 {
-                    MetarViewList.Add(new MeterCtrlManager(entBox));
+                    meterViewList.Add(new MeterCtrlManager(entBox));
                 }
                 // Add throws if a Meter key already exists. Running this again is only safe
                 // because the dictionary is cleared at the start of this method.
-                _SPVManagersDictionary.Add(BoxType.METER, MetarViewList);
+                _SPVManagersDictionary.Add(BoxType.METER, meterViewList);
             }
             #endregion
         }
