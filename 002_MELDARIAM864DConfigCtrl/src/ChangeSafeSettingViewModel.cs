@@ -28,18 +28,18 @@ namespace MELDARIA.M864D.ConfigCtrl
 			{
 				{
 					// 主压使用中
-					ChangeSafeLayerSetDataObj objPressureSet = this.DataObj.GetLayerSetDataObj(false);
-					// Main-pressure layers are added before cushion layers; LayerViewModels keeps
+					ChangeSafeLayerSetDataObj objFirstHalfSet = this.DataObj.GetLayerSetDataObj(false);
+					// First-half layers are added before second-half layers; LayerViewModels keeps
 					// that order, and InitializeLayerSettingCtrl walks both sets together.
-					foreach (ChangeSafeLayerDataObj currentLayerUse in objPressureSet.LayerDataObjEnumeration())
+					foreach (ChangeSafeLayerDataObj currentLayerUse in objFirstHalfSet.LayerDataObjEnumeration())
 					{
 						this._LayerViewModels.Add(new ChangeSafeLayerViewModel(currentLayerUse));
 					}
 				}
 				{
 					// 次压使用中
-					ChangeSafeLayerSetDataObj objCushionSet = this.DataObj.GetLayerSetDataObj(true);
-					foreach (ChangeSafeLayerDataObj currentLayerUse in objCushionSet.LayerDataObjEnumeration())
+					ChangeSafeLayerSetDataObj objSecondHalfSet = this.DataObj.GetLayerSetDataObj(true);
+					foreach (ChangeSafeLayerDataObj currentLayerUse in objSecondHalfSet.LayerDataObjEnumeration())
 					{
 						this._LayerViewModels.Add(new ChangeSafeLayerViewModel(currentLayerUse));
 					}
@@ -446,10 +446,10 @@ namespace MELDARIA.M864D.ConfigCtrl
 			if (IsChangeSafeOn)
 			{
 				// 参考压力
-				int iPressureNo = (Int32)DataStatic.Instance.GetPrimaryPresetDataObjClone().PrimaryReference;
+				int iPrimaryReferenceNo = (Int32)DataStatic.Instance.GetPrimaryPresetDataObjClone().PrimaryReference;
 				foreach (ChangeSafeLayerViewModel currentLayerViewModel in LayerViewModels)
 				{
-					if (iPressureNo == currentLayerViewModel.DataObj.MemoryNo)
+					if (iPrimaryReferenceNo == currentLayerViewModel.DataObj.MemoryNo)
 					{
 						// 将参考压力对应的层记忆禁用
 						currentLayerViewModel.IsEnabledCtrl = false;

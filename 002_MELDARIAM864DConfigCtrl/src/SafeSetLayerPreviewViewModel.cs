@@ -89,15 +89,15 @@ namespace MELDARIA.M864D.ConfigCtrl
         /// </summary>
         private void ChangePreviewLayer()
         {
-            ChangeSafePreviewLayer Layerer = ChangeSafePreviewLayer.None;
-            if (_IsLayer1Visible) { Layerer |= ChangeSafePreviewLayer.Layer1; }
-            if (_IsLayer2Visible) { Layerer |= ChangeSafePreviewLayer.Layer2; }
-            if (_IsLayer3Visible) { Layerer |= ChangeSafePreviewLayer.Layer3; }
-            if (_IsLayer4Visible) { Layerer |= ChangeSafePreviewLayer.Layer4; }
+            ChangeSafePreviewLayer previewLayers = ChangeSafePreviewLayer.None;
+            if (_IsLayer1Visible) { previewLayers |= ChangeSafePreviewLayer.Layer1; }
+            if (_IsLayer2Visible) { previewLayers |= ChangeSafePreviewLayer.Layer2; }
+            if (_IsLayer3Visible) { previewLayers |= ChangeSafePreviewLayer.Layer3; }
+            if (_IsLayer4Visible) { previewLayers |= ChangeSafePreviewLayer.Layer4; }
 
             // This goes through the property getter, so the first layer toggle also creates the
             // layer view model.
-            SafeLayerViewModel.ChangePreviewLayer(Layerer);
+            SafeLayerViewModel.ChangePreviewLayer(previewLayers);
         }
 
         /// <summary>

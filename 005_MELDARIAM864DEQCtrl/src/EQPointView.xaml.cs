@@ -155,13 +155,13 @@ namespace MELDARIA.M864D.EQCtrl
 
             // Shared state is cleared only when this canvas actually held the capture, so another
             // element's capture stays untouched.
-            bool _bflag = false;
+            bool bReleased = false;
             if (t_args != null)
             {
                 if (t_args.TouchDevice.Captured == LayoutRoot)
                 {
                     this.LayoutRoot.ReleaseTouchCapture(t_args.TouchDevice);
-                    _bflag = true;
+                    bReleased = true;
                 }
             }
             else if (m_args != null)
@@ -169,11 +169,11 @@ namespace MELDARIA.M864D.EQCtrl
                 if (m_args.MouseDevice.Captured == LayoutRoot)
                 {
                     this.LayoutRoot.ReleaseMouseCapture();
-                    _bflag = true;
+                    bReleased = true;
                 }
             }
 
-            if (_bflag)
+            if (bReleased)
             {
                 if (ActionPointManager.Instance.m_dicInputFE.ContainsKey(arg.Device))
                 {

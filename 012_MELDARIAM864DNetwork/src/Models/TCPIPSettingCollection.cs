@@ -167,7 +167,7 @@ namespace MELDARIA.M864D.Network.Models
             foreach (var setting in lstAvailable )
             {
                 IPAddress addr = setting.HostAddress;
-                IPAddress naicAddr = setting.NICAddress;
+                IPAddress nicAddr = setting.NICAddress;
                 foreach (var toCheck in lstAvailable )
                 {
                     // 同じIPアドレスを検出
@@ -176,7 +176,7 @@ namespace MELDARIA.M864D.Network.Models
                     {
                         // NICアドレスが不正（nullや空白）or 同一NIC上ならば、IPアドレスの重複のため、
                         // 競合の可能性あり（実際には競合している）のでリストから削除
-                        if (naicAddr == null || naicAddr.Equals(toCheck.NICAddress))
+                        if (nicAddr == null || nicAddr.Equals(toCheck.NICAddress))
                         {
                             // The same host address on a different NIC is kept. A null NIC on this
                             // entry always counts as a clash.

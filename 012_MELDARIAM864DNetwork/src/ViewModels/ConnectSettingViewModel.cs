@@ -419,9 +419,9 @@ namespace MELDARIA.M864D.Network.ViewModels
 					Console.WriteLine(e.DataTransferState.WaitMode.ToString());
 				}
 			}
-			catch (Exception wrt)
+			catch (Exception exc)
 			{
-				LoggingHelper.ErrorLog(wrt);
+				LoggingHelper.ErrorLog(exc);
 			}
 		}
 
@@ -432,9 +432,9 @@ namespace MELDARIA.M864D.Network.ViewModels
 				this.EndUpdate(e.DataTransferState);
 				BeginFinalize(e.DataTransferState.TargetIPAddress);
 			}
-			catch (Exception wrt)
+			catch (Exception exc)
 			{
-				LoggingHelper.ErrorLog(wrt);
+				LoggingHelper.ErrorLog(exc);
 			}
 		}
 
@@ -484,9 +484,9 @@ namespace MELDARIA.M864D.Network.ViewModels
 					MessageBox.Show(Application.Current.MainWindow, err, MELDARIA.M864D.Data.Properties.Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Information);
 
 			}
-			catch (Exception wrt)
+			catch (Exception exc)
 			{
-				LoggingHelper.ErrorLog(wrt);
+				LoggingHelper.ErrorLog(exc);
 			}
 		}
 		#endregion
@@ -739,10 +739,10 @@ namespace MELDARIA.M864D.Network.ViewModels
 				_addUnitViewModel = new AddUnitViewModel();
 				_addUnitViewModel.ResetValue();
 
-				var asd = new IPSettingDlg();
+				var ipSettingDlg = new IPSettingDlg();
 
-				asd.DataContext = _addUnitViewModel;
-				if (asd.ShowDialog() == true)
+				ipSettingDlg.DataContext = _addUnitViewModel;
+				if (ipSettingDlg.ShowDialog() == true)
 				{
 					this.ShowProgressDialog(Res.MES_GETTINGINFO);
 					_checkHelper.BeginCheckConnection(_addUnitViewModel.UnitAddress, this.OnCheckConnectComplete);
@@ -795,10 +795,10 @@ namespace MELDARIA.M864D.Network.ViewModels
 				_ipSettingViewModel = new IPSettingViewModel();
 				_ipSettingViewModel.ResetValue(this.SelectedIpUnit);
 
-				var asd = new IPSettingDlg();
+				var ipSettingDlg = new IPSettingDlg();
 
-				asd.DataContext = _ipSettingViewModel;
-				if (asd.ShowDialog() == true)
+				ipSettingDlg.DataContext = _ipSettingViewModel;
+				if (ipSettingDlg.ShowDialog() == true)
 				{
 					// update grid
 					this.UnitListChanged();
