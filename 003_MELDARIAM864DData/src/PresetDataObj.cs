@@ -47,12 +47,12 @@ namespace MELDARIA.M864D.Data {
         #endregion
 
         public void IncCrossFadeTime() {
-            // uint arithmetic wraps: decrementing 0 gives 4294967291, and no bounds are applied.
-            this.CrossFadeTime += 5u;
+            // No upper bound is applied here; DecCrossFadeTime stops at the minimum.
+            this.CrossFadeTime += DataDef.PRESETMEMORY_FADETIME_STEP;
         }
 
         public void DecCrossFadeTime() {
-            this.CrossFadeTime -= 5u;
+            this.CrossFadeTime = this.CrossFadeTime >= DataDef.PRESETMEMORY_FADETIME_STEP ? this.CrossFadeTime - DataDef.PRESETMEMORY_FADETIME_STEP : DataDef.PRESETMEMORY_FADETIME_MIN;
         }
 
         #region //IStaticData Members
@@ -78,7 +78,7 @@ namespace MELDARIA.M864D.Data {
 		}
 
 		public override void InitializeData() {
-			_CROSSFADE = 0u;
+			_CROSSFADE = DataDef.PRESETMEMORY_FADETIME_DEFAULT;
             this.OnNotifyPropertyChanged("CrossFadeTime");
 			this.NameText = "Memory " + this.MemoryNo.ToString();
 		}
@@ -101,9 +101,9 @@ namespace MELDARIA.M864D.Data {
 			Byte[] aryParameter = CreateSendEditDataArray();
 			Array.Copy(aryParameter, 0, aryResults, 1, aryParameter.Length);
 
-			// Convert.ToByte throws OverflowException when the crossfade exceeds 255, although
+			// The message holds one byte, so a crossfade above 255 is sent as 255, although
 			// files store it as 32 bits.
-			aryResults[41] = Convert.ToByte(_CROSSFADE);
+			aryResults[41] = (byte)Math.Min(_CROSSFADE, (uint)byte.MaxValue);
 			return aryResults;
 		}
 
