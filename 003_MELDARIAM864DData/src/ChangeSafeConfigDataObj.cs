@@ -173,40 +173,13 @@ namespace MELDARIA.M864D.Data
         // セットデータオブジェクトをクローンする
         private void CloneSetDataObjects(ChangeSafeConfigDataObj org)
         {
+            // The safe-set objects are created anew, so the clone and the source do not share
+            // them; SetData fills them from the copied words.
+            CreateSetDataObjects();
+
             // レイヤーセットデータ
             _LayerSetDataObjFirst = org.GetLayerSetDataObj(false).Clone() as ChangeSafeLayerSetDataObj;
             _LayerSetDataObjSecond = org.GetLayerSetDataObj(true).Clone() as ChangeSafeLayerSetDataObj;
-
-            // セーフセットデータオブジェクトを引き継ぐ
-            _SafeSetDataObjDictionary.Clear();
-            ChangeSafeSafeSetDataObjBase obj;
-            int nIDIndex;
-            // 4つのレイヤーについて
-            foreach (ChangeSafeLayer nLayer in
-                DataConst.ChangeSafeLayerEnumeration())
-            {
-                // 5つのセーフセット
-                foreach (ChangeSafeSet nSet in
-                    DataConst.ChangeSafeSetEnumeration())
-                {
-                    // Each safe-set object is created anew, so the clone and the source do not
-                    // share them; SetData fills them from the copied words.
-                    obj = NewSafeSetDataObj(nLayer, nSet);
-                    nIDIndex = ChangeSafeSafeSetDataObjBase.GetTotalIndex(nLayer, nSet);
-                    _SafeSetDataObjDictionary.Add(nIDIndex, obj);
-                }
-            }
-        }
-
-        // セーフセットデータオブジェクトを新規生成する
-        private static ChangeSafeSafeSetDataObjBase NewSafeSetDataObj(ChangeSafeLayer nLayer, ChangeSafeSet nSet)
-        {
-            if (nSet == ChangeSafeSet.Set1) return new ChangeSafeSet1or2DataObj(nLayer, false);
-            if (nSet == ChangeSafeSet.Set2) return new ChangeSafeSet1or2DataObj(nLayer, true);
-            if (nSet == ChangeSafeSet.Set3) return new ChangeSafeSet3DataObj(nLayer);
-            if (nSet == ChangeSafeSet.Set4) return new ChangeSafeSet4DataObj(nLayer);
-            if (nSet == ChangeSafeSet.Set5) return new ChangeSafeSet5DataObj(nLayer);
-            return null;
         }
 
         // レイヤーセットオブジェクトを返す
