@@ -16,8 +16,8 @@ namespace MELDARIA.M864D.Data
             try
             {
                 ChInfo = nChInfo;
-                // A handler on a static event keeps this view model reachable for as long as the
-                // event holds it.
+                // A handler on a static event keeps this view model reachable until OnDispose
+                // removes it.
                 DataStatic.SecuritySettingChanged += new EventHandler(DataStatic_SecuritySettingChanged);
             }
             catch (Exception e)
@@ -72,6 +72,15 @@ namespace MELDARIA.M864D.Data
                 }
                 return true;
             }
+        }
+
+        protected override void OnDispose(bool bDisposing)
+        {
+            if (!_IsDisposed)
+            {
+                DataStatic.SecuritySettingChanged -= new EventHandler(DataStatic_SecuritySettingChanged);
+            }
+            base.OnDispose(bDisposing);
         }
 
         private void DataStatic_SecuritySettingChanged(object sender, EventArgs e)

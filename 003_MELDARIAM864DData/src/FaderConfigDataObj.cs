@@ -129,8 +129,7 @@ namespace MELDARIA.M864D.Data
         {
             if (objConfigData is FaderConfigDataObj)
             {
-                // Both FaderInfo and the bypass flag are taken from the source.
-                this.FaderInfo = (objConfigData as FaderConfigDataObj).FaderInfo;
+                // Only the bypass flag is taken from the source; FaderInfo stays this fader's.
                 this.IsConfigBypass = (objConfigData as FaderConfigDataObj).IsConfigBypass;
             }
         }

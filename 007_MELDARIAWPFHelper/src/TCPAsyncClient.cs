@@ -171,12 +171,14 @@ namespace MELDARIA.WPFHelper
 					byte[] readBuffer = new byte[nCount];
 					Array.Copy(state.GetBuffer(), 0, readBuffer, 0, nCount);
 
-					client.BeginReceive(state.GetBuffer(), 0, state.GetBufferSize(), SocketFlags.None, new AsyncCallback(this.OnReceive), state);
-
+					// The handler is queued before the next receive is posted, so chunks reach it in
+					// the order they arrived.
 					if (this.ProcessReceive != null)
 					{
 						m_dspCallback.BeginInvoke(DispatcherPriority.Normal, this.ProcessReceive, this, readBuffer);
 					}
+
+					client.BeginReceive(state.GetBuffer(), 0, state.GetBufferSize(), SocketFlags.None, new AsyncCallback(this.OnReceive), state);
 				}
 				else
 				{
@@ -252,9 +254,11 @@ namespace MELDARIA.WPFHelper
 						sock.Shutdown(SocketShutdown.Both);
 					}
 
+					// A socket whose connect is still pending is closed too; only a client that has
+					// connected raises ProcessClose.
+					sock.Close();
 					if (this.PortNo > 0)
 					{
-						sock.Close();
 						if (this.ProcessClose != null)
 						{
 							m_dspCallback.BeginInvoke(DispatcherPriority.Normal, this.ProcessClose, this);

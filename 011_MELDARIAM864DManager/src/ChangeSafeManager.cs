@@ -81,14 +81,12 @@ namespace MELDARIA.M864D.Manager
 
             ChangeSafeSet cschangesafeSet = ChangeSafeSet.None;
 
-            // The layer set is taken before the null check below, so a null DataObj would fail on
-            // this line rather than reach the early return.
-            ChangeSafeLayerSetDataObj layerSetDataObj = DataObj.GetLayerSetDataObj(bSecondHalf);
             if (DataObj == null)
             {
                 Console.WriteLine("ChangeSafeConfigDataObj == null");
                 return false;
             }
+            ChangeSafeLayerSetDataObj layerSetDataObj = DataObj.GetLayerSetDataObj(bSecondHalf);
 
             // チャンネルエリアとボックス番号で安全設定があるか否か判定する
             switch (nChArea)

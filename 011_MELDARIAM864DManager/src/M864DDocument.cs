@@ -37,6 +37,8 @@ namespace MELDARIA.M864D.Manager
 		private bool _IsModified;                 // 保存ファイル、設定等を変更した場合は、true。
         /// <summary>待ち表示ダイアログ</summary>
 		private WaitForFinishDlg _dlgWaitForFinish;   // 非同期動作中の、時間がかかる作業の待ちダイアログ用
+        /// <summary>Running background save</summary>
+		private IAsyncResult _arFileSave;
         /// <summary>ドキュメントのインスタンス</summary>
 		private static M864DDocument _Doc;
 		// 注意！） 以下の項目は、アイドル中以外は、タッチしないでください。 ---------------------
@@ -433,7 +435,9 @@ namespace MELDARIA.M864D.Manager
 					case MessageBoxResult.Yes:
 						if ( this.FileSave() )
 						{
-							// through to return "TRUE"
+							// The document closes next, so wait for the background save; a failed save keeps it open.
+							this._arFileSave.AsyncWaitHandle.WaitOne();
+							result = !this.IsModified;
 						}
 						else
 						{
@@ -687,6 +691,11 @@ namespace MELDARIA.M864D.Manager
 			}
 			catch (Exception ex)
 			{
+				// This runs on a worker thread, so the message is posted to the main window's dispatcher.
+				this._MainWindow.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() =>
+				{
+					MessageBox.Show(this._MainWindow, ex.Message, Resources.PRODUCT_NAME, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+				}));
 				LoggingHelper.ErrorLog(ex);
 			}
 		}
@@ -743,7 +752,7 @@ namespace MELDARIA.M864D.Manager
             Action<string> operation = new Action<string>(this.SubFileSave);
             // The save runs on a thread-pool thread; the captured UI dispatcher lets the callback
             // close the wait dialog on the UI thread.
-            operation.BeginInvoke(sFilePath, this.CallbackFileSave, System.Windows.Threading.Dispatcher.CurrentDispatcher);
+            this._arFileSave = operation.BeginInvoke(sFilePath, this.CallbackFileSave, System.Windows.Threading.Dispatcher.CurrentDispatcher);
 			// -------
 
             //ダイアログの表示
@@ -751,8 +760,8 @@ namespace MELDARIA.M864D.Manager
 
 			// Mainウィンドウのタイトルを変更
             MainWindow.Title = string.Format("{0} - M-864D", this.FileTitle);
-			// This returns true as soon as the save has started, not when it finishes, so CanClose
-			// treats a failed background save as a success.
+			// This returns true as soon as the save has started, not when it finishes; CanClose
+			// waits for the save itself.
 			return true;
 		}
 
@@ -821,6 +830,9 @@ namespace MELDARIA.M864D.Manager
                 // created first on the UI thread.
                 this.CreateUnit(UnitCreatePurpose.Open);
 
+                // Set before the load starts, so the version the load reads from the file stays.
+                this._FileVersion = DataConst.FileVersion;
+
                 // ------ ここだけが直接呼び出し --------
                 Action<string> filesave = new Action<string>(this.FileLoadAsync);
                 filesave.BeginInvoke(sFilePath, this.CallbackFileLoad, System.Windows.Threading.Dispatcher.CurrentDispatcher);
@@ -829,9 +841,6 @@ namespace MELDARIA.M864D.Manager
                 // 待ちダイアログの表示
                 this.ShowWaitForFinishDlg(Resources.MES_READINGFILE);
 
-                // These run on the UI thread while the load may still be running, so the version
-                // field can be overwritten by the file's version afterwards.
-                this._FileVersion = DataConst.FileVersion;
                 DataDynamic.UserLogonLevel = ProtectionLevel.Mid;
 
                 return true;

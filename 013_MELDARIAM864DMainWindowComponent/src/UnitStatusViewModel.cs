@@ -236,11 +236,11 @@ namespace MELDARIA.M864D.MainWindowComponents
 				ConnectState state = DataDynamic.Instance.GetConnectState();
 				switch (state)
 				{
-					case ConnectState.Online:
-						// Status items are hidden only while online. Offline and any other value
-						// leave them visible.
-						return Visibility.Hidden;
 					case ConnectState.Offline:
+						// The unit's status is shown only while online, when the lock and local
+						// buttons are enabled too; offline the items are hidden.
+						return Visibility.Hidden;
+					case ConnectState.Online:
 					default:
 						return Visibility.Visible;
 				}

@@ -24,6 +24,12 @@ namespace M864D.Tests
             Assert.True(monoEXT.IsConfigBypass);
             Assert.True(stereoPC.IsConfigBypass);
 
+            // 別のフェーダーの設定を貼っても、貼り先のフェーダーは変わらない
+            FaderInfo fiMono = monoPC.DataObj.FaderInfo;
+            monoPC.DataObj.PasteAllParameters(stereoPC.DataObj);
+            Assert.Same(fiMono, monoPC.DataObj.FaderInfo);
+            Assert.True(monoPC.IsConfigBypass);
+
             // OKExecute が DataStatic に渡すのと同じデータ
             try
             {

@@ -1,5 +1,6 @@
 using MELDARIA.M864D.ConfigCtrl;
 using MELDARIA.M864D.Data;
+using MELDARIA.M864D.PartsCtrl;
 using Xunit;
 
 namespace M864D.Tests
@@ -30,6 +31,16 @@ namespace M864D.Tests
                 DataDynamic.UserLogonLevel = ProtectionLevel.Low;
                 Assert.False(preset.CanOKExecute());
                 Assert.False(contact.CanOKExecute());
+
+                // Ch名の欄は Dispose までレベルの変更を受け取る
+                var name = new ChNameLabelViewModel(ChannelInfo.GetChannelInfo(ChKind.MonoInput, 1), true);
+                int nNotices = 0;
+                name.PropertyChanged += (s, e) => nNotices += (e.PropertyName == "IsEnabledCtrl") ? 1 : 0;
+                ds.SetSecurityLevel(SecurityTarget.Config, ProtectionLevel.High);
+                Assert.False(name.IsEnabledCtrl);
+                name.Dispose();
+                ds.SetSecurityLevel(SecurityTarget.Config, ProtectionLevel.Mid);
+                Assert.Equal(1, nNotices);
             }
             finally
             {
